@@ -69,4 +69,42 @@ namespace CustomTypes
         public AudioClip clpLoos;
         public AudioClip clpTransition;
     }
+
+    public enum TargetType { Idle, MysticalIsland, BrainFreez, LeagueOfLeage, CastelRaider }
+
+    public enum UIPanelType
+    {
+        Idle, StartPanel, GamePanel, PausePanel, EndPanel, GameCounter, Tutorial, WinScreen, GamePanelWin, GamePanelLoos,
+        GamePanelPauseReplay, HomeWin, HomePause, HomeLoose, SettingsPause, ReturnSettingsPause, SettingsMainMenu, ReturnSettingsMainMenu
+    }
+
+    public enum UIElementType
+    {
+        Logo, BtnPlay, BtnSettings, BtnLeaderboard, HealthBarBG, sldHealthBar, BtnPause, btnContinue, BtnReplay, BtnHome, Tutorial,
+        CloseTutorial, HealthIcon, JemBackground, Jem, BtnMusic, BtnMusicMute, BtnSoundEffects, BtnSoundEffectsMute, BtnBackSettings, BtnCredits
+    }
+
+    public enum SoundLoopType { Idle, MainMenu, Level1, Level2, Level3, Level4 }
+
+    public enum GameState { Idle, Playing, Pause, Loose, Win, Ready, MainScreen, mainScreenPause, GlobalCutscene }
+
+    public enum CharacterAnimation { Idle, Walk, Run, Attack, Hit, Die, Jump, Revive }
+
+    public enum CharacterStatus { Idle, Attack }
+
+    public enum characterType { MysticalIslandCharacter, BrainFreezCharacter, LeagueOfLeageCharacter, CastelRaiderCharacter }
+
+    public enum SwipeDirection { Idle, Left, Right, Up }
+
+    public enum BlockType { Strait, Right, Left, Jump }
+
+    public enum Direction { North, East, South, West }
+
+    public enum TurnDirection { Left, Right }
+
+    public enum CoinsType { Strait, Left, Right }
+
+    public enum VisibilityType { Show, Hide }
+
+    public enum EnemyType { Skeleton, Ghost, Bat, MonsterPlant, RocketGolem }
 }

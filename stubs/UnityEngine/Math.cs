@@ -1,0 +1,283 @@
+// Stand-in for the Unity engine's math types (Vector2, Vector3, Quaternion, Mathf, Color, Random):
+// each member computes as Unity does.
+using System;
+
+namespace UnityEngine
+{
+	public struct Vector2
+	{
+		public float x, y;
+		public Vector2 (float x, float y) { this.x = x; this.y = y; }
+		public static Vector2 zero { get { return new Vector2 (0, 0); } }
+		public static Vector2 one { get { return new Vector2 (1, 1); } }
+		public float magnitude { get { return (float)Math.Sqrt (x * x + y * y); } }
+		public float sqrMagnitude { get { return x * x + y * y; } }
+		public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? new Vector2 (x / m, y / m) : zero; } }
+		public static Vector2 operator + (Vector2 a, Vector2 b) { return new Vector2 (a.x + b.x, a.y + b.y); }
+		public static Vector2 operator - (Vector2 a, Vector2 b) { return new Vector2 (a.x - b.x, a.y - b.y); }
+		public static Vector2 operator - (Vector2 a) { return new Vector2 (-a.x, -a.y); }
+		public static Vector2 operator * (Vector2 a, float d) { return new Vector2 (a.x * d, a.y * d); }
+		public static Vector2 operator / (Vector2 a, float d) { return new Vector2 (a.x / d, a.y / d); }
+		public static bool operator == (Vector2 a, Vector2 b) { return (a - b).sqrMagnitude < 1e-10f; }
+		public static bool operator != (Vector2 a, Vector2 b) { return !(a == b); }
+		public static implicit operator Vector3 (Vector2 v) { return new Vector3 (v.x, v.y, 0); }
+		public static implicit operator Vector2 (Vector3 v) { return new Vector2 (v.x, v.y); }
+		public static float Distance (Vector2 a, Vector2 b) { return (a - b).magnitude; }
+		public override bool Equals (object o) { return o is Vector2 v && v == this; }
+		public override int GetHashCode () { return x.GetHashCode () ^ y.GetHashCode () << 2; }
+		public override string ToString () { return string.Format ("({0:F2}, {1:F2})", x, y); }
+	}
+
+	public struct Vector3
+	{
+		public float x, y, z;
+		public Vector3 (float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+		public Vector3 (float x, float y) { this.x = x; this.y = y; z = 0; }
+		public float this [int i] {
+			get { return i == 0 ? x : i == 1 ? y : z; }
+			set { if (i == 0) x = value; else if (i == 1) y = value; else z = value; }
+		}
+		public static Vector3 zero { get { return new Vector3 (0, 0, 0); } }
+		public static Vector3 one { get { return new Vector3 (1, 1, 1); } }
+		public static Vector3 up { get { return new Vector3 (0, 1, 0); } }
+		public static Vector3 down { get { return new Vector3 (0, -1, 0); } }
+		public static Vector3 right { get { return new Vector3 (1, 0, 0); } }
+		public static Vector3 left { get { return new Vector3 (-1, 0, 0); } }
+		public static Vector3 forward { get { return new Vector3 (0, 0, 1); } }
+		public static Vector3 back { get { return new Vector3 (0, 0, -1); } }
+		public float magnitude { get { return (float)Math.Sqrt (x * x + y * y + z * z); } }
+		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
+		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
+		public void Normalize () { this = normalized; }
+		public void Set (float nx, float ny, float nz) { x = nx; y = ny; z = nz; }
+		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z); }
+		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z); }
+		public static Vector3 operator - (Vector3 a) { return new Vector3 (-a.x, -a.y, -a.z); }
+		public static Vector3 operator * (Vector3 a, float d) { return new Vector3 (a.x * d, a.y * d, a.z * d); }
+		public static Vector3 operator * (float d, Vector3 a) { return a * d; }
+		public static Vector3 operator / (Vector3 a, float d) { return new Vector3 (a.x / d, a.y / d, a.z / d); }
+		public static bool operator == (Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 1e-10f; }
+		public static bool operator != (Vector3 a, Vector3 b) { return !(a == b); }
+		public static float Dot (Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
+		public static Vector3 Cross (Vector3 a, Vector3 b) { return new Vector3 (a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
+		public static float Distance (Vector3 a, Vector3 b) { return (a - b).magnitude; }
+		public static Vector3 Scale (Vector3 a, Vector3 b) { return new Vector3 (a.x * b.x, a.y * b.y, a.z * b.z); }
+		public static Vector3 Lerp (Vector3 a, Vector3 b, float t) { return LerpUnclamped (a, b, Mathf.Clamp01 (t)); }
+		public static Vector3 LerpUnclamped (Vector3 a, Vector3 b, float t) { return a + (b - a) * t; }
+		public static Vector3 MoveTowards (Vector3 current, Vector3 target, float maxDelta)
+		{
+			Vector3 d = target - current;
+			float m = d.magnitude;
+			return m <= maxDelta || m == 0 ? target : current + d / m * maxDelta;
+		}
+		public static float Angle (Vector3 a, Vector3 b)
+		{
+			float d = (float)Math.Sqrt (a.sqrMagnitude * b.sqrMagnitude);
+			return d < 1e-15f ? 0 : (float)Math.Acos (Mathf.Clamp (Dot (a, b) / d, -1, 1)) * Mathf.Rad2Deg;
+		}
+		public static Vector3 ClampMagnitude (Vector3 v, float max) { return v.sqrMagnitude > max * max ? v.normalized * max : v; }
+		public override bool Equals (object o) { return o is Vector3 v && v == this; }
+		public override int GetHashCode () { return x.GetHashCode () ^ y.GetHashCode () << 2 ^ z.GetHashCode () >> 2; }
+		public override string ToString () { return string.Format ("({0:F2}, {1:F2}, {2:F2})", x, y, z); }
+	}
+
+	public struct Quaternion
+	{
+		public float x, y, z, w;
+		public Quaternion (float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+		public static Quaternion identity { get { return new Quaternion (0, 0, 0, 1); } }
+
+		public static Quaternion operator * (Quaternion a, Quaternion b)
+		{
+			return new Quaternion (
+				a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
+				a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
+				a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x,
+				a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
+		}
+
+		public static Vector3 operator * (Quaternion q, Vector3 v)
+		{
+			float x2 = q.x * 2, y2 = q.y * 2, z2 = q.z * 2;
+			float xx = q.x * x2, yy = q.y * y2, zz = q.z * z2, xy = q.x * y2, xz = q.x * z2, yz = q.y * z2;
+			float wx = q.w * x2, wy = q.w * y2, wz = q.w * z2;
+			return new Vector3 (
+				(1 - (yy + zz)) * v.x + (xy - wz) * v.y + (xz + wy) * v.z,
+				(xy + wz) * v.x + (1 - (xx + zz)) * v.y + (yz - wx) * v.z,
+				(xz - wy) * v.x + (yz + wx) * v.y + (1 - (xx + yy)) * v.z);
+		}
+
+		public static bool operator == (Quaternion a, Quaternion b) { return Math.Abs (Dot (a, b)) > 0.999999f; }
+		public static bool operator != (Quaternion a, Quaternion b) { return !(a == b); }
+		public static float Dot (Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
+
+		/// <summary>Unity's order: Z, then X, then Y.</summary>
+		public static Quaternion Euler (float ex, float ey, float ez)
+		{
+			return AngleAxis (ey, Vector3.up) * AngleAxis (ex, Vector3.right) * AngleAxis (ez, Vector3.forward);
+		}
+		public static Quaternion Euler (Vector3 e) { return Euler (e.x, e.y, e.z); }
+
+		public static Quaternion AngleAxis (float angle, Vector3 axis)
+		{
+			axis = axis.normalized;
+			float h = angle * Mathf.Deg2Rad * 0.5f, s = (float)Math.Sin (h);
+			return new Quaternion (axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos (h));
+		}
+
+		public static Quaternion Inverse (Quaternion q) { return new Quaternion (-q.x, -q.y, -q.z, q.w); }
+
+		public Quaternion normalized {
+			get {
+				float m = (float)Math.Sqrt (Dot (this, this));
+				return m < 1e-6f ? identity : new Quaternion (x / m, y / m, z / m, w / m);
+			}
+		}
+
+		public Vector3 eulerAngles {
+			get {
+				Vector3 f = this * Vector3.forward, u = this * Vector3.up;
+				float ex = (float)Math.Asin (Mathf.Clamp (-f.y, -1, 1)) * Mathf.Rad2Deg;
+				float ey, ez;
+				if (Math.Abs (f.y) < 0.9999f) {
+					ey = (float)Math.Atan2 (f.x, f.z) * Mathf.Rad2Deg;
+					Vector3 r = this * Vector3.right;
+					ez = (float)Math.Atan2 (r.y, u.y) * Mathf.Rad2Deg;
+				} else {
+					Vector3 r = this * Vector3.right;
+					ey = (float)Math.Atan2 (-r.z, r.x) * Mathf.Rad2Deg;
+					ez = 0;
+				}
+				return new Vector3 (Mathf.Repeat (ex, 360), Mathf.Repeat (ey, 360), Mathf.Repeat (ez, 360));
+			}
+			set { this = Euler (value); }
+		}
+
+		public static Quaternion LookRotation (Vector3 forward, Vector3 up)
+		{
+			forward = forward.normalized;
+			if (forward.sqrMagnitude < 1e-10f)
+				return identity;
+			Vector3 right = Vector3.Cross (up, forward).normalized;
+			if (right.sqrMagnitude < 1e-10f)
+				right = Vector3.Cross (Vector3.forward, forward).normalized;
+			up = Vector3.Cross (forward, right);
+			float m00 = right.x, m01 = up.x, m02 = forward.x;
+			float m10 = right.y, m11 = up.y, m12 = forward.y;
+			float m20 = right.z, m21 = up.z, m22 = forward.z;
+			float tr = m00 + m11 + m22;
+			Quaternion q;
+			if (tr > 0) {
+				float s = (float)Math.Sqrt (tr + 1) * 2;
+				q = new Quaternion ((m21 - m12) / s, (m02 - m20) / s, (m10 - m01) / s, 0.25f * s);
+			} else if (m00 > m11 && m00 > m22) {
+				float s = (float)Math.Sqrt (1 + m00 - m11 - m22) * 2;
+				q = new Quaternion (0.25f * s, (m01 + m10) / s, (m02 + m20) / s, (m21 - m12) / s);
+			} else if (m11 > m22) {
+				float s = (float)Math.Sqrt (1 + m11 - m00 - m22) * 2;
+				q = new Quaternion ((m01 + m10) / s, 0.25f * s, (m12 + m21) / s, (m02 - m20) / s);
+			} else {
+				float s = (float)Math.Sqrt (1 + m22 - m00 - m11) * 2;
+				q = new Quaternion ((m02 + m20) / s, (m12 + m21) / s, 0.25f * s, (m10 - m01) / s);
+			}
+			return q.normalized;
+		}
+		public static Quaternion LookRotation (Vector3 forward) { return LookRotation (forward, Vector3.up); }
+
+		public static float Angle (Quaternion a, Quaternion b)
+		{
+			float d = Math.Min (Math.Abs (Dot (a.normalized, b.normalized)), 1f);
+			return d > 0.999999f ? 0 : (float)Math.Acos (d) * 2 * Mathf.Rad2Deg;
+		}
+
+		public static Quaternion Slerp (Quaternion a, Quaternion b, float t)
+		{
+			t = Mathf.Clamp01 (t);
+			float d = Dot (a, b);
+			if (d < 0) { b = new Quaternion (-b.x, -b.y, -b.z, -b.w); d = -d; }
+			if (d > 0.9995f)
+				return Lerp (a, b, t);
+			float th = (float)Math.Acos (d), s = (float)Math.Sin (th);
+			float wa = (float)Math.Sin ((1 - t) * th) / s, wb = (float)Math.Sin (t * th) / s;
+			return new Quaternion (a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
+		}
+
+		public static Quaternion Lerp (Quaternion a, Quaternion b, float t)
+		{
+			t = Mathf.Clamp01 (t);
+			if (Dot (a, b) < 0) b = new Quaternion (-b.x, -b.y, -b.z, -b.w);
+			return new Quaternion (a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t).normalized;
+		}
+
+		public static Quaternion RotateTowards (Quaternion from, Quaternion to, float maxDegrees)
+		{
+			float angle = Angle (from, to);
+			return angle == 0 ? to : Slerp (from, to, Math.Min (1f, maxDegrees / angle));
+		}
+
+		public override bool Equals (object o) { return o is Quaternion q && q == this; }
+		public override int GetHashCode () { return x.GetHashCode () ^ w.GetHashCode (); }
+		public override string ToString () { return string.Format ("({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
+	}
+
+	public static class Mathf
+	{
+		public const float PI = (float)Math.PI;
+		public const float Deg2Rad = PI / 180f;
+		public const float Rad2Deg = 180f / PI;
+		public const float Infinity = float.PositiveInfinity;
+		public static float Abs (float f) { return Math.Abs (f); }
+		public static int Abs (int f) { return Math.Abs (f); }
+		public static float Sin (float f) { return (float)Math.Sin (f); }
+		public static float Cos (float f) { return (float)Math.Cos (f); }
+		public static float Sqrt (float f) { return (float)Math.Sqrt (f); }
+		public static float Atan2 (float y, float x) { return (float)Math.Atan2 (y, x); }
+		public static float Pow (float f, float p) { return (float)Math.Pow (f, p); }
+		public static float Sign (float f) { return f >= 0 ? 1 : -1; }
+		public static float Min (float a, float b) { return a < b ? a : b; }
+		public static float Max (float a, float b) { return a > b ? a : b; }
+		public static int Min (int a, int b) { return a < b ? a : b; }
+		public static int Max (int a, int b) { return a > b ? a : b; }
+		public static float Clamp (float v, float min, float max) { return v < min ? min : v > max ? max : v; }
+		public static int Clamp (int v, int min, int max) { return v < min ? min : v > max ? max : v; }
+		public static float Clamp01 (float v) { return Clamp (v, 0, 1); }
+		public static float Lerp (float a, float b, float t) { return a + (b - a) * Clamp01 (t); }
+		public static float Repeat (float t, float length) { return Clamp (t - (float)Math.Floor (t / length) * length, 0, length); }
+		public static float PingPong (float t, float length) { t = Repeat (t, length * 2); return length - Math.Abs (t - length); }
+		public static float SmoothStep (float from, float to, float t) { t = Clamp01 (t); t = -2 * t * t * t + 3 * t * t; return to * t + from * (1 - t); }
+		public static bool Approximately (float a, float b) { return Math.Abs (b - a) < Math.Max (1e-6f * Math.Max (Math.Abs (a), Math.Abs (b)), 1e-5f); }
+		public static int RoundToInt (float f) { return (int)Math.Round (f); }
+		public static int FloorToInt (float f) { return (int)Math.Floor (f); }
+		public static int CeilToInt (float f) { return (int)Math.Ceiling (f); }
+		public static float MoveTowards (float current, float target, float maxDelta) { return Math.Abs (target - current) <= maxDelta ? target : current + Math.Sign (target - current) * maxDelta; }
+	}
+
+	public struct Color
+	{
+		public float r, g, b, a;
+		public Color (float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+		public Color (float r, float g, float b) : this (r, g, b, 1) { }
+		public static Color white { get { return new Color (1, 1, 1, 1); } }
+		public static Color black { get { return new Color (0, 0, 0, 1); } }
+		public static Color clear { get { return new Color (0, 0, 0, 0); } }
+		public static Color red { get { return new Color (1, 0, 0, 1); } }
+		public static Color green { get { return new Color (0, 1, 0, 1); } }
+		public static Color yellow { get { return new Color (1, 0.92f, 0.016f, 1); } }
+		public static Color Lerp (Color a, Color b, float t) { t = Mathf.Clamp01 (t); return new Color (a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t); }
+		public static bool operator == (Color a, Color b) { return Math.Abs (a.r - b.r) + Math.Abs (a.g - b.g) + Math.Abs (a.b - b.b) + Math.Abs (a.a - b.a) < 1e-5f; }
+		public static bool operator != (Color a, Color b) { return !(a == b); }
+		public override bool Equals (object o) { return o is Color c && c == this; }
+		public override int GetHashCode () { return r.GetHashCode () ^ a.GetHashCode (); }
+		public override string ToString () { return string.Format ("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
+	}
+
+	public static class Random
+	{
+		static System.Random rng = new System.Random ();
+		public static void InitState (int seed) { rng = new System.Random (seed); }
+		/// <summary>Max is exclusive for ints and inclusive for floats, as in Unity.</summary>
+		public static int Range (int min, int max) { return max <= min ? min : rng.Next (min, max); }
+		public static float Range (float min, float max) { return min + (float)rng.NextDouble () * (max - min); }
+		public static float value { get { return (float)rng.NextDouble (); } }
+	}
+}

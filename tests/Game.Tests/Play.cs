@@ -1,0 +1,26 @@
+// Drives the start program as a player would: typed commands in, printed lines out.
+using System.IO;
+using Xunit;
+
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
+
+public class Play
+{
+	readonly StringWriter output = new StringWriter ();
+	readonly GameHost host;
+
+	public Play ()
+	{
+		host = new GameHost (output);
+		host.Start ();
+	}
+
+	/// <summary>Runs the commands and returns what they printed.</summary>
+	public string Run (params string[] commands)
+	{
+		output.GetStringBuilder ().Clear ();
+		foreach (string c in commands)
+			host.Execute (c);
+		return output.ToString ();
+	}
+}
