@@ -50,6 +50,7 @@ public static class Scenes
 		loader.imgLogo = logo;
 		loader.imgStar = star;
 		loader.cnvGrpLoading = loading;
+		Obj ("AnalyticsManager", null, typeof (AnalyticsManager));
 	}
 
 	static void BuildDemoTarget ()

@@ -24,7 +24,7 @@ public class BlockVisibilityTrigger : MonoBehaviour
                 case CustomTypes.VisibilityType.Show:
                     // During a global cutscene the show waits until the cutscene ends. Hide is
                     // never delayed.
-                    if (CastelRaiderGameManager.Instance.gameStatus == CastelRaiderGameManager.GameStatus.GlobalCutscene)
+                    if (CastelRaiderGameManager.Instance.gameStatus == CustomTypes.GameState.GlobalCutscene)
                     {
                         StartCoroutine(DelayBlockShow());
                         return;
@@ -41,7 +41,7 @@ public class BlockVisibilityTrigger : MonoBehaviour
 
     private IEnumerator DelayBlockShow()
     {
-        while (CastelRaiderGameManager.Instance.gameStatus == CastelRaiderGameManager.GameStatus.GlobalCutscene)
+        while (CastelRaiderGameManager.Instance.gameStatus == CustomTypes.GameState.GlobalCutscene)
         {
             yield return null;
         }

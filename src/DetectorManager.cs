@@ -144,7 +144,7 @@ public class DetectorManager : MonoBehaviour
 				// Any state other than the main screen means a game was already running, so only
 				// the scene is shown again; otherwise the menu UI loads and a session time is
 				// recorded.
-				if (GameManager.CurrentGameState != mysticalIslandGameState.MainScreen)
+				if (GameManager.CurrentGameState != GameManager.GameState.MainMenu)
 				{
 					activeCreator.ShowEnviromentElements (transTarget);
 					isGameInst = true;

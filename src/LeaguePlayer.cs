@@ -32,4 +32,7 @@ public partial class LeaguePlayer : MonoBehaviour, IPlayerController
         // A return home here rebuilds the stadium in place instead of tearing it down.
         GameObject.Find("LeagueOfLeaguesEnvironment").GetComponent<LeagueEnviromentCreator>().RestartEnviroment();
     }
+    public void TriggerWin()
+    {
+    }
 }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Lean;
+using Assets.Scripts;
 
 ///------------------------------------ # PlayerTemplate
 

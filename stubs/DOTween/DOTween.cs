@@ -23,6 +23,7 @@ namespace DG.Tweening
 		internal LoopType loopType;
 		internal bool unscaled, started, playing = true, active = true, backwards;
 		internal TweenCallback onComplete;
+		internal AnimationCurve curve;
 
 		internal abstract void Setup ();
 		internal abstract void Apply (float eased);
@@ -48,7 +49,7 @@ namespace DG.Tweening
 			if (done && loopType == LoopType.Yoyo && loops % 2 == 0) p = 0;
 			else if (loopType == LoopType.Yoyo && loop % 2 == 1) p = 1 - p;
 			if (backwards) p = 1 - p;
-			Apply (Eases.Evaluate (ease, p));
+			Apply (curve != null ? curve.Evaluate (p) : Eases.Evaluate (ease, p));
 			return !done;
 		}
 
@@ -147,6 +148,7 @@ namespace DG.Tweening
 	public static class TweenSettingsExtensions
 	{
 		public static T SetEase<T> (this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
+		public static T SetEase<T> (this T t, AnimationCurve curve) where T : Tween { t.curve = curve; return t; }
 		public static T SetDelay<T> (this T t, float delay) where T : Tween { t.delay = delay; return t; }
 		public static T SetLoops<T> (this T t, int loops) where T : Tween { t.loops = loops == 0 ? 1 : loops; return t; }
 		public static T SetLoops<T> (this T t, int loops, LoopType type) where T : Tween { t.loopType = type; return t.SetLoops (loops); }
@@ -219,4 +221,57 @@ namespace DG.Tweening
 		public static Tweener DOValue (this Slider s, float end, float duration, bool snapping = false) { return To (s, duration, Lerp (() => s.value, v => s.value = v, end)); }
 		public static Tweener DOFade (this AudioSource s, float end, float duration) { return To (s, duration, Lerp (() => s.volume, v => s.volume = v, end)); }
 	}
+}
+
+namespace DG.Tweening
+{
+	public enum DOTweenAnimationType { Move, LocalMove, Scale, Fade }
+
+	/// <summary>A tween set up in the inspector, played forward to its end value and backward to where it began.</summary>
+	public class DOTweenAnimation : MonoBehaviour
+	{
+		public DOTweenAnimationType animationType;
+		public Vector3 endValueV3;
+		public float endValueFloat, duration = 1, delay;
+		public Ease easeType = Ease.OutQuad;
+		bool captured;
+		Vector3 startV3;
+		float startFloat;
+		Tween current;
+
+		void Capture ()
+		{
+			if (captured) return;
+			captured = true;
+			startV3 = animationType == DOTweenAnimationType.Scale ? transform.localScale : animationType == DOTweenAnimationType.Move ? transform.position : transform.localPosition;
+			CanvasGroup g = GetComponent<CanvasGroup> ();
+			startFloat = g != null ? g.alpha : GetComponent<Graphic> () != null ? GetComponent<Graphic> ().color.a : 1;
+		}
+
+		Tween To (Vector3 v, float f)
+		{
+			switch (animationType) {
+			case DOTweenAnimationType.Move: return transform.DOMove (v, duration);
+			case DOTweenAnimationType.LocalMove: return transform.DOLocalMove (v, duration);
+			case DOTweenAnimationType.Scale: return transform.DOScale (v, duration);
+			default: return GetComponent<CanvasGroup> () != null ? GetComponent<CanvasGroup> ().DOFade (f, duration) : GetComponent<Graphic> ().DOFade (f, duration);
+			}
+		}
+
+		void PlayTo (Vector3 v, float f)
+		{
+			Capture ();
+			current.Kill ();
+			current = To (v, f).SetEase (easeType).SetDelay (delay);
+		}
+
+		public void DOPlayForward () { PlayTo (endValueV3, endValueFloat); }
+		public void DOPlayBackwards () { Capture (); PlayTo (startV3, startFloat); }
+	}
+}
+
+namespace DG.Tweening.Plugins
+{
+	/// <summary>The namespace of DOTween's value plugins, which UIController imports.</summary>
+	public class PluginsManager { }
 }

@@ -140,6 +140,7 @@ namespace UnityEngine
 			float dt = mode == ForceMode.Force || mode == ForceMode.Acceleration ? Time.fixedDeltaTime : 1;
 			velocity += f * dt / (mode == ForceMode.Force || mode == ForceMode.Impulse ? mass : 1);
 		}
+		public void AddForce (float x, float y, float z) { AddForce (new Vector3 (x, y, z)); }
 		public void AddTorque (Vector3 t) { if (!isKinematic) angularVelocity += t * Time.fixedDeltaTime / mass; }
 		public void Sleep () { velocity = angularVelocity = Vector3.zero; }
 		public void WakeUp () { }
@@ -256,7 +257,10 @@ namespace UnityEngine
 		public Shader shader;
 		public Material (Shader shader) { this.shader = shader; }
 		public Material (Material source) { color = source.color; mainTexture = source.mainTexture; shader = source.shader; name = source.name; }
+		public Dictionary<string, object> properties = new Dictionary<string, object> ();
 		public void SetColor (string property, Color c) { color = c; }
+		public void SetTexture (string property, Texture t) { properties [property] = t; }
+		public void SetFloat (string property, float f) { properties [property] = f; }
 		public Color GetColor (string property) { return color; }
 	}
 
@@ -328,6 +332,7 @@ namespace UnityEngine
 		public void SetInteger (string n, int v) { parameters [n] = v; }
 		public void SetInteger (int h, int v) { parameters [Key (h)] = v; }
 		public int GetInteger (string n) { return parameters.TryGetValue (n, out object v) && v is int i ? i : 0; }
+		public void SetLayerWeight (int layer, float weight) { parameters ["layer " + layer] = weight; }
 		public void SetTrigger (string n) { parameters [n] = true; }
 		public void SetTrigger (int h) { parameters [Key (h)] = true; }
 		public void ResetTrigger (string n) { parameters [n] = false; }
@@ -392,5 +397,70 @@ namespace UnityEngine
 				}
 			return keys [keys.Length - 1].value;
 		}
+	}
+}
+
+namespace UnityEngine
+{
+	public class Mesh : Object { }
+	public class MeshFilter : Component
+	{
+		public Mesh mesh, sharedMesh;
+	}
+
+	public struct Rect
+	{
+		public float x, y, width, height;
+		public Rect (float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+		public bool Contains (Vector2 p) { return p.x >= x && p.x < x + width && p.y >= y && p.y < y + height; }
+	}
+
+	/// <summary>The legacy screen-space image: its pixel rectangle decides what a touch hits.</summary>
+	public class GUITexture : Behaviour
+	{
+		public Texture texture;
+		public Color color = Color.white;
+		public Rect pixelInset;
+		public bool HitTest (Vector3 screenPosition) { return enabled && gameObject.activeInHierarchy && pixelInset.Contains (screenPosition); }
+	}
+}
+
+namespace UnityEngine
+{
+	public class TextMesh : Component
+	{
+		public string text = "";
+		public Color color = Color.white;
+	}
+
+	public class TextAsset : Object
+	{
+		public string text = "";
+		public TextAsset (string text) { this.text = text; }
+	}
+
+	public class AudioListener : Behaviour
+	{
+		public static float volume = 1;
+		public static bool pause;
+	}
+
+	/// <summary>A web request: this machine is offline, so each one ends at once with an error.</summary>
+	public class WWW : CustomYieldInstruction
+	{
+		public readonly string url;
+		public WWW (string url) { this.url = url; }
+		public string error { get { return "no network"; } }
+		public bool isDone { get { return true; } }
+		public string text { get { return ""; } }
+	}
+
+	/// <summary>The immediate-mode GUI: nothing is drawn, so no button is ever pressed.</summary>
+	public static class GUILayout
+	{
+		public static void Label (string text) { }
+		public static bool Button (string text) { return false; }
+		public static void BeginHorizontal () { }
+		public static void EndHorizontal () { }
 	}
 }

@@ -1,0 +1,7 @@
+/// <summary>
+/// Checks a character's actions once a frame.
+/// </summary>
+public interface IActionController
+{
+	void CheckAction ();
+}
