@@ -1,29 +1,70 @@
-// The start program's commands: each typed line becomes frames and input for the engine stand-in.
+// The start program's commands: each typed line becomes frames, camera tracking and input for the
+// engine stand-in, and `screen` prints what a player would see.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 public class GameHost
 {
+	static Dictionary<FieldInfo, object> launchStatics;
 	readonly TextWriter output;
+	string cardInView;
+	TargetTrackingHandler tracked;
+	GameObject held;
 
 	public GameHost (TextWriter output)
 	{
 		this.output = output;
 	}
 
-	/// <summary>Resets the engine, registers the scenes and loads SplashScreen (build index 0).</summary>
+	/// <summary>A fresh launch: the game's static fields as at start, the engine reset, the scenes registered and SplashScreen (build index 0) loaded.</summary>
 	public void Start ()
 	{
+		RestoreLaunchStatics ();
 		Engine.Reset ();
 		Debug.Output = output;
 		Scenes.Register ();
 		SceneManager.LoadNow ("SplashScreen");
+	}
+
+	static void RestoreLaunchStatics ()
+	{
+		if (launchStatics == null) {
+			launchStatics = new Dictionary<FieldInfo, object> ();
+			foreach (Type t in typeof (DetectorManager).Assembly.GetTypes ()) {
+				if (t.ContainsGenericParameters)
+					continue;
+				RuntimeHelpers.RunClassConstructor (t.TypeHandle);
+				foreach (FieldInfo f in t.GetFields (BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (!f.IsLiteral && !f.IsInitOnly)
+						launchStatics [f] = f.GetValue (null);
+			}
+		}
+		foreach (var kv in launchStatics)
+			kv.Key.SetValue (null, kv.Value);
+	}
+
+	/// <summary>Runs frames for that many game seconds; the AR camera reports a card in view to each new scene's target.</summary>
+	public void Wait (float seconds)
+	{
+		int frames = Math.Max (1, (int)Math.Round (seconds / Engine.FrameStep));
+		for (int i = 0; i < frames; i++) {
+			Engine.Frame ();
+			if (cardInView != null && tracked == null) {
+				GameObject target = GameObject.FindGameObjectWithTag (cardInView);
+				tracked = target == null ? null : target.GetComponent<TargetTrackingHandler> ();
+				if (tracked != null)
+					tracked.OnTrackingFound ();
+			}
+		}
 	}
 
 	/// <summary>Runs one typed command; false on quit.</summary>
@@ -32,18 +73,43 @@ public class GameHost
 		string[] words = line.Trim ().Split ((char[])null, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0)
 			return true;
+		string arg = words.Length > 1 ? string.Join (" ", words.Skip (1)) : null;
 		switch (words [0]) {
 		case "quit":
 			return false;
 		case "wait":
 			float seconds;
-			if (words.Length < 2 || !float.TryParse (words [1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+			if (arg == null || !float.TryParse (arg, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
 				output.WriteLine ("wait needs a number of seconds");
 			else
-				Engine.Run (seconds);
+				Wait (seconds);
 			break;
 		case "screen":
 			PrintScreen ();
+			break;
+		case "scan":
+			Scan (arg);
+			break;
+		case "lose":
+			Lose ();
+			break;
+		case "click":
+			Click (arg);
+			break;
+		case "hold":
+			Hold (arg);
+			break;
+		case "release":
+			Release ();
+			break;
+		case "key":
+			KeyCode key;
+			if (arg == null || !Enum.TryParse (arg, out key))
+				output.WriteLine ("no such key: " + arg);
+			else {
+				Input.PressKey (key);
+				Wait (Engine.FrameStep);
+			}
 			break;
 		default:
 			output.WriteLine ("unknown command: " + words [0]);
@@ -52,20 +118,152 @@ public class GameHost
 		return true;
 	}
 
-	void PrintScreen ()
+	void Scan (string tag)
 	{
-		output.WriteLine ("scene " + SceneManager.GetActiveScene ().name);
-		foreach (Canvas canvas in UnityEngine.Object.FindObjectsOfType<Canvas> ())
-			PrintTree (canvas.transform, 1);
+		if (!Scenes.CardTags.Contains (tag)) {
+			output.WriteLine ("no such card: " + tag + " (cards: " + string.Join (", ", Scenes.CardTags) + ")");
+			return;
+		}
+		if (cardInView != null)
+			Lose ();
+		cardInView = tag;
+		tracked = null;
+		Wait (Engine.FrameStep);
 	}
 
+	void Lose ()
+	{
+		if (cardInView == null) {
+			output.WriteLine ("no card in view");
+			return;
+		}
+		cardInView = null;
+		if (tracked != null)
+			tracked.OnTrackingLost ();
+		tracked = null;
+		Wait (Engine.FrameStep);
+	}
+
+	/// <summary>The first active object of that name or path; says why when there is none.</summary>
+	GameObject Find (string name)
+	{
+		if (name == null) {
+			output.WriteLine ("which object?");
+			return null;
+		}
+		GameObject found = GameObject.Find (name);
+		if (found == null) {
+			found = UnityEngine.Object.FindObjectsOfType<Transform> ().Select (t => t.gameObject)
+				.FirstOrDefault (g => Path (g.transform).EndsWith ("/" + name) || Path (g.transform) == name);
+		}
+		if (found == null)
+			output.WriteLine ((AnyNamed (name) ? "inactive: " : "no such object: ") + name);
+		return found;
+	}
+
+	static bool AnyNamed (string name)
+	{
+		string last = name.Split ('/').Last ();
+		return Resources.FindObjectsOfTypeAll<Transform> ().Any (t => t.name == last);
+	}
+
+	static string Path (Transform t)
+	{
+		return t.parent == null ? t.name : Path (t.parent) + "/" + t.name;
+	}
+
+	/// <summary>An active full-screen blocker drawn over the UI takes every press.</summary>
+	bool Blocked (GameObject target)
+	{
+		GameObject blocker = GameObject.Find ("UI/BlockPanel");
+		if (blocker == null || target.transform.IsChildOf (blocker.transform))
+			return false;
+		output.WriteLine ("blocked by BlockPanel: " + target.name);
+		return true;
+	}
+
+	GameObject Press (string name)
+	{
+		GameObject go = Find (name);
+		if (go == null || Blocked (go))
+			return null;
+		Button button = go.GetComponent<Button> ();
+		if (button != null && !button.interactable) {
+			output.WriteLine ("not interactable: " + name);
+			return null;
+		}
+		EventSystem.pressed = go;
+		Input.SetPointer (Input.mousePosition, true);
+		foreach (IPointerDownHandler h in go.GetComponents<IPointerDownHandler> ())
+			h.OnPointerDown (new PointerEventData { pointerPress = go });
+		return go;
+	}
+
+	void Unpress (GameObject go, bool click)
+	{
+		Input.SetPointer (Input.mousePosition, false);
+		foreach (IPointerUpHandler h in go.GetComponents<IPointerUpHandler> ())
+			h.OnPointerUp (new PointerEventData { pointerPress = go });
+		Button button = go.GetComponent<Button> ();
+		if (click && button != null && button.interactable && go.activeInHierarchy)
+			button.onClick.Invoke ();
+		EventSystem.pressed = null;
+	}
+
+	void Click (string name)
+	{
+		GameObject go = Press (name);
+		if (go == null)
+			return;
+		Wait (Engine.FrameStep);
+		Unpress (go, true);
+		Wait (Engine.FrameStep);
+	}
+
+	void Hold (string name)
+	{
+		if (held != null)
+			Release ();
+		held = Press (name);
+		if (held != null)
+			Wait (Engine.FrameStep);
+	}
+
+	void Release ()
+	{
+		if (held == null) {
+			output.WriteLine ("nothing held");
+			return;
+		}
+		Unpress (held, true);
+		held = null;
+		Wait (Engine.FrameStep);
+	}
+
+	void PrintScreen ()
+	{
+		output.WriteLine ("scene " + SceneManager.GetActiveScene ().name + (Time.timeScale == 0 ? " (time stopped)" : ""));
+		if (cardInView != null)
+			output.WriteLine ("card " + cardInView);
+		foreach (AudioSource music in UnityEngine.Object.FindObjectsOfType<AudioSource> ().Where (a => a.loop && a.isPlaying && a.clip != null))
+			output.WriteLine ("music " + music.clip.name + (music.mute ? " (muted)" : ""));
+		foreach (Canvas canvas in UnityEngine.Object.FindObjectsOfType<Canvas> ())
+			PrintTree (canvas.transform, 0);
+	}
+
+	/// <summary>Active objects at a visible scale, with what their UI components show.</summary>
 	void PrintTree (Transform t, int depth)
 	{
-		if (!t.gameObject.activeInHierarchy)
+		if (!t.gameObject.activeInHierarchy || t.localScale.x < 0.01f)
 			return;
 		output.WriteLine (new string (' ', depth * 2) + t.name + Describe (t.gameObject));
 		foreach (Transform child in t)
 			PrintTree (child, depth + 1);
+	}
+
+	static string Number (float f)
+	{
+		return f.ToString ("0.##", CultureInfo.InvariantCulture);
 	}
 
 	static string Describe (GameObject go)
@@ -73,21 +271,25 @@ public class GameHost
 		var parts = new List<string> ();
 		Text text = go.GetComponent<Text> ();
 		if (text != null)
-			parts.Add ("\"" + text.text + "\"");
+			parts.Add ("\"" + text.text + "\"" + (text.font != null ? " " + text.font.name : ""));
 		Image image = go.GetComponent<Image> ();
-		if (image != null) {
-			parts.Add ("image" + (image.sprite != null ? " " + image.sprite.name : ""));
-			if (image.type == Image.Type.Filled)
-				parts.Add ("fill " + image.fillAmount.ToString ("0.##", CultureInfo.InvariantCulture));
-			if (image.color.a < 1)
-				parts.Add ("alpha " + image.color.a.ToString ("0.##", CultureInfo.InvariantCulture));
-		}
+		if (image != null && image.sprite != null)
+			parts.Add ("image " + image.sprite.name);
+		if (image != null && image.type == Image.Type.Filled)
+			parts.Add ("fill " + Number (image.fillAmount));
+		if (image != null && image.color.a < 1)
+			parts.Add ("alpha " + Number (image.color.a));
+		Slider slider = go.GetComponent<Slider> ();
+		if (slider != null)
+			parts.Add ("value " + Number (slider.value));
 		Button button = go.GetComponent<Button> ();
 		if (button != null)
 			parts.Add (button.interactable ? "button" : "button, not interactable");
 		CanvasGroup group = go.GetComponent<CanvasGroup> ();
 		if (group != null)
-			parts.Add ("alpha " + group.alpha.ToString ("0.##", CultureInfo.InvariantCulture));
+			parts.Add ("alpha " + Number (group.alpha));
+		if (Math.Abs (go.transform.localScale.x - 1) > 0.01f)
+			parts.Add ("scale " + Number (go.transform.localScale.x));
 		return parts.Count == 0 ? "" : " [" + string.Join (", ", parts) + "]";
 	}
 }

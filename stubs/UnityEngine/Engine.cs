@@ -379,13 +379,6 @@ namespace UnityEngine
 			SceneManager.Advance ();
 			Input.EndFrame ();
 		}
-
-		/// <summary>Runs frames for the given game seconds of unscaled time.</summary>
-		public static void Run (float seconds)
-		{
-			int frames = (int)Math.Round (seconds / FrameStep);
-			for (int i = 0; i < frames; i++) Frame ();
-		}
 	}
 
 	public class YieldInstruction { }

@@ -111,6 +111,11 @@ namespace UnityEngine
 		public static void Register (string path, Object asset) { assets [path] = asset; }
 		public static Object Load (string path) { return assets.TryGetValue (path, out Object o) ? o : null; }
 		public static T Load<T> (string path) where T : Object { return Load (path) as T; }
+		/// <summary>Every object of the type, inactive ones and assets included.</summary>
+		public static T[] FindObjectsOfTypeAll<T> () where T : Object
+		{
+			return Engine.AllObjects ().SelectMany (g => g.components.Cast<Object> ().Prepend (g)).OfType<T> ().ToArray ();
+		}
 	}
 
 	public static class Screen

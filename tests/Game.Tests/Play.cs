@@ -15,6 +15,14 @@ public class Play
 		host.Start ();
 	}
 
+	/// <summary>Past the splash screen, in the AR scene with no card in view.</summary>
+	public static Play InDemoTarget ()
+	{
+		var play = new Play ();
+		play.Run ("wait 6");
+		return play;
+	}
+
 	/// <summary>Runs the commands and returns what they printed.</summary>
 	public string Run (params string[] commands)
 	{
