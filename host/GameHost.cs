@@ -102,6 +102,16 @@ public class GameHost
 		case "release":
 			Release ();
 			break;
+		case "tap":
+			Tap (words.Skip (1).ToArray ());
+			break;
+		case "swipe":
+			Swipe (arg);
+			break;
+		case "touch":
+		case "leave":
+			Contact (words [0] == "touch", words.Skip (1).ToArray ());
+			break;
 		case "key":
 			KeyCode key;
 			if (arg == null || !Enum.TryParse (arg, out key))
@@ -240,6 +250,59 @@ public class GameHost
 		Wait (Engine.FrameStep);
 	}
 
+	/// <summary>A finger down and up at a screen point (pixels from the bottom left).</summary>
+	void Tap (string[] xy)
+	{
+		float x, y;
+		if (xy.Length != 2 || !float.TryParse (xy [0], NumberStyles.Float, CultureInfo.InvariantCulture, out x) || !float.TryParse (xy [1], NumberStyles.Float, CultureInfo.InvariantCulture, out y)) {
+			output.WriteLine ("tap needs x and y");
+			return;
+		}
+		Input.SetPointer (new Vector3 (x, y, 0), true);
+		Wait (Engine.FrameStep);
+		Input.SetPointer (new Vector3 (x, y, 0), false);
+		Wait (Engine.FrameStep);
+	}
+
+	static readonly Dictionary<string, Vector2> Directions = new Dictionary<string, Vector2> {
+		{ "left", new Vector2 (-1, 0) }, { "right", new Vector2 (1, 0) }, { "up", new Vector2 (0, 1) }, { "down", new Vector2 (0, -1) }
+	};
+
+	/// <summary>A quick 300-pixel stroke across the middle of the screen.</summary>
+	void Swipe (string direction)
+	{
+		Vector2 d;
+		if (direction == null || !Directions.TryGetValue (direction, out d)) {
+			output.WriteLine ("swipe left, right, up or down");
+			return;
+		}
+		Vector3 from = new Vector3 (Screen.width / 2, Screen.height / 2, 0);
+		Input.SetPointer (from, true);
+		Wait (Engine.FrameStep);
+		Input.SetPointer (from + (Vector3)(d * 150), true);
+		Wait (Engine.FrameStep);
+		Input.SetPointer (from + (Vector3)(d * 300), false);
+		Wait (Engine.FrameStep);
+	}
+
+	/// <summary>Two objects' colliders begin or stop touching.</summary>
+	void Contact (bool begin, string[] names)
+	{
+		if (names.Length != 2) {
+			output.WriteLine ("name two objects");
+			return;
+		}
+		GameObject a = Find (names [0]), b = Find (names [1]);
+		if (a == null || b == null)
+			return;
+		Collider ca = a.GetComponent<Collider> (), cb = b.GetComponent<Collider> ();
+		if (ca == null || cb == null)
+			output.WriteLine ("no collider on " + (ca == null ? a.name : b.name));
+		else if (begin ? !Physics.BeginContact (ca, cb) : !Physics.EndContact (ca, cb))
+			output.WriteLine (begin ? "no contact: a collider is off or they touch already" : "they were not touching");
+		Wait (Engine.FrameStep);
+	}
+
 	void PrintScreen ()
 	{
 		output.WriteLine ("scene " + SceneManager.GetActiveScene ().name + (Time.timeScale == 0 ? " (time stopped)" : ""));
@@ -248,7 +311,33 @@ public class GameHost
 		foreach (AudioSource music in UnityEngine.Object.FindObjectsOfType<AudioSource> ().Where (a => a.loop && a.isPlaying && a.clip != null))
 			output.WriteLine ("music " + music.clip.name + (music.mute ? " (muted)" : ""));
 		foreach (Canvas canvas in UnityEngine.Object.FindObjectsOfType<Canvas> ())
-			PrintTree (canvas.transform, 0);
+			if (canvas.transform.parent == null)
+				PrintTree (canvas.transform, 0);
+		if (tracked != null)
+			PrintObjects (tracked.transform, 0);
+		if (Camera.main != null)
+			foreach (Transform child in Camera.main.transform)
+				PrintObjects (child, 0);
+	}
+
+	/// <summary>The active game objects under the card, three levels deep, with their canvases' UI.</summary>
+	void PrintObjects (Transform t, int depth)
+	{
+		if (!t.gameObject.activeInHierarchy || depth > 3)
+			return;
+		if (t.GetComponent<Canvas> () != null) {
+			PrintTree (t, depth);
+			return;
+		}
+		output.WriteLine (new string (' ', depth * 2) + t.name + Position (t));
+		foreach (Transform child in t)
+			PrintObjects (child, depth + 1);
+	}
+
+	static string Position (Transform t)
+	{
+		Vector3 p = t.position;
+		return " (" + Number (p.x) + ", " + Number (p.y) + ", " + Number (p.z) + ")";
 	}
 
 	/// <summary>Active objects at a visible scale, with what their UI components show.</summary>

@@ -114,6 +114,8 @@ public static partial class Scenes
 	static void BuildDemoTarget ()
 	{
 		Transform arCamera = Obj ("ARCamera", null).transform;
+		arCamera.position = new Vector3 (0, 6, -6);
+		arCamera.rotation = Quaternion.Euler (45, 0, 0);
 		Obj ("Camera", arCamera, typeof (Camera)).tag = "MainCamera";
 		var targets = new Dictionary<string, Transform> ();
 		foreach (string tag in CardTags) {
@@ -127,6 +129,7 @@ public static partial class Scenes
 		detector.localUIController = BuildUI (out detector.noTargetDetected);
 		BuildAudio ();
 		BuildFacebook ();
+		BuildMysticalIsland (detector, targets ["trgMysticalIsland"], detector.localUIController);
 
 		BrainFreezeGameControllerNewBehaviourScript brainFreeze = Add<BrainFreezeGameControllerNewBehaviourScript> ("BrainFreezeGameController", null);
 		brainFreeze.GameState = "inMainMenu";

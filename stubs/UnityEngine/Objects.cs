@@ -169,7 +169,7 @@ namespace UnityEngine
 		public static GameObject Find (string path)
 		{
 			string[] parts = path.TrimStart ('/').Split ('/');
-			foreach (GameObject go in Engine.Roots ()) {
+			foreach (GameObject go in path.StartsWith ("/") ? Engine.Roots () : Engine.AllObjects ()) {
 				if (go.name != parts [0]) continue;
 				Transform t = parts.Length == 1 ? go.transform : go.transform.Find (string.Join ("/", parts.Skip (1)));
 				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
