@@ -252,7 +252,6 @@ public static partial class Scenes
 
 		ui.imgOverLay = Img ("imgOverLay", canvas);
 		ui.imgOverLay.color = new Color (1, 0, 0, 0);
-		ui.imgOverLay.gameObject.AddComponent<DestroyStuckUI> ().justDisableIt = true;
 		ui.imgOverLay.gameObject.SetActive (false);
 		ui.BlockPanel = Panel ("BlockPanel", canvas);
 		ui.BlockPanel.AddComponent<Image> ();

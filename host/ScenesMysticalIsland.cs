@@ -92,7 +92,7 @@ public static partial class Scenes
 		score.EatGemClip = Sound ("EatGem");
 		score.PowerDown = Sound ("PowerDown");
 		score.CollectStar = Sound ("CollectStar");
-		score.TotalCollectablesCount = 6;
+		score.TotalCollectablesCount = 3;
 		score.UIStarPrefab = Engine.MakeAsset (UI ("UIStar", null, typeof (Image), typeof (DestroyStuckUI))).transform;
 		StopFollowPlayer stopFollow = Obj ("StopFollowPlayer", t, typeof (StopFollowPlayer)).GetComponent<StopFollowPlayer> ();
 		stopFollow.GardScript = gardener;
@@ -197,13 +197,13 @@ public static partial class Scenes
 		spawner.FishPrefab = fish;
 		spawner.EnemyFishBeePrefab = Prefab ("BadFish", typeof (SphereCollider), typeof (Rigidbody), typeof (EnemyCollision));
 		spawner.EnemyFishBeePrefab.GetComponent<EnemyCollision> ().FallAudio = Sound ("Fall");
-		foreach (GameObject creature in new[] { butterfly, spider, spawner.FlowerPrefab, spawner.EnemyFlowerPrefab, honey, spawner.EnemyBeePrefab, fish, spawner.EnemyFishBeePrefab })
-			creature.GetComponent<Collider> ().isTrigger = true;
-
 		GameObject star = Prefab ("Star", typeof (SphereCollider), typeof (Rigidbody), typeof (Collect), typeof (RotateStar));
-		star.GetComponent<Collider> ().isTrigger = true;
 		star.GetComponent<Rigidbody> ().isKinematic = true;
 		spawner.StarPrefab = star;
+		foreach (GameObject item in new[] { butterfly, spider, spawner.FlowerPrefab, spawner.EnemyFlowerPrefab, honey, spawner.EnemyBeePrefab, fish, spawner.EnemyFishBeePrefab, star }) {
+			item.GetComponent<Collider> ().isTrigger = true;
+			item.tag = "ForCertainStage";
+		}
 	}
 
 	static void BuildChef (Transform island)
@@ -213,6 +213,7 @@ public static partial class Scenes
 		for (int i = 1; i <= 3; i++)
 			Obj ("Gem-" + i, gem).SetActive (false);
 		Transform text = Chain (chef.transform, "ChefTextCanvas/ChefText");
+		text.gameObject.AddComponent<DestroyStuckUI> ().justDisableIt = true;
 		text.parent.gameObject.AddComponent<Canvas> ();
 		Transform talk = Obj ("Talk", text).transform;
 		UI<Button> ("Btn_Skip", talk);

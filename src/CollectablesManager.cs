@@ -133,6 +133,7 @@ public class CollectablesManager : MonoBehaviour {
 
 	public void CancellAllInvokes(){
 		Debug.Log ("CancellAllInvokes");
+		StopAllCoroutines ();
 	}
 	#endregion
 

@@ -444,6 +444,7 @@ public class DetectorManager : MonoBehaviour
 	{
 		print ("Returning home from win");
 		isPause = false;
+		isGameInst = false;
 		activeCreator.RestartByReturnHome ();
 		activePlayer.RestartByReturnHome ();
 		activeGameManager.RestartByReturnHome ();

@@ -435,7 +435,7 @@ public class GameManager : MonoBehaviour, IGameManager
         {
             StartCoroutine(ShowTutorial());
 
-            PlayerPrefs.SetInt("IsFirstTime", 1);
+            PlayerPrefs.SetInt("IsFirstTime", 10);
         }
         else
         {

@@ -414,9 +414,9 @@ public class UIController : MonoBehaviour {
 			switch(panelType) {
 			case CustomTypes.UIPanelType.StartPanel:
 				transChileds = StartUI.GetComponentsInChildren<Transform>();
-				// A logo at zero scale means the panel never animated in, so it is hidden at once
-				// without waiting.
-				if(Mathf.Approximately(transChileds[1].localScale.x, 0)) { //No AnimateBy
+				// A logo at zero scale, or a panel already off, means the panel never animated in, so
+				// it is hidden at once without waiting.
+				if(!StartUI.activeInHierarchy || Mathf.Approximately(transChileds[1].localScale.x, 0)) { //No AnimateBy
 					isStartUIHidden = true;
 					StartUI.SetActive(false);
 				} else {
@@ -437,7 +437,7 @@ public class UIController : MonoBehaviour {
 				break;
 			case CustomTypes.UIPanelType.GamePanel:
 				transChileds = mainUI.GetComponentsInChildren<Transform>();
-				if(Mathf.Approximately(transChileds[1].localScale.x, 0)) { //No AnimateBy
+				if(!mainUI.activeInHierarchy || Mathf.Approximately(transChileds[1].localScale.x, 0)) { //No AnimateBy
 					mainUI.SetActive(false);
 				} else {
 					for(int i = 1; i < transChileds.Length; i++) {
@@ -1037,6 +1037,7 @@ public class UIController : MonoBehaviour {
 		isPauseActive = false;
 		DetectorManager.Instance.ReturnHomeByPause();
 		GeneralAudioManager.Instance.PlayUIButtonSound();
+		GeneralAudioManager.Instance.TriggerSounds(true);
 	} // btnHomePause_OnClick
 	private void btnSettingsPause_OnClick() {
 		ActivateUIPanelByType(CustomTypes.UIPanelType.SettingsPause);
@@ -1047,6 +1048,7 @@ public class UIController : MonoBehaviour {
 		GeneralAudioManager.Instance.PlayUIButtonSound();
 	} // BtnSettingsHome_OnCLick
 	private void btnRestartPause_OnClick() {
+		isPauseActive = false;
 		DetectorManager.Instance.RestartGameSequence();
 		GeneralAudioManager.Instance.PlayUIButtonSound();
 		GeneralAudioManager.Instance.TriggerSounds(true);

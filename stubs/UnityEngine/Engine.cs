@@ -403,13 +403,14 @@ namespace UnityEngine
 	public class WaitForEndOfFrame : YieldInstruction { }
 	public class WaitForFixedUpdate : YieldInstruction { }
 
+	/// <summary>As in Unity, one that dies by an exception never resumes a coroutine that waits on it.</summary>
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal enum Phase { Update, Fixed, EndOfFrame }
 		internal readonly MonoBehaviour owner;
 		internal readonly string method;
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator> ();
-		internal bool done;
+		internal bool done, failed;
 		object waitFor;
 		double until;
 		int yieldFrame;
@@ -430,7 +431,7 @@ namespace UnityEngine
 			case WaitForEndOfFrame _: return phase == Phase.EndOfFrame;
 			case WaitForSeconds _: return phase == Phase.Update && Engine.time >= until - 1e-4;
 			case WaitForSecondsRealtime _: return phase == Phase.Update && Engine.unscaledTime >= until - 1e-4;
-			case Coroutine c: return phase == Phase.Update && c.done;
+			case Coroutine c: return phase == Phase.Update && c.done && !c.failed;
 			case AsyncOperation a: return phase == Phase.Update && a.isDone;
 			case CustomYieldInstruction y: return phase == Phase.Update && !y.keepWaiting;
 			default: return phase == Phase.Update && Engine.frame > yieldFrame;
@@ -446,7 +447,7 @@ namespace UnityEngine
 					moved = top.MoveNext ();
 				} catch (Exception e) {
 					Debug.LogException (e);
-					done = true;
+					done = failed = true;
 					return;
 				}
 				if (done) return;

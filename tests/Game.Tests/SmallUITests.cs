@@ -4,7 +4,7 @@ using Xunit;
 public class SmallUITests
 {
 	[Fact]
-	public void BouncePopUpScalerCloseParentStuckUIAndFaderDoTheirWork ()
+	public void BouncePopUpScalerCloseParentAndFaderDoTheirWork ()
 	{
 		var play = new Play ();
 		Assert.Contains ("LevelsFader [image LevelsFader, alpha 0.", play.Run ("wait 6", "screen"));
@@ -20,12 +20,5 @@ public class SmallUITests
 		Assert.Equal (0f, GameObject.Find ("UI/NoInternetPopUp").transform.localScale.x, 1);
 		Assert.Contains ("NoInternetPopUp\n", play.Run ("wait 1", "screen").Replace ("\r", ""));
 		Assert.DoesNotContain ("NoInternetPopUp", play.Run ("key Escape", "screen"));
-
-		DetectorManager.Instance.ShowHitLayer ();
-		Transform overlay = DetectorManager.Instance.localUIController.imgOverLay.transform;
-		Assert.True (overlay.gameObject.activeSelf);
-		play.Run ("wait 0.5");
-		Assert.False (overlay.gameObject.activeSelf);
-		Assert.Equal (0f, overlay.localScale.x);
 	}
 }
