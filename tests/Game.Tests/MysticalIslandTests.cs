@@ -135,4 +135,33 @@ public class MysticalIslandTests
 		Assert.Contains ("StartScreen", back);
 		Assert.DoesNotContain ("PauseScreen", back);
 	}
+
+	[Fact]
+	public void PauseContinueHomeCardLossAndTheMuteButton ()
+	{
+		var play = Level1 ();
+		Animator character = GameObject.Find ("MysticalIslandPlayer/Character").GetComponent<Animator> ();
+		Assert.Contains ("PauseScreen", play.Run ("click BtnPause", "wait 1", "screen"));
+		Assert.True (GameMangerFinder.GMScript.IsGamePaused);
+		Assert.Equal (0f, character.speed);
+		string resumed = play.Run ("click btnContinuePause", "wait 1", "screen");
+		Assert.Contains ("MainScreen", resumed);
+		Assert.False (GameMangerFinder.GMScript.IsGamePaused);
+		Assert.Equal (1f, character.speed);
+
+		play.Run ("lose", "wait 1");
+		Assert.True (GameMangerFinder.GMScript.IsGamePaused);
+		Assert.DoesNotContain ("MysticalIslandEnvirorment", play.Run ("screen"));
+		Assert.Contains ("MysticalIslandEnvirorment", play.Run ("scan trgMysticalIsland", "wait 2", "screen"));
+		Assert.False (GameMangerFinder.GMScript.IsGamePaused);
+
+		Assert.Contains ("Mute [image Mute]", play.Run ("click MuteButton", "screen"));
+		Assert.True (SoundManager.Instance.isSoundMutedAnyWhere);
+		Assert.Contains ("UnMute [image UnMute]", play.Run ("click MuteButton", "screen"));
+		Assert.False (SoundManager.Instance.isSoundMutedAnyWhere);
+
+		string home = play.Run ("click BtnPause", "wait 1", "click btnHomePause", "wait 2", "screen");
+		Assert.Contains ("StartScreen", home);
+		Assert.Equal (GameManager.GameState.MainMenu, GameManager.CurrentGameState);
+	}
 }

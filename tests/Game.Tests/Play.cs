@@ -13,6 +13,7 @@ public class Play
 	{
 		host = new GameHost (output);
 		host.Start ();
+		UnityEngine.Random.InitState (1);
 	}
 
 	/// <summary>Past the splash screen, in the AR scene with no card in view.</summary>
