@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -110,7 +111,7 @@ public class GameHost
 			break;
 		case "touch":
 		case "leave":
-			Contact (words [0] == "touch", words.Skip (1).ToArray ());
+			Contact (words [0] == "touch", Regex.Matches (arg ?? "", "\"([^\"]*)\"|(\\S+)").Select (m => m.Groups [1].Success ? m.Groups [1].Value : m.Groups [2].Value).ToArray ());
 			break;
 		case "key":
 			KeyCode key;
@@ -285,7 +286,7 @@ public class GameHost
 		Wait (Engine.FrameStep);
 	}
 
-	/// <summary>Two objects' colliders begin or stop touching.</summary>
+	/// <summary>Two objects' colliders begin or stop touching; a name with spaces goes in double quotes.</summary>
 	void Contact (bool begin, string[] names)
 	{
 		if (names.Length != 2) {
@@ -320,10 +321,10 @@ public class GameHost
 				PrintObjects (child, 0);
 	}
 
-	/// <summary>The active game objects under the card, three levels deep, with their canvases' UI.</summary>
+	/// <summary>The active game objects under the card, four levels deep, with their canvases' UI.</summary>
 	void PrintObjects (Transform t, int depth)
 	{
-		if (!t.gameObject.activeInHierarchy || depth > 3)
+		if (!t.gameObject.activeInHierarchy || depth > 4)
 			return;
 		if (t.GetComponent<Canvas> () != null) {
 			PrintTree (t, depth);

@@ -130,11 +130,8 @@ public static partial class Scenes
 		BuildAudio ();
 		BuildFacebook ();
 		BuildMysticalIsland (detector, targets ["trgMysticalIsland"], detector.localUIController);
+		BuildBrainFreeze (detector, targets ["trgBrainFreez"], detector.localUIController);
 
-		BrainFreezeGameControllerNewBehaviourScript brainFreeze = Add<BrainFreezeGameControllerNewBehaviourScript> ("BrainFreezeGameController", null);
-		brainFreeze.GameState = "inMainMenu";
-		brainFreeze.gameObject.SetActive (false);
-		detector.brainFreezManager = brainFreeze;
 	}
 
 	static readonly string[] ThemeNames = { "", "MysticalIsland", "BrainFreeze", "LeagueOfLeagues", "CastleRaider" };

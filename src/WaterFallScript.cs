@@ -25,6 +25,7 @@ public class WaterFallScript : MonoBehaviour {
 		}
 
 		void OnEnable (){
+				GetComponent<SphereCollider> ().enabled = true;
 				GetComponent<AudioSource> ().clip = WaterOnFloor;
 				GetComponent<AudioSource>().Play ();
 		}
@@ -85,7 +86,8 @@ public class WaterFallScript : MonoBehaviour {
 	{
 		
 		if (Other.tag == "Player") {
-			// The stream cannot be entered again until something re-enables its collider.
+			// The stream cannot be entered again until it appears again and OnEnable re-enables its
+			// collider.
 			GetComponent<SphereCollider>().enabled =false;
 			PlayerIn = false;
 			GetComponent<AudioSource>().clip = WaterOnFloor;

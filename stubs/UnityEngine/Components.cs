@@ -270,9 +270,9 @@ namespace UnityEngine
 		public Material sharedMaterial;
 		Material instance;
 		Material[] shared = new Material[0];
-		/// <summary>As in Unity, the first read gives this renderer its own copy of the shared material.</summary>
+		/// <summary>As in Unity, the first read gives this renderer its own copy of the shared (or default) material.</summary>
 		public Material material {
-			get { if (instance == null && sharedMaterial != null) instance = new Material (sharedMaterial); return instance; }
+			get { if (instance == null) instance = sharedMaterial != null ? new Material (sharedMaterial) : new Material ((Shader)null) { name = "Default-Material" }; return instance; }
 			set { instance = value; sharedMaterial = value; }
 		}
 		public Material[] materials {

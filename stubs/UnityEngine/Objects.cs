@@ -244,7 +244,12 @@ namespace UnityEngine
 		internal readonly List<Transform> children = new List<Transform> ();
 		Transform parentT;
 		public Vector3 localPosition = Vector3.zero;
-		public Quaternion localRotation = Quaternion.identity;
+		Quaternion rotationLocal = Quaternion.identity;
+		/// <summary>Normalised on assignment, as Unity does; a zero quaternion reads as no rotation.</summary>
+		public Quaternion localRotation {
+			get { return rotationLocal; }
+			set { rotationLocal = value.normalized; }
+		}
 		public Vector3 localScale = Vector3.one;
 
 		internal void MoveInto (Transform t)

@@ -90,6 +90,30 @@ namespace UnityEngine.EventSystems
 
 	public class UIBehaviour : MonoBehaviour { }
 
+	public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick }
+
+	/// <summary>Calls set in the scene for pointer events on this object.</summary>
+	public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
+	{
+		[Serializable]
+		public class Entry
+		{
+			public EventTriggerType eventID;
+			public UnityEvent callback = new UnityEvent ();
+		}
+
+		public List<Entry> triggers = new List<Entry> ();
+
+		void Raise (EventTriggerType type)
+		{
+			foreach (Entry e in triggers.ToList ())
+				if (e.eventID == type) e.callback.Invoke ();
+		}
+
+		public void OnPointerDown (PointerEventData eventData) { Raise (EventTriggerType.PointerDown); }
+		public void OnPointerUp (PointerEventData eventData) { Raise (EventTriggerType.PointerUp); }
+	}
+
 	public class EventSystem : UIBehaviour
 	{
 		/// <summary>The UI object under the current press, set by the start program's input.</summary>
