@@ -286,6 +286,16 @@ public class GameHost
 		Wait (Engine.FrameStep);
 	}
 
+	/// <summary>Of the active objects of that name, the first whose collider is on.</summary>
+	GameObject Touchable (string name)
+	{
+		GameObject first = Find (name);
+		if (first == null || first.GetComponent<Collider> () == null || first.GetComponent<Collider> ().enabled)
+			return first;
+		return UnityEngine.Object.FindObjectsOfType<Collider> ().Where (c => c.enabled && c.gameObject.name == first.name && c.transform.parent == first.transform.parent)
+			.Select (c => c.gameObject).FirstOrDefault () ?? first;
+	}
+
 	/// <summary>Two objects' colliders begin or stop touching; a name with spaces goes in double quotes.</summary>
 	void Contact (bool begin, string[] names)
 	{
@@ -293,7 +303,7 @@ public class GameHost
 			output.WriteLine ("name two objects");
 			return;
 		}
-		GameObject a = Find (names [0]), b = Find (names [1]);
+		GameObject a = Touchable (names [0]), b = Touchable (names [1]);
 		if (a == null || b == null)
 			return;
 		Collider ca = a.GetComponent<Collider> (), cb = b.GetComponent<Collider> ();

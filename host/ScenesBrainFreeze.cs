@@ -194,8 +194,9 @@ public static partial class Scenes
 		f.PourWater = Sound ("PourWater");
 
 		for (int i = 0; i < 2; i++) {
-			GameObject thief = Obj (i == 0 ? "Heavy Male2" : "Heavy Male2 (1)", t, typeof (Animator), typeof (Rigidbody), typeof (AudioSource), typeof (CapsuleCollider), typeof (ThievesScript));
+			GameObject thief = Obj (i == 0 ? "Heavy Male2" : "Heavy Male2 (1)", t, typeof (Animator), typeof (Rigidbody), typeof (AudioSource), typeof (ThievesScript));
 			thief.tag = "Enemy";
+			Trigger<CapsuleCollider> (thief);
 			ThievesScript th = thief.GetComponent<ThievesScript> ();
 			thief.transform.localPosition = new Vector3 (i == 0 ? -10 : 10, -3.2f, 0);
 			th.startLocation = new Vector3 (i == 0 ? 7 : -13, -1.2f, 25);

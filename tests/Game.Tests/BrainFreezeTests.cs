@@ -80,4 +80,66 @@ public class BrainFreezeTests
 		play.Run (Touch (poison), "wait 0.5");
 		Assert.Equal (0f, Bucket ());
 	}
+
+	static string WaitFor (Play play, string text)
+	{
+		for (int i = 0; i < 100; i++) {
+			string screen = play.Run ("screen");
+			if (screen.Contains (text))
+				return screen;
+			play.Run ("wait 0.5");
+		}
+		return play.Run ("screen");
+	}
+
+	/// <summary>Fills the bucket, freezes the first thief and collects its five coins.</summary>
+	static string FreezeAThiefAndCollectItsCoins (Play play)
+	{
+		string stream = Stream (play, "Water");
+		play.Run (Touch (stream), "wait 7", "leave " + Player + " \"" + stream + "\"");
+		string thief = Regex.Match (WaitFor (play, "Heavy Male2"), @"Heavy Male2( \(1\))?").Value;
+		play.Run ("hold ShotButton", "wait 3", "release");
+		string frozen = play.Run ("screen");
+		Assert.Contains ("Ice(Clone)", frozen);
+		Assert.DoesNotContain (thief + " (", frozen);
+		Assert.Equal (5, Regex.Matches (frozen, @"Coin\(Clone\) \(").Count);
+		for (int i = 0; i < 5; i++)
+			play.Run ("touch " + Player + " Coin(Clone)");
+		return play.Run ("wait 1", "screen");
+	}
+
+	[Fact]
+	public void AThiefSpillsTheBucketTheFreezeGunTurnsOneToIceAndItsCoinsOpenTheStore ()
+	{
+		var play = Level1 ();
+		string rich = FreezeAThiefAndCollectItsCoins (play);
+		Assert.Contains ("txtCoins [\"x5\"", rich);
+		Assert.Contains ("StoreButton", rich);
+
+		string stream = Stream (play, "Water");
+		play.Run (Touch (stream), "wait 2", "leave " + Player + " \"" + stream + "\"");
+		string thief = Regex.Match (WaitFor (play, "Heavy Male2"), @"Heavy Male2( \(1\))?").Value;
+		Assert.True (Bucket () > 0);
+		play.Run ("touch " + Player + " \"" + thief + "\"", "wait 0.5");
+		Assert.Equal (0f, Bucket ());
+	}
+
+	[Fact]
+	public void TheStoreSellsADogAndUpgradesForCoinsSaysOopsWithTooFewAndABoneWakesADog ()
+	{
+		var play = Level1 ();
+		FreezeAThiefAndCollectItsCoins (play);
+		Assert.Contains ("StoreMenu", play.Run ("click StoreButton", "wait 1", "screen"));
+		string bought = play.Run ("click btnBuyDog", "wait 0.5", "screen");
+		Assert.Contains ("txtCoins [\"x2\"", bought);
+		Assert.Contains ("Dog(Clone)", bought);
+		Assert.Contains ("Text [\"Oops", play.Run ("click btnUpgradeGun", "wait 0.5", "screen"));
+		Assert.DoesNotContain ("Oops", play.Run ("click btnCloseMessage", "wait 1", "screen"));
+		Assert.DoesNotContain ("StoreMenu", play.Run ("click btnCloseStore", "wait 1", "screen"));
+		DogScript dog = GameObject.Find ("Dog(Clone)").GetComponent<DogScript> ();
+		string log = play.Run ("wait 40", "touch " + Player + " Bone", "wait 1", "screen");
+		Assert.True (dog.isDizzy);
+		log += play.Run ("click btnThrowBone(Clone)", "wait 2", "screen");
+		Assert.False (dog.isDizzy, log);
+	}
 }
