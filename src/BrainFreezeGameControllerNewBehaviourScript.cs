@@ -816,7 +816,7 @@ public class BrainFreezeGameControllerNewBehaviourScript : MonoBehaviour, IGameM
 
 
 
-			// wining keeps Win from being called on every tick until Start(LN) clears it. The
+			// wining keeps Win from being called on every tick until Start(LN) or RestartGame clears it. The
 			// fountain is reset right away so the bar does not read as full when the next level
 			// begins.
 			if(waterBar.fillAmount >= 0.95f && !wining)
@@ -1279,6 +1279,8 @@ public class BrainFreezeGameControllerNewBehaviourScript : MonoBehaviour, IGameM
 	{
 
 		ResetWaterFall();
+
+		wining = false;
 
 
 

@@ -214,11 +214,12 @@ namespace UnityEngine
 			return true;
 		}
 
+		/// <summary>Each physics step: a contact whose collider was switched off or whose object went inactive ends without a message, as in Unity.</summary>
 		static void Stay ()
 		{
-			contacts.RemoveAll (c => c.a.destroyed || c.b.destroyed);
+			contacts.RemoveAll (c => !c.a.Live || !c.b.Live);
 			foreach (var c in contacts.ToList ())
-				if (c.a.Live && c.b.Live) Send (c, "OnTriggerStay", "OnCollisionStay");
+				Send (c, "OnTriggerStay", "OnCollisionStay");
 		}
 	}
 

@@ -14,12 +14,12 @@ public class BrainFreezeTests
 		return play;
 	}
 
-	/// <summary>Waits for a waterfall of the kind asked for ("Water" clean, "PWater" poisoned) and returns its path.</summary>
+	/// <summary>Waits for a waterfall of the kind asked for ("Water" clean, "PWater" poisoned) that the player has not left yet, and returns its path.</summary>
 	static string Stream (Play play, string kind, string fall = @"WaterFall \(\d\)")
 	{
 		for (int i = 0; i < 400; i++) {
 			Match m = Regex.Match (play.Run ("screen"), "(" + fall + @") \([^\n]*\n\s+" + kind + " ");
-			if (m.Success)
+			if (m.Success && GameObject.Find (m.Groups [1].Value + "/" + kind).GetComponent<Collider> ().enabled)
 				return m.Groups [1].Value + "/" + kind;
 			play.Run ("wait 0.5");
 		}
@@ -141,5 +141,45 @@ public class BrainFreezeTests
 		Assert.True (dog.isDizzy);
 		log += play.Run ("click btnThrowBone(Clone)", "wait 2", "screen");
 		Assert.False (dog.isDizzy, log);
+	}
+
+	static BrainFreezeGameControllerNewBehaviourScript Controller ()
+	{
+		return DetectorManager.Instance.brainFreezManager;
+	}
+
+	/// <summary>Carries buckets of clean water to the fountain until the level changes or the game is won.</summary>
+	static string FillTheFountain (Play play)
+	{
+		int level = Controller ().LevelNum;
+		for (int i = 0; i < 12 && Controller ().LevelNum == level && Controller ().GameState == "inPlay"; i++) {
+			for (int j = 0; j < 10 && Bucket () < 0.095f; j++) {
+				string stream = Stream (play, "Water");
+				play.Run (Touch (stream));
+				for (int t = 0; t < 14 && Bucket () < 0.095f && GameObject.Find (stream) != null; t++)
+					play.Run ("wait 0.5");
+				play.Run ("leave " + Player + " \"" + stream + "\"");
+			}
+			play.Run ("touch " + Player + " pref_Fountain", "wait 0.5", "leave " + Player + " pref_Fountain");
+		}
+		return play.Run ("wait 3", "screen");
+	}
+
+	[Fact]
+	public void AFullFountainMovesToTheNextLevelAndAfterLevelThreeTheGameIsWonAndCanBeWonAgain ()
+	{
+		var play = Level1 ();
+		string level2 = FillTheFountain (play);
+		Assert.Contains ("music BrainFreeze/Loop2", level2);
+		Assert.Contains ("Walls (2) (", level2);
+		string level3 = FillTheFountain (play);
+		Assert.Contains ("music BrainFreeze/Loop3", level3);
+		Assert.Contains ("Walls (3) (", level3);
+		string win = FillTheFountain (play);
+		Assert.Contains ("WinScreen", win);
+		string score = Regex.Match (win, "txtScoreWin \\[\"([0-9]+)\"").Groups [1].Value;
+		Assert.Equal (int.Parse (score), PlayerPrefs.GetInt ("BrainFreezeHighScore"));
+		play.Run ("click btnHomeWin", "wait 2", "click btnPlay", "wait 3", "click btnTutorialClose", "wait 3");
+		Assert.Contains ("music BrainFreeze/Loop2", FillTheFountain (play));
 	}
 }
