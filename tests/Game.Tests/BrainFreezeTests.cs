@@ -182,4 +182,40 @@ public class BrainFreezeTests
 		play.Run ("click btnHomeWin", "wait 2", "click btnPlay", "wait 3", "click btnTutorialClose", "wait 3");
 		Assert.Contains ("music BrainFreeze/Loop2", FillTheFountain (play));
 	}
+
+	[Fact]
+	public void TheFloodEndsTheGameAndRestartBeginsTheLevelAgain ()
+	{
+		var play = Level1 ();
+		string over = play.Run ("wait 150", "screen");
+		Assert.Contains ("EndScreen", over);
+		Assert.Equal ("inLoseMenu", Controller ().GameState);
+		play.Run ("click btnRestartEndLevel", "wait 2");
+		Assert.Equal ("inPlay", Controller ().GameState);
+		Assert.Equal (-1.4f, Controller ().LevelWaterAmount, 1);
+		Assert.Contains ("MainScreen", play.Run ("screen"));
+	}
+
+	[Fact]
+	public void PauseFreezesTheWorldAndHomeAndCardLossWork ()
+	{
+		var play = Level1 ();
+		Assert.Contains ("PauseScreen", play.Run ("click BtnPause", "wait 1", "screen"));
+		Assert.True (Controller ().isPaused);
+		float flood = Controller ().LevelWaterAmount;
+		play.Run ("wait 20");
+		Assert.Equal (flood, Controller ().LevelWaterAmount);
+		Assert.Contains ("MainScreen", play.Run ("click btnContinuePause", "wait 1", "screen"));
+		Assert.False (Controller ().isPaused);
+
+		play.Run ("lose", "wait 1");
+		Assert.Equal ("inPauseMenu", Controller ().GameState);
+		Assert.DoesNotContain ("BrainFreezeLevel(Clone)", play.Run ("screen"));
+		Assert.Contains ("PauseScreen", play.Run ("scan trgBrainFreez", "wait 2", "screen"));
+
+		play.Run ("click btnRestartPause", "wait 3");
+		Assert.Equal ("inPlay", Controller ().GameState);
+		Assert.Contains ("StartScreen", play.Run ("click BtnPause", "wait 1", "click btnHomePause", "wait 2", "screen"));
+		Assert.Equal ("inMainMenu", Controller ().GameState);
+	}
 }
