@@ -326,12 +326,15 @@ public class GameHost
 				PrintTree (canvas.transform, 0);
 		if (tracked != null)
 			PrintObjects (tracked.transform, 0);
+		foreach (Animator character in UnityEngine.Object.FindObjectsOfType<Animator> ())
+			if (character.transform.parent == null)
+				PrintObjects (character.transform, 0);
 		if (Camera.main != null)
 			foreach (Transform child in Camera.main.transform)
 				PrintObjects (child, 0);
 	}
 
-	/// <summary>The active game objects under the card, four levels deep, with their canvases' UI.</summary>
+	/// <summary>The active game objects under the card (and characters standing free), four levels deep, with their canvases' UI.</summary>
 	void PrintObjects (Transform t, int depth)
 	{
 		if (!t.gameObject.activeInHierarchy || depth > 4)

@@ -131,6 +131,7 @@ public static partial class Scenes
 		BuildFacebook ();
 		BuildMysticalIsland (detector, targets ["trgMysticalIsland"], detector.localUIController);
 		BuildBrainFreeze (detector, targets ["trgBrainFreez"], detector.localUIController);
+		BuildCastleRaider (detector, targets ["trgCastelRaider"], detector.localUIController);
 
 	}
 

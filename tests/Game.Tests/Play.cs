@@ -29,7 +29,8 @@ public class Play
 	{
 		output.GetStringBuilder ().Clear ();
 		foreach (string c in commands)
-			host.Execute (c);
+			foreach (string line in c.Split ('\n'))
+				host.Execute (line);
 		return output.ToString ();
 	}
 }
