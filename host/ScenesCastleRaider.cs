@@ -29,11 +29,11 @@ public static partial class Scenes
 		creator.matLevel1 = new Material ((Shader)null) { name = "CastleLevel1" };
 		creator.matLevel2 = new Material ((Shader)null) { name = "CastleLevel2" };
 		creator.matLevel3 = new Material ((Shader)null) { name = "CastleLevel3" };
-		creator.lstCastleRaiderItems.Add (Block ("Straight", BlockType.Strait, 5));
-		creator.lstCastleRaiderItems.Add (Block ("Right", BlockType.Right, 3));
-		creator.lstCastleRaiderItems.Add (Block ("Left", BlockType.Left, 3));
-		creator.lstCastleRaiderItems.Add (Block ("Jump", BlockType.Jump, 5));
-		CastleRaiderEnviromentItem end = Block ("End", BlockType.Strait, 5);
+		creator.lstCastleRaiderItems.Add (Block ("Straight", BlockType.Strait, 5, creator.matLevel1));
+		creator.lstCastleRaiderItems.Add (Block ("Right", BlockType.Right, 3, creator.matLevel1));
+		creator.lstCastleRaiderItems.Add (Block ("Left", BlockType.Left, 3, creator.matLevel1));
+		creator.lstCastleRaiderItems.Add (Block ("Jump", BlockType.Jump, 5, creator.matLevel1));
+		CastleRaiderEnviromentItem end = Block ("End", BlockType.Strait, 5, creator.matLevel1);
 		GameObject treasure = Obj ("Treasure", end.transform, typeof (CREndLevelTrigger));
 		Trigger<BoxCollider> (treasure);
 		treasure.GetComponent<CREndLevelTrigger> ().clpTreasure = Sound ("Treasure");
@@ -78,13 +78,15 @@ public static partial class Scenes
 	}
 
 	/// <summary>A track block: its floor lies along local +x, where the generator's rotations point it.</summary>
-	static CastleRaiderEnviromentItem Block (string name, BlockType type, int length)
+	static CastleRaiderEnviromentItem Block (string name, BlockType type, int length, Material material)
 	{
 		CastleRaiderEnviromentItem item = Prefab (name, typeof (CastleRaiderEnviromentItem)).GetComponent<CastleRaiderEnviromentItem> ();
 		item.Itemname = name;
 		item.blockType = type;
 		item.length = length;
-		Obj ("Floor", item.transform, typeof (MeshRenderer)).transform.localPosition = new Vector3 (length / 2f, 0, 0);
+		MeshRenderer floor = Obj ("Floor", item.transform, typeof (MeshRenderer)).GetComponent<MeshRenderer> ();
+		floor.transform.localPosition = new Vector3 (length / 2f, 0, 0);
+		floor.sharedMaterial = material;
 		item.transNextPoint = Obj ("NextPoint", item.transform).transform;
 		item.transNextPoint.localPosition = new Vector3 (length, 0, 0);
 		item.transStarInsPos = Obj ("StarPoint", item.transform).transform;

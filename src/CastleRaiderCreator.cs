@@ -263,12 +263,12 @@ public class CastleRaiderCreator : MonoBehaviour, IBlockVisibilityTriggers, IEnv
 
 
 
-                // GetComponentInChildren with true finds an inactive enemy, but the call without
-                // it can then return null on the next line if that enemy is already hidden.
+                // GetComponentInChildren with true finds the enemy spawner even when it, or the
+                // pooled block that holds it, is hidden.
                 if (reuseObj.GetComponentInChildren<CREnemeyInstantiator>(true) != null)
                 {
                     Debug.Log("Hide Enemy at the End of Track");
-                    reuseObj.GetComponentInChildren<CREnemeyInstantiator>().gameObject.SetActive(false);
+                    reuseObj.GetComponentInChildren<CREnemeyInstantiator>(true).gameObject.SetActive(false);
                 }
 
 
@@ -1559,7 +1559,7 @@ public class CastleRaiderCreator : MonoBehaviour, IBlockVisibilityTriggers, IEnv
 
         for (int i = 0; i < lstTrackBlocks.Count; i++)
         {
-            Renderer[] lstRenders = lstTrackBlocks[i].gameObject.GetComponentsInChildren<Renderer>();
+            Renderer[] lstRenders = lstTrackBlocks[i].gameObject.GetComponentsInChildren<Renderer>(true);
 
             for (int j = 0; j < lstRenders.Length; j++)
             {

@@ -268,8 +268,8 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public Material sharedMaterial;
-		Material instance;
+		Material shared0, instance;
+		public Material sharedMaterial { get { return shared0; } set { shared0 = value; instance = null; } }
 		Material[] shared = new Material[0];
 		/// <summary>As in Unity, the first read gives this renderer its own copy of the shared (or default) material.</summary>
 		public Material material {

@@ -6,19 +6,27 @@ public class CastleRaiderTests
 {
 	const string Knight = "Knight(Clone)";
 
-	/// <summary>Past the tutorial, with level 1 scrolling.</summary>
-	static Play Level1 ()
+	/// <summary>Past the tutorial, with level 1 scrolling; the seed picks the track.</summary>
+	static Play Level1 (int seed = 1)
 	{
 		var play = Play.InDemoTarget ();
+		Random.InitState (seed);
 		play.Run ("scan trgCastelRaider", "wait 2", "click btnPlay", "wait 3", "click btnTutorialClose", "wait 2");
 		return play;
 	}
 
-	/// <summary>The track's blocks in the order they were built.</summary>
+	/// <summary>The track's blocks in the order the knight meets them (the creator's private track list).</summary>
 	static string[] Blocks ()
 	{
-		Transform platform = DetectorManager.Instance.castelRaiderCreator.transform;
-		return Enumerable.Range (0, platform.childCount).Select (i => platform.GetChild (i)).Where (t => t.GetComponent<CastleRaiderEnviromentItem> () != null).Select (t => t.name).ToArray ();
+		var track = (System.Collections.Generic.List<GameObject>)typeof (CastleRaiderCreator).GetField ("lstTrackBlocks", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue (DetectorManager.Instance.castelRaiderCreator);
+		return track.Select (b => b.name).ToArray ();
+	}
+
+	/// <summary>This level's end block; the end blocks of earlier levels, of the same name, stay in the pool.</summary>
+	static Transform EndBlock ()
+	{
+		var track = (System.Collections.Generic.List<GameObject>)typeof (CastleRaiderCreator).GetField ("lstTrackBlocks", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue (DetectorManager.Instance.castelRaiderCreator);
+		return track.Last ().transform;
 	}
 
 	/// <summary>The knight passes through a trigger of a block: it touches it and leaves it.</summary>
@@ -119,5 +127,74 @@ public class CastleRaiderTests
 		Run (play, blocks, 0, barrel);
 		string crash = play.Run (Touch (blocks [barrel], "ShowTrigger"), Touch (blocks [barrel], "Barrel(Clone)/BarrelTrigger"), "wait 1", "screen");
 		Assert.Contains ("EndScreen", crash);
+	}
+
+	/// <summary>Spawns the enemy of a straight block and returns the path of the enemy.</summary>
+	static string Enemy (Play play, string block)
+	{
+		play.Run (Touch (block, "EnemySpawner"));
+		return block + "/EnemySpawner/" + Platform ().Find (block + "/EnemySpawner").GetChild (0).name;
+	}
+
+	/// <summary>The knight's health as the health bar shows it, out of 4.</summary>
+	static float Health ()
+	{
+		return Mathf.RoundToInt (DetectorManager.Instance.localUIController.sldrHealth.value * 4);
+	}
+
+	[Fact]
+	public void CoinsScoreASwordKillsEnemiesForTenAndAPotionHeals ()
+	{
+		var play = Level1 (37);
+		string[] blocks = Blocks ();
+		Run (play, blocks, 0, 2);
+		Assert.Contains ("txtScoreCounter [\"1\"", play.Run (Touch (blocks [1], "Coins6(Clone)/Coin1"), "screen"));
+		Run (play, blocks, 2, 3);
+		Assert.Contains ("imgOverLay", play.Run (Touch (Enemy (play, blocks [2]), "EnemyWeapon"), "wait 0.05", "screen"));
+		Assert.Contains ("HealthSlider [value 0.75]", play.Run ("wait 1", "screen"));
+		Run (play, blocks, 3, 4);
+		Assert.Contains ("imgSwordCounter", play.Run (Touch (blocks [3], "SwordPickup(Clone)"), "screen"));
+		Run (play, blocks, 4, 5);
+		string enemy = Enemy (play, blocks [4]);
+		play.Run (Touch (enemy, "EnemyWeapon"), "wait 0.5");
+		Assert.Equal (3f, Health ());
+		Assert.Contains ("txtScoreCounter [\"11\"", play.Run ("touch " + Knight + " \"" + enemy + "\"", "wait 0.5", "screen"));
+		Assert.DoesNotContain ("imgSwordCounter", play.Run ("wait 3", "screen"));
+		Run (play, blocks, 5, 6);
+		play.Run (Touch (blocks [5], "Potion(Clone)"), "wait 0.5");
+		Assert.Equal (4f, Health ());
+	}
+
+	[Fact]
+	public void EnemyHitsTakeHealthAndAtZeroTheGameEnds ()
+	{
+		var play = Level1 (37);
+		string[] blocks = Blocks ();
+		foreach (int[] step in new[] { new[] { 0, 3, 2 }, new[] { 3, 5, 4 }, new[] { 5, 5, 2 }, new[] { 5, 7, 4 } }) {
+			Run (play, blocks, step [0], step [1]);
+			play.Run (Touch (Enemy (play, blocks [step [2]]), "EnemyWeapon"), "wait 0.5");
+		}
+		Assert.Equal (0f, Health ());
+		Assert.Contains ("EndScreen", play.Run ("wait 1", "screen"));
+	}
+
+	[Fact]
+	public void EachEndBlockLeadsToTheNextLevelAndTheThirdWins ()
+	{
+		var play = Level1 (4);
+		string[] materials = { "CastleLevel1", "CastleLevel2", "CastleLevel3" };
+		for (int level = 0; level < 3; level++) {
+			string[] blocks = Blocks ();
+			Assert.Equal ("End(Clone)", blocks.Last ());
+			Assert.Equal (materials [level], Platform ().Find (blocks [1] + "/Floor").GetComponent<MeshRenderer> ().sharedMaterial.name);
+			Run (play, blocks, 0, blocks.Length - 1);
+			bool ok = Physics.BeginContact (GameObject.Find (Knight).GetComponent<Collider> (), EndBlock ().Find ("Treasure").GetComponent<Collider> ());
+			play.Run ("wait 8");
+			Assert.True (ok);
+		}
+		string win = play.Run ("screen");
+		Assert.Contains ("WinScreen", win);
+		string score = System.Text.RegularExpressions.Regex.Match (win, "txtScoreWin \\[\"([0-9]+)\"").Groups [1].Value;
+		Assert.Equal (int.Parse (score), PlayerPrefs.GetInt ("CastleRaiderHighScore"));
 	}
 }
