@@ -437,14 +437,14 @@ public class CastelRaiderGameManager : MonoBehaviour , IGameManager{
 	}
 
 	/// <summary>
-	/// The argument is ignored; each call toggles between Playing and Pause, and other states are
-	/// left alone.
+	/// Pauses or resumes as asked, also during the wait before a start, so the platform stays
+	/// held behind the pause panel.
 	/// </summary>
 	public void PauseGame(bool isPause){
-		if (gameStatus == CustomTypes.GameState.Playing) {
+		if (isPause) {
 			gameStatus = CustomTypes.GameState.Pause;
 			PauseGameEvent (true);
-		} else if (gameStatus == CustomTypes.GameState.Pause) {
+		} else {
 			gameStatus = CustomTypes.GameState.Playing;
 			PauseGameEvent (false);
 		}

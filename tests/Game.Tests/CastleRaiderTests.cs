@@ -196,5 +196,42 @@ public class CastleRaiderTests
 		Assert.Contains ("WinScreen", win);
 		string score = System.Text.RegularExpressions.Regex.Match (win, "txtScoreWin \\[\"([0-9]+)\"").Groups [1].Value;
 		Assert.Equal (int.Parse (score), PlayerPrefs.GetInt ("CastleRaiderHighScore"));
+		play.Run ("click btnReplayWin", "wait 2");
+		Assert.Equal ("End(Clone)", Blocks ().Last ());
+		Assert.True (Moved (play, 1) > 3);
+	}
+
+	static float Moved (Play play, float seconds)
+	{
+		float z = Platform ().position.z;
+		play.Run ("wait " + seconds);
+		return Mathf.Abs (Platform ().position.z - z);
+	}
+
+	[Fact]
+	public void PauseHoldsThePlatformEvenInAStartWaitAndCardLossRestartAndHomeWork ()
+	{
+		var play = Level1 ();
+		Assert.Contains ("PauseScreen", play.Run ("click BtnPause", "wait 1", "screen"));
+		Assert.Equal (0f, Moved (play, 1));
+		play.Run ("click btnContinuePause", "wait 1");
+		Assert.True (Moved (play, 1) > 3);
+
+		string[] blocks = Blocks ();
+		int barrel = BarrelBlock (blocks);
+		Run (play, blocks, 0, barrel);
+		play.Run (Touch (blocks [barrel], "ShowTrigger"), Touch (blocks [barrel], "Barrel(Clone)/BarrelTrigger"), "wait 2");
+		Assert.Contains ("PauseScreen", play.Run ("click btnRestartEndLevel", "wait 0.7", "click BtnPause", "wait 0.1", "screen"));
+		Assert.Equal (0f, Moved (play, 2));
+		play.Run ("click btnContinuePause", "wait 1");
+		Assert.True (Moved (play, 1) > 3);
+
+		play.Run ("lose", "wait 1");
+		Assert.Equal (0f, Moved (play, 1));
+		Assert.Contains ("PauseScreen", play.Run ("scan trgCastelRaider", "wait 2", "screen"));
+		play.Run ("click btnRestartPause", "wait 3");
+		Assert.True (Moved (play, 1) > 3);
+		Assert.Contains ("StartScreen", play.Run ("click BtnPause", "wait 1", "click btnHomePause", "wait 2", "screen"));
+		Assert.Empty (Blocks ());
 	}
 }
