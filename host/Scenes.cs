@@ -132,6 +132,7 @@ public static partial class Scenes
 		BuildMysticalIsland (detector, targets ["trgMysticalIsland"], detector.localUIController);
 		BuildBrainFreeze (detector, targets ["trgBrainFreez"], detector.localUIController);
 		BuildCastleRaider (detector, targets ["trgCastelRaider"], detector.localUIController);
+		BuildLeague (detector, targets ["trgLegueOfLeagues"], detector.localUIController);
 
 	}
 

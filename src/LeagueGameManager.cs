@@ -136,6 +136,7 @@ public class LeagueGameManager : UnityEngine.MonoBehaviour, IGameManager
         this.CurrentLevel = 0;
         this.ResetPlayers = true;
         this.isGameWin = false;
+        this.isLevelCompleted = false;
         this.isGameOver = false;
         this.isPlayerSelection = false;
         this.selectedPartners = new int[4];
@@ -151,6 +152,7 @@ public class LeagueGameManager : UnityEngine.MonoBehaviour, IGameManager
         this.CurrentLevel = 0;
         this.ResetPlayers = true;
         this.isGameWin = false;
+        this.isLevelCompleted = false;
         this.isGameOver = false;
         this.isPlayerSelection = false;
         this.selectedPartners = new int[4];

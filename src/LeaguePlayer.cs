@@ -29,8 +29,7 @@ public partial class LeaguePlayer : MonoBehaviour, IPlayerController
     }
     public void RestartByReturnHome()
     {
-        // A return home here rebuilds the stadium in place instead of tearing it down.
-        GameObject.Find("LeagueOfLeaguesEnvironment").GetComponent<LeagueEnviromentCreator>().RestartEnviroment();
+        Debug.Log("Restart By ReturnHome");
     }
     public void TriggerWin()
     {

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// An outfield soccer player: its role, speed and state on the pitch.
+/// An outfield soccer player: its role, speed and state on the pitch. It remembers where it stood
+/// at kick-off, and each state plays its animation clip.
 /// </summary>
 public class LolPlayer : MonoBehaviour
 {
@@ -16,8 +17,16 @@ public class LolPlayer : MonoBehaviour
 	public bool temporallyUnselectable;
 	public Player_State state;
 
+	void Awake ()
+	{
+		initialPosition = transform.position;
+	}
+
 	public void SetState (Player_State newState)
 	{
 		state = newState;
+		Animation anim = GetComponent<Animation> ();
+		if (anim != null)
+			anim.Play (newState == Player_State.MOVE_AUTOMATIC ? "run" : newState.ToString ().ToLower ());
 	}
 }
