@@ -14,6 +14,8 @@ public static partial class Scenes
 
 	public static void Register ()
 	{
+		foreach (string file in System.IO.Directory.GetFiles (System.IO.Path.Combine (AppContext.BaseDirectory, "Resources", "Teams")))
+			Resources.Register ("Teams/" + System.IO.Path.GetFileNameWithoutExtension (file), new TextAsset (System.IO.File.ReadAllText (file)));
 		SceneManager.Register ("SplashScreen", 0, BuildSplashScreen);
 		SceneManager.Register ("DemoTarget", 1, BuildDemoTarget);
 	}

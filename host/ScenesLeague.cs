@@ -30,6 +30,7 @@ public static partial class Scenes
 		manager.TrophyCup = Img ("TrophyCup", canvas).gameObject;
 		manager.TrophyCup.SetActive (false);
 		BuildTeammatePicker (manager, canvas);
+		BuildTeamSelect (ui.GoalsCounter.transform);
 		ui.BlockPanel.transform.SetAsLastSibling ();
 
 		LeagueEnviromentCreator creator = Add<LeagueEnviromentCreator> ("LeagueOfLeaguesEnvironment", target);
@@ -78,6 +79,31 @@ public static partial class Scenes
 		block.players = buttons;
 		manager.playerTeammateObj = picker;
 		manager.playerTeammateSelector = selector;
+	}
+
+	static readonly string[] Teams = { "France", "England", "Spain", "Brazil", "Argentina", "Italy", "EEUU", "Germany" };
+
+	/// <summary>The crests that pick the Local and the Visit team, each with a kit preview and Up/Down buttons.</summary>
+	static void BuildTeamSelect (Transform parent)
+	{
+		Transform select = UI ("TeamSelect", parent).transform;
+		var managers = new SelectTeamManager[2];
+		for (int i = 0; i < 2; i++) {
+			string side = i == 0 ? "Local" : "Visit";
+			SelectTeamManager team = UI ("Team" + side, select, typeof (Image), typeof (SelectTeamManager)).GetComponent<SelectTeamManager> ();
+			team.localOrVisiting_PlayerSetting = side;
+			team.ps = Obj ("Sparkle", team.transform, typeof (ParticleSystem)).GetComponent<ParticleSystem> ();
+			team.meshPlayer = Obj ("KitPreview", team.transform, typeof (SkinnedMeshRenderer)).GetComponent<SkinnedMeshRenderer> ();
+			team.meshPlayer.materials = new[] { new Material ((Shader)null) { name = "Shirt" }, new Material ((Shader)null) { name = "Shorts" } };
+			for (int s = 0; s < Teams.Length; s++)
+				team.shields [s] = Art (Teams [s]);
+			Image up, down;
+			Btn ("btnUp" + side, team.transform, out up, null, 1).onClick.AddPersistentListener (team, "Up");
+			Btn ("btnDown" + side, team.transform, out down, null, 1).onClick.AddPersistentListener (team, "Down");
+			managers [i] = team;
+		}
+		managers [0].otherManager = managers [1];
+		managers [1].otherManager = managers [0];
 	}
 
 	static GameObject Footballer (string name, Transform parent, string tag, Vector3 position, float yaw)

@@ -31,6 +31,10 @@ public class LeagueTests
 		string menu = play.Run ("scan trgLegueOfLeagues", "wait 2", "screen");
 		Assert.Contains ("StartScreen", menu);
 		Assert.Contains ("goal_5 [image goal_5]", menu);
+		Assert.Contains ("TeamLocal [image Italy]", menu);
+		Assert.Contains ("TeamLocal [image Brazil]", play.Run ("click btnDownLocal", "click btnDownLocal", "screen"));
+		Assert.Equal ("Brazil", PlayerPrefs.GetString ("Local"));
+		Assert.Equal (new Color (1, 223 / 255f, 0), GameObject.Find ("TeamLocal/KitPreview").GetComponent<SkinnedMeshRenderer> ().materials [0].color);
 		string tutorial = play.Run ("click btnPlay", "wait 3", "screen");
 		Assert.Contains ("LOL_Environment(Clone)", tutorial);
 		Assert.Contains ("imgTutorial", tutorial);
