@@ -179,6 +179,7 @@ public static partial class Scenes
 		Obj ("wingL", ani, typeof (MeshRenderer)).GetComponent<MeshRenderer> ().sharedMaterial = new Material ((Shader)null);
 		Obj ("wingR", ani, typeof (MeshRenderer)).GetComponent<MeshRenderer> ().sharedMaterial = new Material ((Shader)null);
 		butterfly.GetComponent<ButterFlyCought> ().ButterFlyCollect = Sound ("ButterflyCollect");
+		butterfly.AddComponent<FlyWingsAni> ().wings = ani;
 		spawner.ButterFlyesPrefab = butterfly;
 
 		GameObject spider = Prefab ("Spider", typeof (SphereCollider), typeof (Rigidbody), typeof (SpiderMovement), typeof (SpiderCollision));
