@@ -19,11 +19,6 @@ namespace UnityEngine
 			Vector3 a = min, b = max;
 			return p.x >= a.x && p.x <= b.x && p.y >= a.y && p.y <= b.y && p.z >= a.z && p.z <= b.z;
 		}
-		public bool Intersects (Bounds o)
-		{
-			Vector3 a = min, b = max, oa = o.min, ob = o.max;
-			return a.x <= ob.x && b.x >= oa.x && a.y <= ob.y && b.y >= oa.y && a.z <= ob.z && b.z >= oa.z;
-		}
 		public bool IntersectRay (Ray r, out float distance)
 		{
 			float tmin = 0, tmax = float.MaxValue;
@@ -65,7 +60,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
 		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
-		public Vector3 relativeVelocity;
 	}
 
 	public class Collider : Component
@@ -117,7 +111,6 @@ namespace UnityEngine
 
 	public class MeshCollider : Collider
 	{
-		public bool convex;
 	}
 
 	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
@@ -143,7 +136,6 @@ namespace UnityEngine
 		public void AddForce (float x, float y, float z) { AddForce (new Vector3 (x, y, z)); }
 		public void AddTorque (Vector3 t) { if (!isKinematic) angularVelocity += t * Time.fixedDeltaTime / mass; }
 		public void Sleep () { velocity = angularVelocity = Vector3.zero; }
-		public void WakeUp () { }
 	}
 
 	public static class Physics
@@ -262,7 +254,6 @@ namespace UnityEngine
 		public void SetColor (string property, Color c) { color = c; }
 		public void SetTexture (string property, Texture t) { properties [property] = t; }
 		public void SetFloat (string property, float f) { properties [property] = f; }
-		public Color GetColor (string property) { return color; }
 	}
 
 	public class Renderer : Component
@@ -280,7 +271,6 @@ namespace UnityEngine
 			get { if (shared.Length == 0 && material != null) shared = new[] { material }; return shared; }
 			set { shared = value; if (value.Length > 0) material = value [0]; }
 		}
-		public Material[] sharedMaterials { get { return materials; } set { materials = value; } }
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -295,31 +285,18 @@ namespace UnityEngine
 	{
 		bool playing;
 		public bool isPlaying { get { return playing; } }
-		public bool isPaused { get; private set; }
-		public void Play () { playing = true; isPaused = false; }
-		public void Stop () { playing = false; isPaused = false; }
-		public void Pause () { playing = false; isPaused = true; }
+		public void Play () { playing = true; }
+		public void Stop () { playing = false; }
+		public void Pause () { playing = false; }
 		public void Clear () { }
 	}
-
-	public struct AnimatorStateInfo
-	{
-		internal string state;
-		public float normalizedTime, length;
-		public bool IsName (string name) { return state == name; }
-	}
-
-	public class RuntimeAnimatorController : Object { }
 
 	public class Animator : Behaviour
 	{
 		public float speed = 1;
-		public RuntimeAnimatorController runtimeAnimatorController;
-		public bool applyRootMotion;
 		/// <summary>The parameters as set, and the state last played, for the start program's screen.</summary>
 		public Dictionary<string, object> parameters = new Dictionary<string, object> ();
 		public string currentState = "";
-		double stateStart;
 
 		public static int StringToHash (string name) { return name.GetHashCode (); }
 		string Key (int hash) { return parameters.Keys.FirstOrDefault (k => StringToHash (k) == hash) ?? hash.ToString (); }
@@ -332,19 +309,13 @@ namespace UnityEngine
 		public float GetFloat (string n) { return parameters.TryGetValue (n, out object v) && v is float f ? f : 0; }
 		public void SetInteger (string n, int v) { parameters [n] = v; }
 		public void SetInteger (int h, int v) { parameters [Key (h)] = v; }
-		public int GetInteger (string n) { return parameters.TryGetValue (n, out object v) && v is int i ? i : 0; }
 		public void SetLayerWeight (int layer, float weight) { parameters ["layer " + layer] = weight; }
 		public void SetTrigger (string n) { parameters [n] = true; }
 		public void SetTrigger (int h) { parameters [Key (h)] = true; }
-		public void ResetTrigger (string n) { parameters [n] = false; }
-		public void Play (string state) { currentState = state; stateStart = Engine.time; }
+		public void Play (string state) { currentState = state; }
 		public void Play (string state, int layer) { Play (state); }
 		public void Play (string state, int layer, float normalizedTime) { Play (state); }
 		public void CrossFade (string state, float t) { Play (state); }
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo (int layer)
-		{
-			return new AnimatorStateInfo { state = currentState, length = 1, normalizedTime = (float)(Engine.time - stateStart) };
-		}
 	}
 
 	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
@@ -403,11 +374,7 @@ namespace UnityEngine
 
 namespace UnityEngine
 {
-	public class Mesh : Object { }
-	public class MeshFilter : Component
-	{
-		public Mesh mesh, sharedMesh;
-	}
+	public class MeshFilter : Component { }
 
 	public struct Rect
 	{

@@ -27,7 +27,7 @@ namespace UnityEngine
 		/// <summary>Called once a frame after Update (the DOTween replacement), each physics step, and on Reset.</summary>
 		public static event Action AfterUpdate, FixedStep, OnReset;
 
-		class Invocation { public MonoBehaviour owner; public string method; public double at; public float repeat; }
+		class Invocation { public MonoBehaviour owner; public string method; public double at; }
 
 		public static void Reset ()
 		{
@@ -197,9 +197,9 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void Invoke (MonoBehaviour owner, string method, float t, float repeat)
+		internal static void Invoke (MonoBehaviour owner, string method, float t)
 		{
-			invokes.Add (new Invocation { owner = owner, method = method, at = time + t, repeat = repeat });
+			invokes.Add (new Invocation { owner = owner, method = method, at = time + t });
 		}
 		internal static void CancelInvoke (MonoBehaviour owner, string method) { invokes.RemoveAll (i => i.owner == (object)owner && (method == null || i.method == method)); }
 		internal static bool IsInvoking (MonoBehaviour owner, string method) { return invokes.Any (i => i.owner == (object)owner && (method == null || i.method == method)); }
@@ -209,7 +209,7 @@ namespace UnityEngine
 			foreach (Invocation i in invokes.OrderBy (i => i.at).ToList ()) {
 				if (!invokes.Contains (i) || i.at > time + 1e-6) continue;
 				if (i.owner.destroyed) { invokes.Remove (i); continue; }
-				if (i.repeat >= 0) i.at += Math.Max (i.repeat, FrameStep); else invokes.Remove (i);
+				invokes.Remove (i);
 				if (i.owner.gameObject.activeInHierarchy) Send (i.owner, i.method);
 			}
 		}
@@ -475,23 +475,17 @@ namespace UnityEngine
 		public static float deltaTime { get { return Engine.FrameStep * timeScale; } }
 		public static float unscaledDeltaTime { get { return Engine.FrameStep; } }
 		public static float unscaledTime { get { return (float)Engine.unscaledTime; } }
-		public static float realtimeSinceStartup { get { return (float)Engine.unscaledTime; } }
-		public static float timeSinceLevelLoad { get { return (float)Engine.time; } }
-		public static int frameCount { get { return Engine.frame; } }
 	}
 
 	public static class Debug
 	{
 		/// <summary>Where Debug.Log writes; the console unless a test sets it.</summary>
 		public static TextWriter Output = Console.Out;
-		public static bool isDebugBuild { get { return true; } }
 		public static void Log (object message) { Output.WriteLine (message); }
 		public static void Log (object message, Object context) { Log (message); }
-		public static void LogWarning (object message) { Output.WriteLine ("Warning: " + message); }
 		public static void LogError (object message) { Output.WriteLine ("Error: " + message); }
 		public static void LogError (object message, Object context) { LogError (message); }
 		public static void LogException (Exception e) { Output.WriteLine ("Exception: " + e); }
-		public static void DrawLine (Vector3 a, Vector3 b) { }
 		public static void DrawRay (Vector3 a, Vector3 d) { }
 		public static void DrawRay (Vector3 a, Vector3 d, Color c) { }
 	}
@@ -500,7 +494,6 @@ namespace UnityEngine
 	{
 		public float progress { get; internal set; }
 		public bool isDone { get; internal set; }
-		public bool allowSceneActivation = true;
 	}
 }
 
@@ -510,7 +503,6 @@ namespace UnityEngine.SceneManagement
 	{
 		public string name { get; internal set; }
 		public int buildIndex { get; internal set; }
-		public bool IsValid () { return name != null; }
 	}
 
 	public static class SceneManager
@@ -526,7 +518,6 @@ namespace UnityEngine.SceneManagement
 		public static void Register (string name, int buildIndex, Action build) { scenes [name] = (buildIndex, build); }
 
 		public static Scene GetActiveScene () { return active; }
-		public static int sceneCountInBuildSettings { get { return scenes.Count; } }
 
 		static string NameOf (int index) { return scenes.First (s => s.Value.index == index).Key; }
 

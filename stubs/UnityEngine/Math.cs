@@ -48,7 +48,6 @@ namespace UnityEngine
 		public float magnitude { get { return (float)Math.Sqrt (x * x + y * y + z * z); } }
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
-		public void Normalize () { this = normalized; }
 		public void Set (float nx, float ny, float nz) { x = nx; y = ny; z = nz; }
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z); }
@@ -75,7 +74,6 @@ namespace UnityEngine
 			float d = (float)Math.Sqrt (a.sqrMagnitude * b.sqrMagnitude);
 			return d < 1e-15f ? 0 : (float)Math.Acos (Mathf.Clamp (Dot (a, b) / d, -1, 1)) * Mathf.Rad2Deg;
 		}
-		public static Vector3 ClampMagnitude (Vector3 v, float max) { return v.sqrMagnitude > max * max ? v.normalized * max : v; }
 		public override bool Equals (object o) { return o is Vector3 v && v == this; }
 		public override int GetHashCode () { return x.GetHashCode () ^ y.GetHashCode () << 2 ^ z.GetHashCode () >> 2; }
 		public override string ToString () { return string.Format ("({0:F2}, {1:F2}, {2:F2})", x, y, z); }
@@ -209,12 +207,6 @@ namespace UnityEngine
 			return new Quaternion (a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t).normalized;
 		}
 
-		public static Quaternion RotateTowards (Quaternion from, Quaternion to, float maxDegrees)
-		{
-			float angle = Angle (from, to);
-			return angle == 0 ? to : Slerp (from, to, Math.Min (1f, maxDegrees / angle));
-		}
-
 		public override bool Equals (object o) { return o is Quaternion q && q == this; }
 		public override int GetHashCode () { return x.GetHashCode () ^ w.GetHashCode (); }
 		public override string ToString () { return string.Format ("({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
@@ -225,7 +217,6 @@ namespace UnityEngine
 		public const float PI = (float)Math.PI;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
-		public const float Infinity = float.PositiveInfinity;
 		public static float Abs (float f) { return Math.Abs (f); }
 		public static int Abs (int f) { return Math.Abs (f); }
 		public static float Sin (float f) { return (float)Math.Sin (f); }
@@ -247,8 +238,6 @@ namespace UnityEngine
 		public static float SmoothStep (float from, float to, float t) { t = Clamp01 (t); t = -2 * t * t * t + 3 * t * t; return to * t + from * (1 - t); }
 		public static bool Approximately (float a, float b) { return Math.Abs (b - a) < Math.Max (1e-6f * Math.Max (Math.Abs (a), Math.Abs (b)), 1e-5f); }
 		public static int RoundToInt (float f) { return (int)Math.Round (f); }
-		public static int FloorToInt (float f) { return (int)Math.Floor (f); }
-		public static int CeilToInt (float f) { return (int)Math.Ceiling (f); }
 		public static float MoveTowards (float current, float target, float maxDelta) { return Math.Abs (target - current) <= maxDelta ? target : current + Math.Sign (target - current) * maxDelta; }
 	}
 
@@ -262,7 +251,6 @@ namespace UnityEngine
 		public static Color clear { get { return new Color (0, 0, 0, 0); } }
 		public static Color red { get { return new Color (1, 0, 0, 1); } }
 		public static Color green { get { return new Color (0, 1, 0, 1); } }
-		public static Color yellow { get { return new Color (1, 0.92f, 0.016f, 1); } }
 		public static Color Lerp (Color a, Color b, float t) { t = Mathf.Clamp01 (t); return new Color (a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t); }
 		public static bool operator == (Color a, Color b) { return Math.Abs (a.r - b.r) + Math.Abs (a.g - b.g) + Math.Abs (a.b - b.b) + Math.Abs (a.a - b.a) < 1e-5f; }
 		public static bool operator != (Color a, Color b) { return !(a == b); }

@@ -16,7 +16,6 @@ namespace UnityEngine
 	[AttributeUsage (AttributeTargets.Field)] public class SpaceAttribute : Attribute { public SpaceAttribute () { } public SpaceAttribute (float h) { } }
 	[AttributeUsage (AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent (Type t) { } }
 
-	public enum HideFlags { None = 0 }
 	public enum Space { World, Self }
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
@@ -28,7 +27,6 @@ namespace UnityEngine
 		readonly int id = nextId++;
 
 		public virtual string name { get { return objName; } set { objName = value; } }
-		public HideFlags hideFlags { get; set; }
 		public int GetInstanceID () { return id; }
 		internal virtual Object CloneAsset () { return (Object)MemberwiseClone (); }
 		public override string ToString () { return name + " (" + GetType ().Name + ")"; }
@@ -42,7 +40,6 @@ namespace UnityEngine
 
 		public static void Destroy (Object obj) { Engine.Destroy (obj, 0); }
 		public static void Destroy (Object obj, float t) { Engine.Destroy (obj, t); }
-		public static void DestroyImmediate (Object obj) { Engine.DestroyNow (obj); }
 		public static void DontDestroyOnLoad (Object obj)
 		{
 			GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
@@ -99,7 +96,6 @@ namespace UnityEngine
 			}
 		}
 		internal bool ActiveChain { get { Transform p = transform.parent; return active && (p == null || p.gameObject.ActiveChain); } }
-		public SceneManagement.Scene sceneOf { get { return transform.root.gameObject.scene; } }
 		public bool CompareTag (string t) { return tag == t; }
 
 		internal void Attach (Component c)
@@ -214,7 +210,6 @@ namespace UnityEngine
 				Engine.EnabledChanged (this);
 			}
 		}
-		public bool isActiveAndEnabled { get { return isEnabled && owner.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -231,8 +226,7 @@ namespace UnityEngine
 		public void StopCoroutine (IEnumerator routine) { Engine.StopCoroutines (this, c => c.Runs (routine)); }
 		public void StopCoroutine (string method) { Engine.StopCoroutines (this, c => c.method == method); }
 		public void StopAllCoroutines () { Engine.StopCoroutines (this, c => true); }
-		public void Invoke (string method, float time) { Engine.Invoke (this, method, time, -1); }
-		public void InvokeRepeating (string method, float time, float repeatRate) { Engine.Invoke (this, method, time, repeatRate); }
+		public void Invoke (string method, float time) { Engine.Invoke (this, method, time); }
 		public void CancelInvoke () { Engine.CancelInvoke (this, null); }
 		public void CancelInvoke (string method) { Engine.CancelInvoke (this, method); }
 		public bool IsInvoking () { return Engine.IsInvoking (this, null); }
@@ -290,13 +284,10 @@ namespace UnityEngine
 		public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild (int i) { return children [i]; }
-		public int GetSiblingIndex () { return parentT == null ? 0 : parentT.children.IndexOf (this); }
 		public void SetSiblingIndex (int i) { if (parentT != null) { parentT.children.Remove (this); parentT.children.Insert (Math.Min (i, parentT.children.Count), this); } }
 		public void SetAsLastSibling () { SetSiblingIndex (int.MaxValue); }
-		public void SetAsFirstSibling () { SetSiblingIndex (0); }
 		public IEnumerator GetEnumerator () { return children.ToList ().GetEnumerator (); }
 		public bool IsChildOf (Transform p) { for (Transform t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
-		public void DetachChildren () { foreach (Transform c in children.ToList ()) c.SetParent (null); }
 
 		public Transform Find (string path)
 		{
@@ -319,7 +310,6 @@ namespace UnityEngine
 			set { localPosition = parentT == null ? value : parentT.InverseTransformPoint (value); }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler (value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler (value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation (value); } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
@@ -363,6 +353,6 @@ namespace UnityEngine
 
 	public class RectTransform : Transform
 	{
-		public Vector2 anchoredPosition, sizeDelta, anchorMin, anchorMax, pivot = new Vector2 (0.5f, 0.5f);
+		public Vector2 anchoredPosition, sizeDelta, anchorMin, anchorMax;
 	}
 }

@@ -43,7 +43,6 @@ namespace UnityEngine
 		public static Touch[] touches { get { return current.ToArray (); } }
 		public static Touch GetTouch (int i) { return current [i]; }
 		public static bool GetKeyDown (KeyCode k) { return keysDown.Contains (k); }
-		public static bool GetKey (KeyCode k) { return keysHeld.Contains (k); }
 
 		/// <summary>The start program: the pointer at a screen point, pressed or not, for the next frame.</summary>
 		public static void SetPointer (Vector3 position, bool pressed)
@@ -55,9 +54,6 @@ namespace UnityEngine
 			var phase = down [0] ? TouchPhase.Began : up [0] ? TouchPhase.Ended : TouchPhase.Stationary;
 			current = pressed || up [0] ? new[] { new Touch { position = position, phase = phase, tapCount = 1 } } : new Touch[0];
 		}
-
-		/// <summary>The start program: the touches of the next frame.</summary>
-		public static void SetTouches (params Touch[] touches) { current = touches; }
 
 		/// <summary>The start program: a key pressed in the next frame.</summary>
 		public static void PressKey (KeyCode k) { keysDown.Add (k); keysHeld.Add (k); }
@@ -84,9 +80,6 @@ namespace UnityEngine
 		public static void SetInt (string key, int v) { prefs [key] = v; }
 		public static void SetFloat (string key, float v) { prefs [key] = v; }
 		public static void SetString (string key, string v) { prefs [key] = v; }
-		public static void DeleteKey (string key) { prefs.Remove (key); }
-		public static void DeleteAll () { prefs.Clear (); }
-		public static void Save () { }
 	}
 
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
@@ -96,11 +89,9 @@ namespace UnityEngine
 	{
 		public static NetworkReachability internetReachability { get { return NetworkReachability.NotReachable; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-		public static bool isEditor { get { return false; } }
 		public static void OpenURL (string url) { Debug.Log ("OpenURL " + url); }
 		public static void LoadLevel (int index) { SceneManagement.SceneManager.LoadScene (index); }
 		public static void LoadLevel (string name) { SceneManagement.SceneManager.LoadScene (name); }
-		public static void Quit () { }
 	}
 
 	public static class Resources
@@ -135,7 +126,6 @@ namespace UnityEngine
 			if (!names.Contains (name)) names.Add (name);
 			return names.IndexOf (name);
 		}
-		public static string LayerToName (int layer) { return layer < names.Count ? names [layer] : ""; }
 		public static int GetMask (params string[] layers) { return layers.Aggregate (0, (m, n) => m | 1 << NameToLayer (n)); }
 	}
 }

@@ -133,7 +133,6 @@ namespace UnityEngine.UI
 	{
 		public Color color = Color.white;
 		public Material material;
-		public bool raycastTarget = true;
 		public RectTransform rectTransform { get { return transform as RectTransform; } }
 	}
 
@@ -142,11 +141,9 @@ namespace UnityEngine.UI
 	public class Image : MaskableGraphic
 	{
 		public enum Type { Simple, Sliced, Tiled, Filled }
-		public Sprite sprite, overrideSprite;
+		public Sprite sprite;
 		public float fillAmount = 1;
 		public Type type;
-		public bool preserveAspect;
-		public void SetNativeSize () { }
 	}
 
 	public class RawImage : MaskableGraphic
