@@ -163,10 +163,6 @@ public class GameHost
 			return null;
 		}
 		GameObject found = GameObject.Find (name);
-		if (found == null) {
-			found = UnityEngine.Object.FindObjectsOfType<Transform> ().Select (t => t.gameObject)
-				.FirstOrDefault (g => Path (g.transform).EndsWith ("/" + name) || Path (g.transform) == name);
-		}
 		if (found == null)
 			output.WriteLine ((AnyNamed (name) ? "inactive: " : "no such object: ") + name);
 		return found;
@@ -176,11 +172,6 @@ public class GameHost
 	{
 		string last = name.Split ('/').Last ();
 		return Resources.FindObjectsOfTypeAll<Transform> ().Any (t => t.name == last);
-	}
-
-	static string Path (Transform t)
-	{
-		return t.parent == null ? t.name : Path (t.parent) + "/" + t.name;
 	}
 
 	/// <summary>An active full-screen blocker drawn over the UI takes every press.</summary>

@@ -170,8 +170,6 @@ namespace UnityEngine
 				Transform t = parts.Length == 1 ? go.transform : go.transform.Find (string.Join ("/", parts.Skip (1)));
 				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
 			}
-			if (parts.Length == 1 && !path.StartsWith ("/"))
-				return Engine.AllObjects ().FirstOrDefault (g => g.name == path && g.activeInHierarchy);
 			return null;
 		}
 		public static GameObject FindWithTag (string tag) { return FindGameObjectsWithTag (tag).FirstOrDefault (); }
