@@ -816,9 +816,9 @@ public class BrainFreezeGameControllerNewBehaviourScript : MonoBehaviour, IGameM
 
 
 
-			// wining keeps Win from being called on every tick until Start(LN) or RestartGame clears it. The
-			// fountain is reset right away so the bar does not read as full when the next level
-			// begins.
+			// wining keeps Win from being called on every tick until Start(LN) or RestartGame
+			// clears it. The fountain is reset right away so the bar does not read as full when the
+			// next level begins.
 			if(waterBar.fillAmount >= 0.95f && !wining)
 
 			{
