@@ -16,17 +16,20 @@ public class CastleRaiderTests
 	}
 
 	/// <summary>The track's blocks in the order the knight meets them (the creator's private track list).</summary>
+	static System.Collections.Generic.List<GameObject> Track ()
+	{
+		return (System.Collections.Generic.List<GameObject>)typeof (CastleRaiderCreator).GetField ("lstTrackBlocks", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue (DetectorManager.Instance.castelRaiderCreator);
+	}
+
 	static string[] Blocks ()
 	{
-		var track = (System.Collections.Generic.List<GameObject>)typeof (CastleRaiderCreator).GetField ("lstTrackBlocks", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue (DetectorManager.Instance.castelRaiderCreator);
-		return track.Select (b => b.name).ToArray ();
+		return Track ().Select (b => b.name).ToArray ();
 	}
 
 	/// <summary>This level's end block; the end blocks of earlier levels, of the same name, stay in the pool.</summary>
 	static Transform EndBlock ()
 	{
-		var track = (System.Collections.Generic.List<GameObject>)typeof (CastleRaiderCreator).GetField ("lstTrackBlocks", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue (DetectorManager.Instance.castelRaiderCreator);
-		return track.Last ().transform;
+		return Track ().Last ().transform;
 	}
 
 	/// <summary>The knight passes through a trigger of a block: it touches it and leaves it.</summary>
