@@ -201,14 +201,18 @@ public class GameHost
 		return go;
 	}
 
+	/// <summary>The release, then the frame that sees it, with the pointer still over the object as Unity's raycast saw it.</summary>
 	void Unpress (GameObject go, bool click)
 	{
 		Input.SetPointer (Input.mousePosition, false);
+		if (!go.activeInHierarchy)
+			EventSystem.pressed = null;
 		foreach (IPointerUpHandler h in go.GetComponents<IPointerUpHandler> ())
 			h.OnPointerUp (new PointerEventData { pointerPress = go });
 		Button button = go.GetComponent<Button> ();
 		if (click && button != null && button.interactable && go.activeInHierarchy)
 			button.onClick.Invoke ();
+		Wait (Engine.FrameStep);
 		EventSystem.pressed = null;
 	}
 
@@ -219,7 +223,6 @@ public class GameHost
 			return;
 		Wait (Engine.FrameStep);
 		Unpress (go, true);
-		Wait (Engine.FrameStep);
 	}
 
 	void Hold (string name)
@@ -239,7 +242,6 @@ public class GameHost
 		}
 		Unpress (held, true);
 		held = null;
-		Wait (Engine.FrameStep);
 	}
 
 	/// <summary>A finger down and up at a screen point (pixels from the bottom left).</summary>

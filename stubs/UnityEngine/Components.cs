@@ -186,9 +186,10 @@ namespace UnityEngine
 			Notify (c.b, c.a, t ? trigger : null, collision);
 		}
 
-		/// <summary>The start program: two colliders begin to touch.</summary>
+		/// <summary>The start program: two colliders begin to touch, after the pending Start calls, as physics runs after them in Unity.</summary>
 		public static bool BeginContact (Collider a, Collider b)
 		{
+			Engine.RunStarts ();
 			if (!a.Live || !b.Live || contacts.Contains ((a, b)) || contacts.Contains ((b, a))) return false;
 			contacts.Add ((a, b));
 			Send ((a, b), "OnTriggerEnter", "OnCollisionEnter");

@@ -156,7 +156,7 @@ namespace UnityEngine
 				if (mb.live && !mb.destroyed) Send (mb, name, args);
 		}
 
-		static void RunStarts ()
+		internal static void RunStarts ()
 		{
 			foreach (MonoBehaviour mb in behaviours.ToList ())
 				if (mb.live && !mb.started && !mb.destroyed) {

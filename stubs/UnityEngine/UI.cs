@@ -116,13 +116,13 @@ namespace UnityEngine.EventSystems
 
 	public class EventSystem : UIBehaviour
 	{
-		/// <summary>The UI object under the current press, set by the start program's input.</summary>
+		/// <summary>The UI object under the current press, set by the start program's input; in the frame of its release the pointer is still over it, even when its click hid it.</summary>
 		public static GameObject pressed;
 		static EventSystem current_;
 		public static EventSystem current {
 			get { return current_ != null ? current_ : (current_ = FindObjectOfType<EventSystem> () ?? new GameObject ("EventSystem").AddComponent<EventSystem> ()); }
 		}
-		public bool IsPointerOverGameObject () { return pressed != null && pressed.activeInHierarchy; }
+		public bool IsPointerOverGameObject () { return pressed != null && (pressed.activeInHierarchy || Input.GetMouseButtonUp (0)); }
 		public bool IsPointerOverGameObject (int pointerId) { return IsPointerOverGameObject (); }
 	}
 }

@@ -57,6 +57,9 @@ public class BrainFreezeTests
 		Vector3 screen = Camera.main.WorldToScreenPoint (new Vector3 (-1, -1.3f, 20));
 		play.Run ("tap " + screen.x + " " + screen.y, "wait 2");
 		Assert.InRange (Vector3.Distance (GameObject.Find (Player).transform.position, new Vector3 (-1, -1.3f, 20)), 0, 0.5f);
+		Vector3 left = GameObject.Find (Player).transform.position;
+		Assert.DoesNotContain ("Does Not Click On UI", play.Run ("click ShotButton", "wait 2"));
+		Assert.Equal (left, GameObject.Find (Player).transform.position);
 	}
 
 	[Fact]

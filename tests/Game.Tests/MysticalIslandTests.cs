@@ -48,6 +48,10 @@ public class MysticalIslandTests
 		play.Run ("tap " + screen.x + " " + screen.y, "wait 3");
 		Assert.InRange (Player ().x, 0.95f, 1.05f);
 		Assert.InRange (Player ().z, -1.05f, -0.95f);
+		play.Run ("swipe right", "wait 2");
+		Vector3 left = Player ();
+		play.Run ("click MuteButton", "wait 2");
+		Assert.Equal (left, Player ());
 	}
 
 	[Fact]
