@@ -126,7 +126,7 @@ public static partial class Scenes
 		Transform character = Obj ("Character", p.transform, typeof (Animator)).transform;
 		Chain (character, Arm + "/RightHandThumb1/RightHandThumb2/NET");
 		Obj ("DizzyParticle", p.transform, typeof (ParticleSystem)).SetActive (false);
-		Trigger<SphereCollider> (Obj ("NetCollider", p.transform)).radius = 0.8f;
+		Trigger<SphereCollider> (Obj ("NetCollider", p.transform, typeof (Rigidbody))).radius = 0.8f;
 		p.GetComponent<PlayerMovement> ().RunAudio = Sound ("Run");
 		PlayerActions actions = p.GetComponent<PlayerActions> ();
 		actions.AudioClip_Hit = Sound ("Hit");

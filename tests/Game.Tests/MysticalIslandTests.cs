@@ -92,6 +92,10 @@ public class MysticalIslandTests
 		string again = play.Run ("click btnRestartEndLevel", "wait 2", "screen");
 		Assert.Contains ("MainScreen", again);
 		Assert.Contains ("Gardner (3, 0, 3)", again);
+		string netted = play.Run ("wait 12", "swipe right", "wait 0.4", "touch NetCollider Spider(Clone)", "wait 1", "screen");
+		Assert.Contains ("DizzyParticle", netted);
+		Assert.Equal (0, Count (netted, "Spider(Clone)"));
+		Assert.Equal (1, Count (play.Run ("wait 12", "screen"), "Spider(Clone)"));
 	}
 
 	[Fact]
