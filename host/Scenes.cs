@@ -146,7 +146,6 @@ public static partial class Scenes
 	{
 		Transform canvas = UI ("UI", null, typeof (Canvas)).transform;
 		UIController ui = canvas.gameObject.AddComponent<UIController> ();
-		Img ("LevelsFader", canvas).gameObject.AddComponent<LevelsFader> ();
 		noTarget = Img ("NoTargetDetected", canvas, 2).gameObject;
 
 		Transform start = Panel ("StartScreen", canvas).transform;

@@ -184,6 +184,7 @@ public class BrainFreezeEnviromentCreator : MonoBehaviour, IEnviromentCreator
         // Unlike a lost marker, returning home resets the game and mutes the controller's audio
         // source, and it does so whatever the current state.
         BFGameController.GetComponent<BrainFreezeGameControllerNewBehaviourScript>().RestartGame();
+        BFGameController.GetComponent<BrainFreezeGameControllerNewBehaviourScript>().UISetup(false);
         BFGameController.GetComponent<BrainFreezeGameControllerNewBehaviourScript>().PauseGame(true);
         BFGameController.GetComponent<BrainFreezeGameControllerNewBehaviourScript>().Player.SetActive(false);
         enviroment.SetActive(false);

@@ -218,7 +218,10 @@ public class BrainFreezeTests
 
 		play.Run ("click btnRestartPause", "wait 3");
 		Assert.Equal ("inPlay", Controller ().GameState);
-		Assert.Contains ("StartScreen", play.Run ("click BtnPause", "wait 1", "click btnHomePause", "wait 2", "screen"));
+		string home = play.Run ("click BtnPause", "wait 1", "click btnHomePause", "wait 2", "screen");
+		Assert.Contains ("StartScreen", home);
+		Assert.DoesNotContain ("BFUI", home);
 		Assert.Equal ("inMainMenu", Controller ().GameState);
+		Assert.Contains ("BFUI", play.Run ("click btnPlay", "wait 3", "screen"));
 	}
 }

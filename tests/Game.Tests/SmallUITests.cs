@@ -4,11 +4,9 @@ using Xunit;
 public class SmallUITests
 {
 	[Fact]
-	public void BouncePopUpScalerCloseParentAndFaderDoTheirWork ()
+	public void BouncePopUpScalerAndCloseParentDoTheirWork ()
 	{
-		var play = new Play ();
-		Assert.Contains ("LevelsFader [image LevelsFader, alpha 0.", play.Run ("wait 6", "screen"));
-		Assert.DoesNotContain ("LevelsFader", play.Run ("wait 9", "screen"));
+		var play = Play.InDemoTarget ();
 		play.Run ("scan trgMysticalIsland", "wait 2", "click btnSettingsHome", "wait 1");
 		Assert.Contains ("btnCredits [image MysticalIsland/BtnCredits, button, scale 1.2]", play.Run ("hold btnCredits", "wait 0.3", "screen"));
 		string credits = play.Run ("release", "wait 1", "screen");
