@@ -33,7 +33,7 @@ public static partial class Scenes
 		creator.lstCastleRaiderItems.Add (Block ("Right", BlockType.Right, 3, creator.matLevel1));
 		creator.lstCastleRaiderItems.Add (Block ("Left", BlockType.Left, 3, creator.matLevel1));
 		creator.lstCastleRaiderItems.Add (Block ("Jump", BlockType.Jump, 5, creator.matLevel1));
-		CastleRaiderEnviromentItem end = Block ("End", BlockType.Strait, 5, creator.matLevel1);
+		CastleRaiderEnviromentItem end = Block ("End", BlockType.Jump, 5, creator.matLevel1);
 		GameObject treasure = Obj ("Treasure", end.transform, typeof (CREndLevelTrigger));
 		Trigger<BoxCollider> (treasure);
 		treasure.GetComponent<CREndLevelTrigger> ().clpTreasure = Sound ("Treasure");
@@ -91,8 +91,10 @@ public static partial class Scenes
 		item.transNextPoint.localPosition = new Vector3 (length, 0, 0);
 		item.transStarInsPos = Obj ("StarPoint", item.transform).transform;
 		item.transStarInsPos.localPosition = new Vector3 (length / 2f, 0.5f, 0);
-		item.ShowTrigger = Visibility ("ShowTrigger", item.transform, VisibilityType.Show);
-		item.HideTrigger = Visibility ("HideTrigger", item.transform, VisibilityType.Hide);
+		if (name != "End") {
+			item.ShowTrigger = Visibility ("ShowTrigger", item.transform, VisibilityType.Show);
+			item.HideTrigger = Visibility ("HideTrigger", item.transform, VisibilityType.Hide);
+		}
 		if (type == BlockType.Left || type == BlockType.Right) {
 			Trigger<BoxCollider> (Obj ("SwipeActivator", item.transform, typeof (SwipeActivator)));
 			item.triggerTurn = Obj ("TurnTrigger", item.transform, typeof (TurnTrigger)).GetComponent<TurnTrigger> ();

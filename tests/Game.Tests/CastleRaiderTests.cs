@@ -26,12 +26,6 @@ public class CastleRaiderTests
 		return Track ().Select (b => b.name).ToArray ();
 	}
 
-	/// <summary>This level's end block; the end blocks of earlier levels, of the same name, stay in the pool.</summary>
-	static Transform EndBlock ()
-	{
-		return Track ().Last ().transform;
-	}
-
 	/// <summary>The knight passes through a trigger of a block: it touches it and leaves it.</summary>
 	static string Touch (string block, string trigger)
 	{
@@ -190,14 +184,17 @@ public class CastleRaiderTests
 			string[] blocks = Blocks ();
 			Assert.Equal ("End(Clone)", blocks.Last ());
 			Assert.Equal (materials [level], Platform ().Find (blocks [1] + "/Floor").GetComponent<MeshRenderer> ().sharedMaterial.name);
-			Run (play, blocks, 0, blocks.Length - 1);
-			bool ok = Physics.BeginContact (GameObject.Find (Knight).GetComponent<Collider> (), EndBlock ().Find ("Treasure").GetComponent<Collider> ());
-			play.Run ("wait 8");
-			Assert.True (ok);
+			int coins = level > 0 ? 0 : System.Array.FindIndex (blocks, b => Platform ().Find (b).GetComponentInChildren<CRCoinsParent> (true) != null);
+			Run (play, blocks, 0, coins + 1);
+			if (level == 0)
+				play.Run (Touch (blocks [coins] + "/" + Platform ().Find (blocks [coins]).GetComponentInChildren<CRCoinsParent> (true).name, "Coin1"));
+			Run (play, blocks, coins + 1, blocks.Length - 1);
+			play.Run (Touch ("End(Clone)", "Treasure"), "wait 8");
 		}
 		string win = play.Run ("screen");
 		Assert.Contains ("WinScreen", win);
 		string score = System.Text.RegularExpressions.Regex.Match (win, "txtScoreWin \\[\"([0-9]+)\"").Groups [1].Value;
+		Assert.NotEqual ("0", score);
 		Assert.Equal (int.Parse (score), PlayerPrefs.GetInt ("CastleRaiderHighScore"));
 		play.Run ("click btnReplayWin", "wait 2");
 		Assert.Equal ("End(Clone)", Blocks ().Last ());
