@@ -327,7 +327,7 @@ public class GameHost
 				PrintObjects (child, 0);
 	}
 
-	/// <summary>The active game objects under the card (and characters standing free), four levels deep, with their canvases' UI.</summary>
+	/// <summary>The active game objects under the card (and characters standing free), four levels deep, with their canvases' UI; the last level shows the kit of what lies below it.</summary>
 	void PrintObjects (Transform t, int depth)
 	{
 		if (!t.gameObject.activeInHierarchy || depth > 4)
@@ -336,9 +336,18 @@ public class GameHost
 			PrintTree (t, depth);
 			return;
 		}
-		output.WriteLine (new string (' ', depth * 2) + t.name + Position (t));
+		string kit = Kit (depth < 4 ? t.GetComponents<Renderer> () : t.GetComponentsInChildren<Renderer> ());
+		output.WriteLine (new string (' ', depth * 2) + t.name + Position (t) + (kit == null ? "" : " [" + kit + "]"));
 		foreach (Transform child in t)
 			PrintObjects (child, depth + 1);
+	}
+
+	/// <summary>The colours the game set on the renderers' materials (a kit), red, green and blue from 0 to 255; null when none.</summary>
+	static string Kit (Renderer[] renderers)
+	{
+		var colours = renderers.SelectMany (r => r.materials).Where (m => m.properties.ContainsKey ("_Color"))
+			.Select (m => Number (m.color.r * 255) + "," + Number (m.color.g * 255) + "," + Number (m.color.b * 255)).ToList ();
+		return colours.Count == 0 ? null : "kit " + string.Join (" ", colours);
 	}
 
 	static string Position (Transform t)
@@ -375,6 +384,9 @@ public class GameHost
 			parts.Add ("fill " + Number (image.fillAmount));
 		if (image != null && image.color.a < 1)
 			parts.Add ("alpha " + Number (image.color.a));
+		string kit = Kit (go.GetComponents<Renderer> ());
+		if (kit != null)
+			parts.Add (kit);
 		Slider slider = go.GetComponent<Slider> ();
 		if (slider != null)
 			parts.Add ("value " + Number (slider.value));

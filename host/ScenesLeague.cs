@@ -94,7 +94,7 @@ public static partial class Scenes
 			team.localOrVisiting_PlayerSetting = side;
 			team.ps = Obj ("Sparkle", team.transform, typeof (ParticleSystem)).GetComponent<ParticleSystem> ();
 			team.meshPlayer = Obj ("KitPreview", team.transform, typeof (SkinnedMeshRenderer)).GetComponent<SkinnedMeshRenderer> ();
-			team.meshPlayer.materials = new[] { new Material ((Shader)null) { name = "Shirt" }, new Material ((Shader)null) { name = "Shorts" } };
+			team.meshPlayer.materials = Kit ();
 			for (int s = 0; s < Teams.Length; s++)
 				team.shields [s] = Art (Teams [s]);
 			Image up, down;
@@ -113,8 +113,14 @@ public static partial class Scenes
 		player.GetComponent<Rigidbody> ().isKinematic = true;
 		player.transform.localPosition = position;
 		player.transform.localRotation = Quaternion.Euler (0, yaw, 0);
-		Obj ("Mesh", Obj ("Body", Obj ("Model", player.transform).transform).transform, typeof (SkinnedMeshRenderer));
+		Obj ("Mesh", Obj ("Body", Obj ("Model", player.transform).transform).transform, typeof (SkinnedMeshRenderer)).GetComponent<SkinnedMeshRenderer> ().materials = Kit ();
 		return player;
+	}
+
+	/// <summary>A footballer's two kit materials, coloured by the team's colours 0 and 1.</summary>
+	static Material[] Kit ()
+	{
+		return new[] { new Material ((Shader)null) { name = "Shirt" }, new Material ((Shader)null) { name = "Shorts" } };
 	}
 
 	static GameObject Keeper (string tag, Transform parent, float z, float yaw)

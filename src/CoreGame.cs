@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Xml;
 using UnityEngine.UI;
 
 /// <summary>
@@ -618,9 +619,24 @@ public class CoreGame : MonoBehaviour
 		}
 	}
 	public void SetTeamColorsToPlayer(GameObject _player, string _team, string number) {
+		TextAsset o = Resources.Load(@"Teams/" + _team) as TextAsset;
+		XmlDocument xmlDoc = new XmlDocument();
+		xmlDoc.Load(new System.IO.StringReader(o.text));
+		XmlNodeList colors = xmlDoc.ChildNodes[1].SelectSingleNode("colors").ChildNodes;
+		int t = 0;
+		foreach(Material m in _player.GetComponentInChildren<SkinnedMeshRenderer>().materials) {
+			Color color = new Color(float.Parse(colors[t].Attributes["red"].Value) / 255, float.Parse(colors[t].Attributes["green"].Value) / 255, float.Parse(colors[t].Attributes["blue"].Value) / 255);
+			m.SetColor("_Color", color);
+			m.SetColor("_UnlitColor", color);
+			t++;
+		}
 	}
 
 	private void LoadTeams(string _localTeam, string _visitTeam) {
+		foreach(GameObject player in players)
+			SetTeamColorsToPlayer(player, _localTeam, null);
+		foreach(GameObject oponent in oponents)
+			SetTeamColorsToPlayer(oponent, _visitTeam, null);
 	}
 
 	void ChangeMaterialMacOX(GameObject _go) {

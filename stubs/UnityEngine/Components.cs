@@ -252,7 +252,7 @@ namespace UnityEngine
 		public Material (Shader shader) { this.shader = shader; }
 		public Material (Material source) { color = source.color; mainTexture = source.mainTexture; shader = source.shader; name = source.name; }
 		public Dictionary<string, object> properties = new Dictionary<string, object> ();
-		public void SetColor (string property, Color c) { color = c; }
+		public void SetColor (string property, Color c) { color = c; properties [property] = c; }
 		public void SetTexture (string property, Texture t) { properties [property] = t; }
 		public void SetFloat (string property, float f) { properties [property] = f; }
 	}
@@ -263,14 +263,23 @@ namespace UnityEngine
 		Material shared0, instance;
 		public Material sharedMaterial { get { return shared0; } set { shared0 = value; instance = null; } }
 		Material[] shared = new Material[0];
+		bool own;
 		/// <summary>As in Unity, the first read gives this renderer its own copy of the shared (or default) material.</summary>
 		public Material material {
 			get { if (instance == null) instance = sharedMaterial != null ? new Material (sharedMaterial) : new Material ((Shader)null) { name = "Default-Material" }; return instance; }
 			set { instance = value; sharedMaterial = value; }
 		}
+		/// <summary>As in Unity, the first read gives this renderer its own copies, so clones of one prefab do not share them.</summary>
 		public Material[] materials {
-			get { if (shared.Length == 0 && material != null) shared = new[] { material }; return shared; }
-			set { shared = value; if (value.Length > 0) material = value [0]; }
+			get {
+				if (!own) {
+					shared = shared.Length == 0 ? new[] { material } : shared.Select (m => new Material (m)).ToArray ();
+					instance = shared [0];
+					own = true;
+				}
+				return shared;
+			}
+			set { shared = value; own = false; if (value.Length > 0) material = value [0]; }
 		}
 	}
 

@@ -17,11 +17,12 @@ public class LeagueTests
 		return DetectorManager.Instance.LeagueGameManager;
 	}
 
-	/// <summary>The user's player takes the ball, the shoot button kicks it, and it crosses the goal line; play then restarts.</summary>
+	/// <summary>The user's player takes the ball, the shoot button kicks it off the player's feet, and it crosses the goal line; play then restarts.</summary>
 	static string Score (Play play)
 	{
-		return play.Run ("touch Ball Player_Team1", "leave Ball Player_Team1", "tap 1120 140", "wait 0.2",
-			"touch Ball \"GoalOpponent/Goal_Trigger\"", "leave Ball \"GoalOpponent/Goal_Trigger\"", "wait 0.5", "screen", "wait 6");
+		play.Run ("touch Ball Player_Team1", "leave Ball Player_Team1", "tap 1120 140", "wait 0.2");
+		Assert.Null (Object.FindObjectOfType<Ball> ().owner);
+		return play.Run ("touch Ball \"GoalOpponent/Goal_Trigger\"", "leave Ball \"GoalOpponent/Goal_Trigger\"", "wait 0.5", "screen", "wait 6");
 	}
 
 	[Fact]
@@ -44,6 +45,36 @@ public class LeagueTests
 		Assert.Contains ("Oponent3 (3, 0, 4)", match);
 		Assert.Contains ("music LeagueOfLeagues/Loop1", match);
 		Assert.Matches ("txtGoalTimer \\[\"04:5[0-9]\"", match);
+	}
+
+	[Fact]
+	public void TheTeamsChosenOnTheStartPanelWearTheirKitsOnThePitch ()
+	{
+		var play = Play.InDemoTarget ();
+		play.Run ("scan trgLegueOfLeagues", "wait 2", "click btnDownLocal", "click btnDownLocal", "click btnDownVisit");
+		string match = play.Run ("click btnPlay", "wait 3", "click btnTutorialClose", "wait 3", "screen");
+		Assert.Matches ("Player_Team1 [^\n]*\n\\s+Model [^\n]*\\[kit 255,223,0 ", match);
+		Assert.Matches ("Oponent1 [^\n]*\n\\s+Model [^\n]*\\[kit 0,82,180 ", match);
+	}
+
+	static string Clock (Play play)
+	{
+		return Regex.Match (play.Run ("screen"), "txtGoalTimer \\[\"([0-9:]+)\"").Groups [1].Value;
+	}
+
+	[Fact]
+	public void PauseAndCardLossHoldTheClockTheCardBringsBackThePauseAndContinueRunsIt ()
+	{
+		var play = Match ();
+		Assert.Contains ("PauseScreen", play.Run ("click BtnPause", "wait 1", "screen"));
+		string clock = Clock (play);
+		play.Run ("wait 10");
+		Assert.Equal (clock, Clock (play));
+		play.Run ("lose", "wait 10");
+		Assert.Equal (clock, Clock (play));
+		Assert.Contains ("PauseScreen", play.Run ("scan trgLegueOfLeagues", "wait 2", "screen"));
+		play.Run ("click btnContinuePause", "wait 5");
+		Assert.NotEqual (clock, Clock (play));
 	}
 
 	[Fact]
