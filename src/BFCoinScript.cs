@@ -67,7 +67,7 @@ public class BFCoinScript : MonoBehaviour
     }
     void FixedUpdate()
     {
-        transform.rotation = new Quaternion(GetComponent<Transform>().rotation.x, GetComponent<Transform>().rotation.y + 0.5f, GetComponent<Transform>().rotation.z, GetComponent<Transform>().rotation.w);
+        transform.Rotate(0, 0.5f, 0);
     }
     void OnTriggerEnter(Collider other)
     {

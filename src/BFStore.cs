@@ -60,7 +60,7 @@ public class BFStore : MonoBehaviour {
                 Dogs[dogsCount].GetComponent<DogScript>().setDogPower(6 - dogsLevel);
                 dogsCount++;
                 Player.GetComponent<BrainFreezePlayerMovment>().DogsCount = dogsCount;
-                Dogs[dogsCount - 1].GetComponent<DogScript>().DogNo = dogsCount / 10;
+                Dogs[dogsCount - 1].GetComponent<DogScript>().DogNo = dogsCount / 10f;
                 GetComponent<BrainFreezeGameControllerNewBehaviourScript>().haveDog = true;
                 // DogPrice is shared with upgradeDogs, so buying and upgrading both raise it.
                 // Buying adds 3: 3, 6, 9 and so on.
@@ -202,10 +202,10 @@ public class BFStore : MonoBehaviour {
             // After level 1, the dogs carried over by the player set the count.
             dogsCount = Player.GetComponent<BrainFreezePlayerMovment>().LastDogsCount;
         
-            // Rebuilds the price from owned dogs and upgrades. For example, 2 dogs at dogsLevel 4
-            // gives 3 + (2 + 2) * 3 = 15.
-            DogPrice = 3 + ((dogsCount + (dogsLevel / 2)) * 3);
-            gunPrice = 3 + ((gunLevel) * 2);
+            // Rebuilds the price from owned dogs and upgrades, 3 a dog and 5 an upgrade. For
+            // example, 2 dogs at dogsLevel 4 gives 3 + 2 * 3 + 1 * 5 = 14.
+            DogPrice = 3 + (dogsCount * 3) + (((dogsLevel - 2) / 2) * 5);
+            gunPrice = 3 + ((gunLevel - 1) * 2);
         }
         else
         {

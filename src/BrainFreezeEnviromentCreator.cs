@@ -31,7 +31,7 @@ public class BrainFreezeEnviromentCreator : MonoBehaviour, IEnviromentCreator
             // instance. Offsets from the marker are -3 on x, +2 on y and +25 on z, so a marker at
             // (0,0,0) places the level at (-3,2,25).
             enviroment = (GameObject)Instantiate(enviromentPrefab, new Vector3(targetTrans.position.x - 3.0F, targetTrans.position.y + 2.0F, targetTrans.position.z + 25.0F),
-                new Quaternion(targetTrans.rotation.x, targetTrans.rotation.y + 180.0F, targetTrans.rotation.z, targetTrans.rotation.w));
+                targetTrans.rotation * Quaternion.Euler(0, 180.0F, 0));
             // Parenting to this object makes the level follow the tracked target and hide or show
             // with it.
             enviroment.transform.parent = this.gameObject.transform;

@@ -880,7 +880,7 @@ public class BrainFreezeGameControllerNewBehaviourScript : MonoBehaviour, IGameM
 
 
 		// This runs after the SFX-mute branch above and overrides it, so the source is unmuted
-		// whenever the state is anything other than "inMainMenu".
+		// whenever the state is anything other than "inMainMenu" and effects are not muted.
 		if(GameState == "inMainMenu")
 
 		{
@@ -893,7 +893,7 @@ public class BrainFreezeGameControllerNewBehaviourScript : MonoBehaviour, IGameM
 
 		{
 
-			GetComponent<AudioSource> ().mute = false;
+			GetComponent<AudioSource> ().mute = GeneralAudioManager.Instance.IsSFXMuted;
 
 		}
 
@@ -1807,11 +1807,11 @@ public class BrainFreezeGameControllerNewBehaviourScript : MonoBehaviour, IGameM
 
 		                              
 
-		GameObject CoinEffBuff = (GameObject)Instantiate(CoinEff, new Vector3(_x, 2f, _z), new Quaternion(0f, 0f, 0f, 0f));
+		GameObject CoinEffBuff = (GameObject)Instantiate(CoinEff, new Vector3(_x, 2f, _z), Quaternion.identity);
 
 		                                    
 
-		GameObject CoinBuff = (GameObject)Instantiate(Coin, new Vector3(_x, 2f, _z), new Quaternion(0f, 0f, 0f, 0f));
+		GameObject CoinBuff = (GameObject)Instantiate(Coin, new Vector3(_x, 2f, _z), Quaternion.identity);
 
 		CoinBuff.GetComponent<BFCoinScript>().Controller = gameObject;
 
@@ -1821,7 +1821,7 @@ public class BrainFreezeGameControllerNewBehaviourScript : MonoBehaviour, IGameM
 
 
 
-		GameObject CoinBuff2 = (GameObject)Instantiate(Coin, new Vector3(_x, 2f, _z), new Quaternion(0f, 0f, 0f, 0f));
+		GameObject CoinBuff2 = (GameObject)Instantiate(Coin, new Vector3(_x, 2f, _z), Quaternion.identity);
 
 		CoinBuff2.GetComponent<BFCoinScript>().Controller = gameObject;
 
@@ -1831,7 +1831,7 @@ public class BrainFreezeGameControllerNewBehaviourScript : MonoBehaviour, IGameM
 
 
 
-		GameObject CoinBuff3 = (GameObject)Instantiate(Coin, new Vector3(_x, 2f, _z), new Quaternion(0f, 0f, 0f, 0f));
+		GameObject CoinBuff3 = (GameObject)Instantiate(Coin, new Vector3(_x, 2f, _z), Quaternion.identity);
 
 		CoinBuff3.GetComponent<BFCoinScript>().Controller = gameObject;
 
@@ -1841,7 +1841,7 @@ public class BrainFreezeGameControllerNewBehaviourScript : MonoBehaviour, IGameM
 
 
 
-		GameObject CoinBuff4 = (GameObject)Instantiate(Coin, new Vector3(_x, 2f, _z), new Quaternion(0f, 0f, 0f, 0f));
+		GameObject CoinBuff4 = (GameObject)Instantiate(Coin, new Vector3(_x, 2f, _z), Quaternion.identity);
 
 		CoinBuff4.GetComponent<BFCoinScript>().Controller = gameObject;
 
@@ -1851,7 +1851,7 @@ public class BrainFreezeGameControllerNewBehaviourScript : MonoBehaviour, IGameM
 
 
 
-		GameObject CoinBuff5 = (GameObject)Instantiate(Coin, new Vector3(_x, 2f, _z), new Quaternion(0f, 0f, 0f, 0f));
+		GameObject CoinBuff5 = (GameObject)Instantiate(Coin, new Vector3(_x, 2f, _z), Quaternion.identity);
 
 		CoinBuff5.GetComponent<BFCoinScript>().Controller = gameObject;
 

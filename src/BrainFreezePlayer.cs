@@ -98,8 +98,8 @@ public class BrainFreezePlayer : MonoBehaviour
 		if(Bucket > 0f)
 
 		{
-			GameObject SplashClone = (GameObject)Instantiate(SplashPrefab, new Vector3( transform.position.x, transform.position.y + 1f, transform.position.z), new Quaternion(0, 0, 0, 0));
-			GameObject PoisondWaterClone = (GameObject)Instantiate(PoisondWater, new Vector3( transform.position.x, transform.position.y + 3f, transform.position.z), new Quaternion(0, 0, 0, 0));
+			GameObject SplashClone = (GameObject)Instantiate(SplashPrefab, new Vector3( transform.position.x, transform.position.y + 1f, transform.position.z), Quaternion.identity);
+			GameObject PoisondWaterClone = (GameObject)Instantiate(PoisondWater, new Vector3( transform.position.x, transform.position.y + 3f, transform.position.z), Quaternion.identity);
 
 
 

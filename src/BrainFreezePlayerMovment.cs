@@ -101,8 +101,13 @@ public class BrainFreezePlayerMovment : MonoBehaviour
         }
     }
 
+    bool clickUp;
     void Update()
     {
+        // The button-up flag lasts one rendered frame, which may have no physics step, so a floor
+        // click is kept here, with its UI test, until the next FixedUpdate reads it.
+        if (!isPaused && Input.GetMouseButtonUp(0) && !EventSystem.current.IsPointerOverGameObject(0) && !EventSystem.current.IsPointerOverGameObject())
+            clickUp = true;
     }
 
     void FixedUpdate()
@@ -116,8 +121,9 @@ public class BrainFreezePlayerMovment : MonoBehaviour
         {
             //check if player click or touch on the rolling surface
 
-            if (Input.GetMouseButtonUp(0))
+            if (clickUp)
             {
+                clickUp = false;
 
                 Debug.Log("Click");
                 Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
@@ -151,41 +157,27 @@ public class BrainFreezePlayerMovment : MonoBehaviour
             // it is blended at turnSmoothing times deltaTime per step; once turnSmoothing is 0
             // (paused) the rotation stays fixed.
             rb.MoveRotation(Quaternion.Lerp(transform.rotation, new Quaternion(0, newRotation.y, newRotation.z, newRotation.w), turnSmoothing * Time.deltaTime));
-            // Within 0.05 on x or z the player counts as arrived and takes no MovePosition step at
-            // all; between 0.05 and 0.1 it stops running but still takes the step, now at speed 0.
-            if (Mathf.Abs(mousePosition.x - transform.position.x) > .05)
+            // Within 0.05 on both x and z the player counts as arrived and takes no MovePosition
+            // step at all; within 0.1 it stops running but still takes the step, now at speed 0.
+            if (Mathf.Abs(mousePosition.x - transform.position.x) > .05 || Mathf.Abs(mousePosition.z - transform.position.z) > .05)
             {
-                if (Mathf.Abs(mousePosition.z - transform.position.z) > .05)
+                if (Mathf.Abs(mousePosition.x - transform.position.x) > .1 || Mathf.Abs(mousePosition.z - transform.position.z) > .1)
                 {
-                    if (Mathf.Abs(mousePosition.x - transform.position.x) > .1)
+                    // A wall or fountain hit (Hit) stops the run until the next floor click
+                    // clears it.
+                    if (!Hit)
                     {
-                        // A wall or fountain hit (Hit) stops the run until the next floor click
-                        // clears it.
-                        if (Mathf.Abs(mousePosition.z - transform.position.z) > .1 && !Hit)
+                        if (Carrying)
                         {
-                            if (Carrying)
-                            {
-                                anim.SetBool(hash.RunBool, false);
-                                anim.SetBool(hash.CarryRunBool, true);
-                                anim.SetBool(hash.TakeWaterBool, false);
-                            }
-                            else
-                            {
-                                anim.SetBool(hash.RunBool, true);
-                                anim.SetBool(hash.CarryRunBool, false);
-                                anim.SetBool(hash.TakeWaterBool, false);
-                            }
+                            anim.SetBool(hash.RunBool, false);
+                            anim.SetBool(hash.CarryRunBool, true);
+                            anim.SetBool(hash.TakeWaterBool, false);
                         }
                         else
                         {
-                            speed = 0;
-                            if (Carrying)
-                            {
-                                anim.SetBool(hash.TakeWaterBool, true);
-
-                            }
-                            anim.SetBool(hash.RunBool, false);
+                            anim.SetBool(hash.RunBool, true);
                             anim.SetBool(hash.CarryRunBool, false);
+                            anim.SetBool(hash.TakeWaterBool, false);
                         }
                     }
                     else
@@ -199,18 +191,24 @@ public class BrainFreezePlayerMovment : MonoBehaviour
                         anim.SetBool(hash.RunBool, false);
                         anim.SetBool(hash.CarryRunBool, false);
                     }
-
-
-                    // Example: speed 10 with a 0.02 s fixed step moves at most 0.2 units toward
-                    // the target.
-                    Vector3 Vector = Vector3.MoveTowards(transform.position, mousePosition, speed * Time.deltaTime);
-                    rb.MovePosition(Vector);
                 }
                 else
                 {
-                    StopCoroutine(waterSplash());
-                    inSplashIEn = false;
+                    speed = 0;
+                    if (Carrying)
+                    {
+                        anim.SetBool(hash.TakeWaterBool, true);
+
+                    }
+                    anim.SetBool(hash.RunBool, false);
+                    anim.SetBool(hash.CarryRunBool, false);
                 }
+
+
+                // Example: speed 10 with a 0.02 s fixed step moves at most 0.2 units toward
+                // the target.
+                Vector3 Vector = Vector3.MoveTowards(transform.position, mousePosition, speed * Time.deltaTime);
+                rb.MovePosition(Vector);
             }
             else
             {
@@ -218,9 +216,8 @@ public class BrainFreezePlayerMovment : MonoBehaviour
                 inSplashIEn = false;
             }
 
-            // This check is one-sided: it only fires when the player is more than 0.5 past the
-            // target in +x or +z.
-            if (transform.position.x - mousePosition.x > .5f || transform.position.z - mousePosition.z > .5f)
+            // Splashes come while the player is more than 0.5 from the target on x or z.
+            if (Mathf.Abs(transform.position.x - mousePosition.x) > .5f || Mathf.Abs(transform.position.z - mousePosition.z) > .5f)
             {
                 if (speed > 0)
                 {
@@ -258,9 +255,12 @@ public class BrainFreezePlayerMovment : MonoBehaviour
 
 
 
-		// Runs even while paused, so a held shot keeps draining the bucket and freezing the thief.
+		// A held shot drains the bucket and freezes the thief only while the game runs.
 		if(shoot)
-			Shoot(shoot);
+		{
+			if(!isPaused)
+				Shoot(shoot);
+		}
 		else
         {
 			GunPar.SetActive(false);
@@ -353,8 +353,8 @@ public class BrainFreezePlayerMovment : MonoBehaviour
 
 
     /// <summary>
-    /// Each call restarts StartAim, but its Gate flag lets only the first start wait the 1 s aim
-    /// delay; damage begins only once startShoot is true.
+    /// StartAim is started only while its Gate flag is clear, so only the first call waits the 1 s
+    /// aim delay, and RemoveShot can stop that one; damage begins only once startShoot is true.
     /// </summary>
     public void Shoot(bool Shoot)
     {
@@ -363,7 +363,8 @@ public class BrainFreezePlayerMovment : MonoBehaviour
             if (GetComponent<BrainFreezePlayer>().Bucket > 0)
             {
                 transform.LookAt(ActiveThief.transform.position);
-                StartCoroutine(StartAim());
+                if (!Gate)
+                    aim = StartCoroutine(StartAim());
                 if (startShoot)
                 {
                     speed = 0;
@@ -415,10 +416,10 @@ public class BrainFreezePlayerMovment : MonoBehaviour
         // ever picked; the array needs at least two entries.
         GetComponent<AudioSource>().clip = WaterSplahWalk[Random.Range(0, 2)];
         GetComponent<AudioSource>().Play();
-        GameObject aSplash = (GameObject)Instantiate(SplashPrefab, new Vector3(transform.position.x - .1f, transform.position.y, transform.position.z), new Quaternion(0, 0, 0, 0));
+        GameObject aSplash = (GameObject)Instantiate(SplashPrefab, new Vector3(transform.position.x - .1f, transform.position.y, transform.position.z), Quaternion.identity);
 
         yield return new WaitForSeconds(.2f);
-        GameObject bSplash = (GameObject)Instantiate(SplashPrefab, new Vector3(transform.position.x + .1f, transform.position.y, transform.position.z), new Quaternion(0, 0, 0, 0));
+        GameObject bSplash = (GameObject)Instantiate(SplashPrefab, new Vector3(transform.position.x + .1f, transform.position.y, transform.position.z), Quaternion.identity);
 
         yield return new WaitForSeconds(.2f);
         inSplashIEn = false;
@@ -426,6 +427,7 @@ public class BrainFreezePlayerMovment : MonoBehaviour
 
     bool Gate;
     bool startShoot;
+    Coroutine aim;
     /// <summary>
     /// The zero-second wait defers the reset by one frame so it lands after any StartAim step in
     /// the same frame.
@@ -555,7 +557,8 @@ public class BrainFreezePlayerMovment : MonoBehaviour
         anim.SetBool("Shoot", false);
         shoot = false;
         startShoot = false;
-        StopCoroutine(StartAim());
+        if (aim != null)
+            StopCoroutine(aim);
         GunPar.SetActive(false);
         StartCoroutine(StopAim());
     }
@@ -583,7 +586,7 @@ public class BrainFreezePlayerMovment : MonoBehaviour
     public void ResetVal()
     {
         transform.localPosition = new Vector3(.6f, .2f, 4);
-        transform.localRotation = new Quaternion(0, 0, 0, 0);
+        transform.localRotation = Quaternion.identity;
         GetComponent<BrainFreezePlayer>().Bucket = 0;
         turnSmoothing = 15;
         speedDampTime = 0.1f;
@@ -597,7 +600,7 @@ public class BrainFreezePlayerMovment : MonoBehaviour
         mousePosition = new Vector3(0,0,0);
         OldPosition = new Vector3(0, 0,0);
         target = new Vector2(0, 0);
-        newRotation = new Quaternion(0, 0, 0, 0);
+        newRotation = Quaternion.identity;
 
         if (LevelNum > 1)
         {

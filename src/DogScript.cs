@@ -87,7 +87,7 @@ public class DogScript : MonoBehaviour
                     {
                         if (Mathf.Abs(thivePos.z - transform.position.z) < 5)
                         {
-                            GameObject SplashPrefab = (GameObject)Instantiate(Fight, (transform.position + activeThieve.transform.position)/2, new Quaternion(0, 0, 0, 0));
+                            GameObject SplashPrefab = (GameObject)Instantiate(Fight, (transform.position + activeThieve.transform.position)/2, Quaternion.identity);
                             activeThieve.GetComponent<ThievesScript>().speed = DogDegree/2;
                                 
                             if (DogDegree <= 0)
@@ -172,13 +172,13 @@ public class DogScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Waits DogNo seconds, then claims the thief only if no other dog has set Coted, so each thief
-    /// is chased by at most one dog.
+    /// Waits DogNo seconds, then claims the thief only if no other dog has set Coted and this dog
+    /// has claimed no other meanwhile, so each thief is chased by at most one dog.
     /// </summary>
     IEnumerator FollowThieve(GameObject Thief)
     {
         yield return new WaitForSeconds(DogNo);
-        if (!Thief.GetComponent<ThievesScript>().Coted)
+        if (!Thief.GetComponent<ThievesScript>().Coted && !CatchOne)
         {
             Thief.GetComponent<ThievesScript>().Coted = true;
             activeThieve = Thief;
@@ -213,7 +213,7 @@ public class DogScript : MonoBehaviour
         {
             isPaused = false;
             speed = 16 - (DogDegree * 2);
-            GetComponent<CapsuleCollider>().enabled = true;
+            GetComponent<CapsuleCollider>().enabled = !isDizzy;
             // freezeRotation is set to true on resume just as on pause, so rotation stays locked
             // until EatBone clears it.
             GetComponent<Rigidbody>().freezeRotation = true;

@@ -97,7 +97,7 @@ public class RandomizeWaterFall : MonoBehaviour {
         else
         {
             isPaused = false;
-            speed = 0;
+            speed = .3f;
 
             Water.GetComponent<ParticleSystem>().Play();
             PWater.GetComponent<ParticleSystem>().Play();

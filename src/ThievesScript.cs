@@ -119,11 +119,11 @@ public class ThievesScript : MonoBehaviour {
 	public void Freeze ()
 	{
 		isFreezed = true;
-		GameObject Ice = (GameObject)Instantiate (this.Ice, transform.position, new Quaternion (0, 0, 0, 0));
+		GameObject Ice = (GameObject)Instantiate (this.Ice, transform.position, Quaternion.identity);
 		// The ice is parented beside the thief, not under it, so it outlives the deactivation
 		// ResetAll performs.
 		Ice.transform.parent = transform.parent.transform;
-		GameObject Effict = (GameObject)Instantiate (IceEffict, transform.position, new Quaternion (0, 0, 0, 0));
+		GameObject Effict = (GameObject)Instantiate (IceEffict, transform.position, Quaternion.identity);
 		Player.GetComponent<BrainFreezePlayerMovment> ().FreezesCount++;
 		ResetAll();
 	}
@@ -138,7 +138,7 @@ public class ThievesScript : MonoBehaviour {
             // FreezScale is not cleared by removeFreezing, so separate bursts add up until
             // ResetAll. For example, a strength of 0.005 freezes on the fifth hit.
             FreezScale += GunStringth;
-            GameObject Effict = (GameObject)Instantiate(IceEffict, new Vector3(transform.position.x, transform.position.y + 2, transform.position.z), new Quaternion(0, 0, 0, 0));
+            GameObject Effict = (GameObject)Instantiate(IceEffict, new Vector3(transform.position.x, transform.position.y + 2, transform.position.z), Quaternion.identity);
             if ((FreezScale) >= 0.025f)
             {
                 Freeze();

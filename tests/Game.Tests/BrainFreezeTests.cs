@@ -40,8 +40,10 @@ public class BrainFreezeTests
 	public void PlayShowsTheLevelTheTutorialThenLevelOneAndTheHud ()
 	{
 		var play = Play.InDemoTarget ();
+		GameObject.FindWithTag ("trgBrainFreez").transform.rotation = Quaternion.Euler (0, 90, 0);
 		string tutorial = play.Run ("scan trgBrainFreez", "wait 2", "click btnPlay", "wait 3", "screen");
 		Assert.Contains ("BrainFreezeLevel(Clone) (-3, 2, 25)", tutorial);
+		Assert.Equal (0f, Quaternion.Angle (GameObject.Find ("BrainFreezeLevel(Clone)").transform.rotation, Quaternion.Euler (0, 270, 0)), 1);
 		Assert.Contains ("imgTutorial [image BrainFreeze/Tutorial]", tutorial);
 		Assert.Contains ("txtLevelNumb [\"Level 1\"", play.Run ("click btnTutorialClose", "wait 1", "screen"));
 		string hud = play.Run ("wait 2", "screen");
@@ -60,6 +62,10 @@ public class BrainFreezeTests
 		Vector3 left = GameObject.Find (Player).transform.position;
 		Assert.DoesNotContain ("Does Not Click On UI", play.Run ("click ShotButton", "wait 2"));
 		Assert.Equal (left, GameObject.Find (Player).transform.position);
+		Vector3 along = new Vector3 (left.x + 2, -1.2f, left.z);
+		screen = Camera.main.WorldToScreenPoint (along);
+		play.Run ("tap " + screen.x + " " + screen.y, "wait 2");
+		Assert.InRange (Vector3.Distance (GameObject.Find (Player).transform.position, along), 0, 0.5f);
 	}
 
 	[Fact]
@@ -128,6 +134,21 @@ public class BrainFreezeTests
 	}
 
 	[Fact]
+	public void AShotReleasedBeforeItsAimDelayLeavesTheNextShotThatDelay ()
+	{
+		var play = Level1 ();
+		string stream = Stream (play, "Water");
+		play.Run (Touch (stream), "wait 7", "leave " + Player + " \"" + stream + "\"");
+		WaitFor (play, "Heavy Male2");
+		play.Run ("hold ShotButton", "wait 0.5", "release", "wait 1");
+		float full = Bucket ();
+		play.Run ("hold ShotButton", "wait 0.5");
+		Assert.Equal (full, Bucket ());
+		play.Run ("wait 1");
+		Assert.True (Bucket () < full);
+	}
+
+	[Fact]
 	public void TheStoreSellsADogAndUpgradesForCoinsSaysOopsWithTooFewAndABoneWakesADog ()
 	{
 		var play = Level1 ();
@@ -144,6 +165,10 @@ public class BrainFreezeTests
 		Assert.True (dog.isDizzy);
 		log += play.Run ("click btnThrowBone(Clone)", "wait 2", "screen");
 		Assert.False (dog.isDizzy, log);
+		for (int i = 0; i < 200 && (GameObject.Find ("Heavy Male2") == null || GameObject.Find ("Heavy Male2 (1)") == null); i++)
+			play.Run ("wait 0.5");
+		play.Run ("touch Dog(Clone) \"Heavy Male2\"", "touch Dog(Clone) \"Heavy Male2 (1)\"", "wait 0.5");
+		Assert.False (GameObject.Find ("Heavy Male2 (1)").GetComponent<ThievesScript> ().Coted);
 	}
 
 	static BrainFreezeGameControllerNewBehaviourScript Controller ()
@@ -203,6 +228,7 @@ public class BrainFreezeTests
 	public void PauseFreezesTheWorldAndHomeAndCardLossWork ()
 	{
 		var play = Level1 ();
+		RandomizeWaterFall fall = GameObject.Find (Stream (play, "Water")).transform.parent.GetComponent<RandomizeWaterFall> ();
 		Assert.Contains ("PauseScreen", play.Run ("click BtnPause", "wait 1", "screen"));
 		Assert.True (Controller ().isPaused);
 		float flood = Controller ().LevelWaterAmount;
@@ -210,6 +236,9 @@ public class BrainFreezeTests
 		Assert.Equal (flood, Controller ().LevelWaterAmount);
 		Assert.Contains ("MainScreen", play.Run ("click btnContinuePause", "wait 1", "screen"));
 		Assert.False (Controller ().isPaused);
+		float puddle = fall.GWater.transform.localScale.x;
+		play.Run ("wait 1");
+		Assert.True (fall.GWater.transform.localScale.x > puddle);
 
 		play.Run ("lose", "wait 1");
 		Assert.Equal ("inPauseMenu", Controller ().GameState);
