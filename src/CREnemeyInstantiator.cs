@@ -58,11 +58,11 @@ public class CREnemeyInstantiator : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// StopCoroutine needs a non-null handle, so this expects movingCoroutine to be set when an
-	/// Enemy enters.
+	/// StopCoroutine needs a non-null handle, so it is called only when movingCoroutine is set.
 	/// </summary>
 	private void StopEnemyMovement(){
-		StopCoroutine (movingCoroutine);
+		if (movingCoroutine != null)
+			StopCoroutine (movingCoroutine);
 		movingCoroutine = null;
 	}
 

@@ -152,7 +152,10 @@ public class CastelRaiderGameManager : MonoBehaviour , IGameManager{
 	internal void CollectPlayerWapon(){
 		if (OnSowrdTaken != null) {
 			OnSowrdTaken ();
-			// The countdown starts only when something listens to OnSowrdTaken.
+			// The countdown starts only when something listens to OnSowrdTaken; a new sword
+			// replaces a countdown still running.
+			if (swordCor != null)
+				StopCoroutine (swordCor);
 			swordCor = StartCoroutine (CountDownSowrd ());
 		}
 	}

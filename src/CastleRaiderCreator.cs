@@ -1067,12 +1067,10 @@ public class CastleRaiderCreator : MonoBehaviour, IBlockVisibilityTriggers, IEnv
             // shown again rather than running past the end.
             lstTrackBlocks[Mathf.Clamp(activeIndex + 1, 0, lstTrackBlocks.Count - 1)].SetActive(true);
 
-            // lstCastleRaiderEnvItems holds only straight and turn blocks that were newly created;
-            // jump and end blocks and reused blocks are never added, so this index can drift from
-            // lstTrackBlocks or run past its end, and the empty catch below then swallows the
-            // exception.
-            if ((int)lstCastleRaiderEnvItems[activeIndex].blockType == (int)CustomTypes.BlockType.Strait
-                && !lstCastleRaiderEnvItems[activeIndex].isStartBlock)
+            // The active block's own item is read: lstCastleRaiderEnvItems holds only newly created
+            // straight and turn blocks, in the order they were made, not the track's order.
+            if ((int)lstTrackBlocks[activeIndex].GetComponent<CastleRaiderEnviromentItem>().blockType == (int)CustomTypes.BlockType.Strait
+                && !lstTrackBlocks[activeIndex].GetComponent<CastleRaiderEnviromentItem>().isStartBlock)
             {
                 // An enemy is restarted only when a straight block that is not the first block is
                 // passed; enemyindex moves forward once per such block.
@@ -1535,6 +1533,7 @@ public class CastleRaiderCreator : MonoBehaviour, IBlockVisibilityTriggers, IEnv
         isSowrdCreted = false;
         pausePlateform = false;
         speed = originalSpeed;
+        SpeedBeforeTurn = originalSpeed;
 
         DetectorManager.Instance.StartGameSequence();
 

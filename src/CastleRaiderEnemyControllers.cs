@@ -65,8 +65,6 @@ public class CastleRaiderEnemyControllers : MonoBehaviour
         audSrcPlayerSword = gameObject.AddComponent<AudioSource>();
         audSrcPlayerSword.playOnAwake = false;
         audSrcPlayerSword.clip = audClpSwordKill;
-        // This plays the sword-kill clip once as soon as the enemy starts.
-        audSrcPlayerSword.Play();
 
         audSrcPlayerHit = gameObject.AddComponent<AudioSource>();
         audSrcPlayerHit.playOnAwake = false;
@@ -115,6 +113,7 @@ public class CastleRaiderEnemyControllers : MonoBehaviour
             enemyWeapon.enabled = false;
             wasPlayerDetected = true;
             animCntLocal.SetBool("Die", true);
+            audSrcPlayerSword.Play();
             GameObject objTemp = Instantiate(SmokePuff, transform.position, Quaternion.identity) as GameObject;
             objTemp.GetComponent<ParticleSystem>().Play();
             // Each kill awards 10 points.
@@ -132,12 +131,13 @@ public class CastleRaiderEnemyControllers : MonoBehaviour
         {
             case EnemyType.Skeleton:
                 {
-                    CancelInvoke("ActivateWeapon");
+                    CancelInvoke("ActivateSkeletonAttackAnimation");
                 }
                 break;
             case EnemyType.Ghost:
                 {
                     CancelInvoke("DelayGhostAttack");
+                    CancelInvoke("ActivateWeapon");
                 }
                 break;
             case EnemyType.Bat:
@@ -147,6 +147,7 @@ public class CastleRaiderEnemyControllers : MonoBehaviour
                 break;
             case EnemyType.MonsterPlant:
                 CancelInvoke("DelayMonsterPlantAttack");
+                CancelInvoke("ActivateWeapon");
                 break;
             case EnemyType.RocketGolem:
                 // The golem schedules no Invoke itself, so this only matters if ActivateWeapon was

@@ -64,9 +64,9 @@ public class CastleRaiderInput : MonoBehaviour, IMotionController
         while (true)
         {
             index += Time.deltaTime;
-            // Height follows |sin|, rising to amplitudeY and back to 0; with omegaY 5 the jump
-            // lasts PI/5, about 0.63 s.
-            var y = Mathf.Abs(amplitudeY * Mathf.Sin(index * omegaY));
+            // Height follows |sin| above the starting height, rising by amplitudeY and back; with
+            // omegaY 5 the jump lasts PI/5, about 0.63 s.
+            var y = initialLocalYPos + Mathf.Abs(amplitudeY * Mathf.Sin(index * omegaY));
             transform.localPosition = new Vector3(transform.localPosition.x, y, transform.localPosition.z);
             if (index > Mathf.PI / omegaY)
             {

@@ -282,6 +282,7 @@ public class CastleRaiderPlayer : MonoBehaviour, IPlayerController
                 Invoke("RestJumpTrigger", .65f);
                 Invoke("ResetLastSwipe", .1f);
             }
+            return;
         }
 
         // Jumps work without canSwipe; only lane swipes need it.

@@ -101,6 +101,24 @@ public class CastleRaiderTests
 		Assert.Equal (CustomTypes.GameState.Loose, Status ());
 	}
 
+	[Fact]
+	public void AnUpSwipeDriftingSidewaysAtATurnOnlyJumps ()
+	{
+		var play = Level1 ();
+		string[] blocks = Blocks ();
+		int turn = System.Array.FindIndex (blocks, IsTurn);
+		Run (play, blocks, 0, turn);
+		play.Run (Touch (blocks [turn], "ShowTrigger"), Touch (blocks [turn], "SwipeActivator"));
+		Vector3 from = new Vector3 (Screen.width / 2, Screen.height / 2, 0), drift = new Vector3 (blocks [turn].StartsWith ("Right") ? 20 : -20, 150, 0);
+		for (int i = 0; i < 3; i++) {
+			Input.SetPointer (from + drift * i, i < 2);
+			play.Run ("wait 0.02");
+		}
+		play.Run (Touch (blocks [turn], "TurnTrigger"), "wait 1");
+		Assert.Equal (0f, Quaternion.Angle (Platform ().rotation, Quaternion.identity), 1);
+		Assert.Equal (CustomTypes.GameState.Loose, Status ());
+	}
+
 	/// <summary>The first block of the track that carries a barrel, or -1.</summary>
 	static int BarrelBlock (string[] blocks)
 	{
@@ -160,6 +178,20 @@ public class CastleRaiderTests
 		Run (play, blocks, 5, 6);
 		play.Run (Touch (blocks [5], "Potion(Clone)"), "wait 0.5");
 		Assert.Equal (4f, Health ());
+	}
+
+	[Fact]
+	public void ASwordKillAfterAPlantsBiteKeepsItsWeaponOff ()
+	{
+		var play = Level1 (7);
+		string[] blocks = Blocks ();
+		Run (play, blocks, 0, 2);
+		play.Run (Touch (blocks [1], "SwordPickup(Clone)"));
+		Run (play, blocks, 2, 3);
+		string plant = Enemy (play, blocks [2]);
+		Assert.EndsWith ("PlantMonster(Clone)", plant);
+		play.Run ("wait 0.8", "touch " + Knight + " \"" + plant + "\"", "wait 1");
+		Assert.False (GameObject.Find (plant + "/EnemyWeapon").GetComponent<Collider> ().enabled);
 	}
 
 	[Fact]
