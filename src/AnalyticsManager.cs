@@ -80,8 +80,10 @@ public class AnalyticsManager : MonoBehaviour
         // A repeat call for the same game does not start a second timer.
         if (gameType == currentGame)
             return;
-        // Any earlier timer coroutine is not stopped here, so switching games directly can leave
-        // two running, which adds time twice.
+        // An earlier timer coroutine is stopped first, so switching games directly leaves one
+        // running.
+        if (timerCor != null)
+            StopCoroutine(timerCor);
         timerCor = StartCoroutine(BegainRecordTimer());
         currentGame = gameType;
     }

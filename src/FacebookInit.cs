@@ -284,9 +284,9 @@ public class FacebookInit : MonoBehaviour {
 						scoresList = (List<object>) scoresh ;
 
 
-					// Counts finished entries and is shared by all picture callbacks. The board is
-					// built once it reaches the entry count. With an empty data list the board is
-					// never built.
+					// Counts finished entries and is shared by all picture callbacks, which count an
+					// entry whose picture failed too. The board is built once it reaches the entry
+					// count, or at once for an empty data list.
 					int count = 0;
 					foreach (var scoreh in scoresList)
 					{
@@ -306,13 +306,12 @@ public class FacebookInit : MonoBehaviour {
 							LoadFriendImgFromID(userId,
 								(pictureTexture) =>{
 									if(pictureTexture!=null)
-									{
 										LBProfilePics.Add(userId, pictureTexture );
-										count++;
-										if(count>= scoresList.Count)
-										{
-											CreateLeaderBoard();
-										}	}
+									count++;
+									if(count>= scoresList.Count)
+									{
+										CreateLeaderBoard();
+									}
 								});
 						}
 						else
@@ -324,6 +323,8 @@ public class FacebookInit : MonoBehaviour {
 							}	
 						}
 					}
+					if (scoresList.Count == 0)
+						CreateLeaderBoard();
 
 				}
 				else
@@ -333,7 +334,7 @@ public class FacebookInit : MonoBehaviour {
 			});
 	}
 	/// <summary>
-	/// The callback receives only a non-null texture. Errors and empty results are only logged.
+	/// Errors and empty results are logged, and the callback then receives null.
 	/// </summary>
 	static void LoadFriendImgFromID(string userID,System.Action<Texture> callback )
 	{
@@ -342,12 +343,14 @@ public class FacebookInit : MonoBehaviour {
 				if( result.Error!=null)
 				{
 					Debug.LogError(result.Error + ": for friend "+ userID);
+					callback( null );
 				}
 				else
 				{
 					if( result.Texture==null)
 					{
 						Debug.Log("LoadFriendImg: No Texture returned");
+						callback( null );
 					}
 					else
 					{
@@ -402,7 +405,7 @@ public class FacebookInit : MonoBehaviour {
 			rowObj.Find("NumCon/txt").GetComponent<Text>().text = count.ToString();
 			rowObj.Find("DataCon/txtName").GetComponent<Text>().text = LBNames[item.Key];
 			rowObj.Find("DataCon/txtScore").GetComponent<Text>().text = item.Value.ToString();
-			rowObj.Find("DataCon/Image").GetComponent<RawImage>().texture= LBProfilePics[item.Key];
+			rowObj.Find("DataCon/Image").GetComponent<RawImage>().texture= LBProfilePics.ContainsKey(item.Key) ? LBProfilePics[item.Key] : null;
 
 		}
 

@@ -404,7 +404,7 @@ public class GeneralAudioManager : MonoBehaviour
     IEnumerator LerpMainLoopByType(CustomTypes.SoundLoopType soundLoopType, int delay = 0, float duration = 1.15f)
     {
         Debug.Log("<b>Clip with name : </b>"+soundLoopType.ToString());
-        audSrcMainLoop.DOFade(0.0f, duration);
+        MainLoopLastTweener = audSrcMainLoop.DOFade(0.0f, duration);
         yield return new WaitForSeconds(1.16f);
 
         switch (soundLoopType)
@@ -516,8 +516,8 @@ public class GeneralAudioManager : MonoBehaviour
         for (int i = 0; i < lstAudSrcGameSounds.Count; i++)
         {
             // Sources in the list are compared against the main loop so that music mute stays
-            // separate from SFX mute.
-            if (lstAudSrcGameSounds[i] != audSrcMainLoop)
+            // separate from SFX mute; destroyed sources read as null and are skipped.
+            if (lstAudSrcGameSounds[i] != null && lstAudSrcGameSounds[i] != audSrcMainLoop)
             {
                 lstAudSrcGameSounds[i].mute = true;
             }
@@ -530,7 +530,7 @@ public class GeneralAudioManager : MonoBehaviour
         Debug.Log("<b>UnMuting Sound Effects</b>");
         for (int i = 0; i < lstAudSrcGameSounds.Count; i++)
         {
-            if (lstAudSrcGameSounds[i] != audSrcMainLoop)
+            if (lstAudSrcGameSounds[i] != null && lstAudSrcGameSounds[i] != audSrcMainLoop)
             {
                 lstAudSrcGameSounds[i].mute = false;
             }

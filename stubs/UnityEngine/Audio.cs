@@ -2,6 +2,11 @@
 // mute and isPlaying. No sound is made.
 namespace UnityEngine
 {
+	public class MissingReferenceException : System.Exception
+	{
+		public MissingReferenceException (string message) : base (message) { }
+	}
+
 	public class AudioClip : Object
 	{
 		public float length = 1;
@@ -11,7 +16,13 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1, pitch = 1, time;
-		public bool mute, loop, playOnAwake = true;
+		public bool loop, playOnAwake = true;
+		bool muted;
+		/// <summary>Like Unity's own members, it throws once the source is destroyed.</summary>
+		public bool mute {
+			get { if (destroyed) throw new MissingReferenceException ("The AudioSource has been destroyed"); return muted; }
+			set { if (destroyed) throw new MissingReferenceException ("The AudioSource has been destroyed"); muted = value; }
+		}
 		bool playing;
 		double endsAt;
 

@@ -231,6 +231,10 @@ public class CastleRaiderTests
 		play.Run ("click btnReplayWin", "wait 2");
 		Assert.Equal ("End(Clone)", Blocks ().Last ());
 		Assert.True (Moved (play, 1) > 3);
+		play.Run ("click BtnPause", "wait 1", "click btnSettingsPause", "wait 1", "click btnSoundEffect");
+		Assert.True (GeneralAudioManager.Instance.IsSFXMuted);
+		play.Run ("click btnSoundEffect");
+		Assert.False (GeneralAudioManager.Instance.IsSFXMuted);
 	}
 
 	static float Moved (Play play, float seconds)
