@@ -28,13 +28,15 @@ private GameUIScript UIScript;
 
 		if(other.gameObject.name=="NetCollider")
 		{
-			P_S.Play();
+			if(P_S != null)
+				P_S.Play();
 
 			PlayerActionsScript.PlaySound("CatchButterFly");
 			UIScript.IncNumOfButterFlies(1);
 
 			bfmScript.DecCollectableCount(); 
 			bfmScript.ThroughStars(transform.position); 
+			GetComponent<Collider>().enabled = false;
 			// The 0.9 second destroy delay outlasts the 0.4 second shrink, so the shrink finishes
 			// first.
 			transform.DOScale(0f,0.4f);

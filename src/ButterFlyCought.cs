@@ -46,6 +46,7 @@ public class ButterFlyCought : MonoBehaviour {
 				
 			bfmScript.DecCollectableCount(); 
 			bfmScript.ThroughStars(transform.position); 
+			GetComponent<Collider>().enabled = false;
 			// Reparenting to the net makes the butterfly follow it while the "GO" child shrinks.
 			transform.parent=other.gameObject.transform;
 			transform.Find("GO").DOScale(0f,0.4f);

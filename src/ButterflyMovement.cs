@@ -54,7 +54,6 @@ public class ButterflyMovement : MonoBehaviour {
 		Direction=Random.Range(0,2);
 		
 		ChangeTRadius(); 
-		ChangeRadius();
 		
 		// Integer Random.Range excludes the maximum, so type is 0, 1 or 2. It picks speed, scale
 		// and wing tint.
@@ -87,6 +86,8 @@ public class ButterflyMovement : MonoBehaviour {
 
 			break;
 		}
+		// The radius is set once speed is known from the type.
+		ChangeRadius();
 		MyTransform.Find("GO/Ani/wingL").GetComponent<MeshRenderer>().material.color=ColorOfWings;
 		MyTransform.Find("GO/Ani/wingR").GetComponent<MeshRenderer>().material.color=ColorOfWings;
 		

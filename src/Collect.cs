@@ -29,6 +29,7 @@ public bool stopMoving;
 				GetComponent<Rigidbody>().velocity=new Vector3(0,2,0);
 
 				UIScript.EatStar(gameObject.transform);
+				GetComponent<Collider>().enabled = false;
 
 				Invoke("StopParticle",0.5f);
 

@@ -43,9 +43,8 @@ public class CrocodileController : MonoBehaviour {
 			}
 
 			if (IsLook) {
-				// It keeps moving only while both the X and Z gaps exceed 0.09; being close on
-				// either axis alone counts as arrival.
-				if ((Mathf.Abs (DestenationPos.x - transform.localPosition.x) > 0.09f) &&((Mathf.Abs (DestenationPos.z - transform.localPosition.z) > 0.09f))) {
+				// It keeps moving while the X or the Z gap exceeds 0.09; arrival needs both close.
+				if ((Mathf.Abs (DestenationPos.x - transform.localPosition.x) > 0.09f) ||((Mathf.Abs (DestenationPos.z - transform.localPosition.z) > 0.09f))) {
 					// Within 0.7 on both axes it plays the attack animation and sound, which
 					// repeat every frame while it stays in that range.
 					if((Mathf.Abs (DestenationPos.x - transform.localPosition.x) < 0.7f) && (Mathf.Abs (DestenationPos.z - transform.localPosition.z) < 0.7f) ){
@@ -66,9 +65,8 @@ public class CrocodileController : MonoBehaviour {
 				}
 			}
 		} else if (IsReturnHome) {
-			// The vector runs from home to the crocodile, so LookRotation faces away from home;
-			// the model is expected to walk back in that facing.
-			Vector3 relativePos = transform.localPosition - DestenationPos;
+			// The vector runs from the crocodile to home, as in the chase, so it faces the way it walks.
+			Vector3 relativePos = DestenationPos - transform.localPosition;
 			relativePos.y = 0;
 			Quaternion rotation = Quaternion.LookRotation (relativePos);
 			if (!IsLook) {
@@ -78,7 +76,7 @@ public class CrocodileController : MonoBehaviour {
 				IsLook = true;
 			}
 			if (IsLook) {
-				if ((Mathf.Abs (DestenationPos.x - transform.localPosition.x) > 0.09f) &&((Mathf.Abs (DestenationPos.z - transform.localPosition.z) > 0.09f))) {
+				if ((Mathf.Abs (DestenationPos.x - transform.localPosition.x) > 0.09f) ||((Mathf.Abs (DestenationPos.z - transform.localPosition.z) > 0.09f))) {
 					ChangeAnimation (2);
 					float step = 1 * Time.deltaTime;
 					LerpPosition = Vector3.MoveTowards (transform.localPosition, DestenationPos, step);

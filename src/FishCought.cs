@@ -22,8 +22,8 @@ public class FishCought : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Nothing guards this, so two net hits before the delayed Destroy both count the fish;
-	/// DecCollectableCount stops only at zero.
+	/// The collider is switched off at the catch, so a second net hit before the delayed Destroy
+	/// does not count the fish again.
 	/// </summary>
 	void OnTriggerEnter(Collider other) {
 		if (other.gameObject.name == "NetCollider") {
@@ -31,6 +31,7 @@ public class FishCought : MonoBehaviour {
 			UIScript.IncNumOfButterFlies (1);
 			bfmScript.DecCollectableCount();
 			bfmScript.ThroughStars (transform.position);
+			GetComponent<Collider> ().enabled = false;
 			transform.DOScale (0, 0.8f);
 			// Waits past the 0.8 second shrink so it can finish before the fish is removed.
 			Destroy (gameObject, 0.9f);

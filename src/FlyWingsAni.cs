@@ -26,7 +26,7 @@ public class FlyWingsAni : MonoBehaviour
             // 12 a full cycle takes 1/6 second.
             var v = ((Mathf.PingPong(Time.time * freq, 1) * updownTime) + downSize);
 
-          wings.localScale = new Vector3(wings.localScale.z, wings.localScale.z, v);
+          wings.localScale = new Vector3(wings.localScale.x, wings.localScale.y, v);
         }
     }
 }

@@ -61,44 +61,35 @@ public class GardnerController : MonoBehaviour {
 			}
 			if (IsLook) {
 
-					// Reaching within 0.07 on either x or z alone counts as arrival. The attack
+					// Reaching within 0.07 on both x and z counts as arrival. The attack
 					// plays inside 0.4 on both axes.
-					if(Mathf.Abs(DestenationPos.x-transform.localPosition.x) > 0.07f)
+					if(Mathf.Abs(DestenationPos.x-transform.localPosition.x) > 0.07f || Mathf.Abs(DestenationPos.z-transform.localPosition.z) > 0.07f)
 					{
-						if(Mathf.Abs(DestenationPos.z-transform.localPosition.z) > 0.07f)
+						if(Mathf.Abs(DestenationPos.x-transform.localPosition.x) < 0.4f)
 						{
-							if(Mathf.Abs(DestenationPos.x-transform.localPosition.x) < 0.4f)
+							if(Mathf.Abs(DestenationPos.z-transform.localPosition.z) < 0.4f)
 							{
-								if(Mathf.Abs(DestenationPos.z-transform.localPosition.z) < 0.4f)
-								{
-									SoundManager.Instance.PlaySound(AttackAudio,2,0.8f);
-									ChangeAnimation(AnimationState.Attack);
-								}else
-								ChangeAnimation(AnimationState.Run);
+								SoundManager.Instance.PlaySound(AttackAudio,2,0.8f);
+								ChangeAnimation(AnimationState.Attack);
 							}else
 							ChangeAnimation(AnimationState.Run);
-							// Moves at 1 unit per second in local space toward a target that stays
-							// fixed during the chase.
-							float step = 1f*Time.deltaTime;
-							LerpPosition = Vector3.MoveTowards(transform.localPosition,DestenationPos,step);
-							ChangePosition(LerpPosition);
-						}else{ 
-							// Arriving ends the player's dizziness, which also calls
-							// StopFollowPlayer through the active level's enemy.
-							PlayerActionsScript.RemoveDizzy();
-							// Type 3 skips Idle here, so its current animation is kept on arrival.
-							if(type!=3)
-							ChangeAnimation(AnimationState.Idle);
-						IsLook = false;
-						StopFollowPlayer();
-						}
+						}else
+						ChangeAnimation(AnimationState.Run);
+						// Moves at 1 unit per second in local space toward a target that stays
+						// fixed during the chase.
+						float step = 1f*Time.deltaTime;
+						LerpPosition = Vector3.MoveTowards(transform.localPosition,DestenationPos,step);
+						ChangePosition(LerpPosition);
 					}else{ 
-					PlayerActionsScript.RemoveDizzy();
+						// Arriving ends the player's dizziness, which also calls
+						// StopFollowPlayer through the active level's enemy.
+						PlayerActionsScript.RemoveDizzy();
+						// Type 3 skips Idle here, so its current animation is kept on arrival.
 						if(type!=3)
 						ChangeAnimation(AnimationState.Idle);
 					IsLook = false;
 					StopFollowPlayer();
-				}
+					}
 					
 			}
 		}else

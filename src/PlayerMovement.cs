@@ -144,11 +144,6 @@ public class PlayerMovement: MonoBehaviour
 
 			} 
 
-			else if (IsRunSoundPlaying == true) 
-			{
-				IsRunSoundPlaying = false;
-				SoundManager.Instance.StopAudSrc (3);
-			}
 
 
 
@@ -164,7 +159,9 @@ public class PlayerMovement: MonoBehaviour
 				}
 				else 
 				{
-					// Clearing the flag lets the next tap start the run sound again.
+					// Arriving stops the run sound; clearing the flag lets the next tap start it again.
+					if (IsRunSoundPlaying == true)
+						SoundManager.Instance.StopAudSrc (3);
 					IsRunSoundPlaying = false;
 					anim.SetFloat ("Speed", 0);
 				}

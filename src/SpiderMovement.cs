@@ -64,8 +64,8 @@ public class SpiderMovement : MonoBehaviour
 
 	public void TurnAway ()
 	{
-		// Returns a unit vector near the world origin, not a point near the island centre.
-		DestinationPos = Vector3.Cross (DestinationPos , Vector3.up).normalized;
+		// Turns the way from the island centre by 90 degrees, to a point one unit from the centre.
+		DestinationPos = CenterPos + Vector3.Cross (DestinationPos - CenterPos , Vector3.up).normalized;
 		IsLook = false;
 	}
 }

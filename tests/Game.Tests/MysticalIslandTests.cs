@@ -45,7 +45,9 @@ public class MysticalIslandTests
 		var play = Level1 ();
 		Vector3 target = new Vector3 (1, 0, -1);
 		Vector3 screen = Camera.main.WorldToScreenPoint (target);
-		play.Run ("tap " + screen.x + " " + screen.y, "wait 3");
+		play.Run ("tap " + screen.x + " " + screen.y, "wait 0.3");
+		Assert.Contains (Object.FindObjectsOfType<AudioSource> (), a => a.isPlaying && a.clip.name.EndsWith ("Run"));
+		play.Run ("wait 2.7");
 		Assert.InRange (Player ().x, 0.95f, 1.05f);
 		Assert.InRange (Player ().z, -1.05f, -0.95f);
 		play.Run ("swipe right", "wait 2");
@@ -59,6 +61,7 @@ public class MysticalIslandTests
 	{
 		var play = Level1 ();
 		play.Run ("wait 5", "swipe right");
+		Assert.Equal (1f, GameObject.Find ("Butterfly(Clone)/GO/Ani").transform.localScale.x);
 		string caught = play.Run ("touch NetCollider Butterfly(Clone)", "wait 1", "screen");
 		Assert.DoesNotContain ("HealthSlider [value 0]", caught);
 		Assert.Equal (3, Count (caught, "Star(Clone)"));
@@ -82,10 +85,12 @@ public class MysticalIslandTests
 	{
 		var play = Level1 ();
 		play.Run ("wait 5", "touch NetCollider Butterfly(Clone)", "wait 1", "touch MysticalIslandPlayer Star(Clone)", "wait 1");
+		Vector3 screen = Camera.main.WorldToScreenPoint (new Vector3 (3, 0, 0));
+		play.Run ("tap " + screen.x + " " + screen.y, "wait 4");
 		string dizzy = play.Run ("touch MysticalIslandPlayer Spider(Clone)", "wait 0.5", "screen");
 		Assert.Contains ("DizzyParticle", dizzy);
 		Assert.Contains ("txtScoreCounter [\"0\"", dizzy);
-		Assert.DoesNotContain ("Gardner (3, 0, 3)", dizzy);
+		Assert.DoesNotContain ("Gardner (3, 0, 3)", play.Run ("wait 1", "screen"));
 		string over = play.Run ("touch Gardner/GardCollider MysticalIslandPlayer", "wait 2", "screen");
 		Assert.Contains ("EndScreen", over);
 		Assert.Contains ("txtFinalScoreCounter [\"0\"", over);
@@ -96,6 +101,9 @@ public class MysticalIslandTests
 		Assert.Contains ("DizzyParticle", netted);
 		Assert.Equal (0, Count (netted, "Spider(Clone)"));
 		Assert.Equal (1, Count (play.Run ("wait 12", "screen"), "Spider(Clone)"));
+		Transform spider = GameObject.Find ("Spider(Clone)").transform;
+		play.Run ("touch Spider(Clone) Rock", "wait 1");
+		Assert.InRange (spider.position.y, 0.45f, 0.55f);
 	}
 
 	[Fact]
@@ -104,6 +112,15 @@ public class MysticalIslandTests
 		var play = Level1 ();
 		string[] items = { "Butterfly", "Flower", "Honey", "Fish" };
 		for (int level = 0; level < 4; level++) {
+			if (level == 3) {
+				for (int tries = 0; tries < 20 && GameObject.Find ("Fish(Clone)") == null; tries++)
+					play.Run ("wait 1");
+				Collider net = GameObject.Find ("NetCollider").GetComponent<Collider> (), fish = GameObject.Find ("Fish(Clone)").GetComponent<Collider> ();
+				Physics.BeginContact (net, fish);
+				Physics.EndContact (net, fish);
+				Physics.BeginContact (net, fish);
+				Assert.Equal (3, Count (play.Run ("wait 0.5", "screen"), "Star(Clone)"));
+			}
 			for (int gem = 0; gem < 3; gem++) {
 				bool last = level == 3 && gem == 2;
 				for (int tries = 0; tries < 20 && !play.Run ("screen").Contains (last ? "WinScreen" : "GiveGem"); tries++)

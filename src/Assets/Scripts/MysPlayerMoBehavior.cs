@@ -107,9 +107,9 @@ namespace Assets.Scripts
             {
                 float speed = 1 * Time.deltaTime;
                 LerpPosition = Vector3.MoveTowards(transPlayer.position, DesiredPos, speed);
-                // Both axes must differ by more than 0.001. Moving straight along X or Z alone
-                // therefore does not happen, and the animation drops to idle instead.
-                if (Mathf.Abs(DesiredPos.x - transPlayer.position.x) > 0.001f && Mathf.Abs(DesiredPos.z - transPlayer.position.z) > 0.001f)
+                // Either axis differing by more than 0.001 keeps the player moving; once both are
+                // reached the animation drops to idle.
+                if (Mathf.Abs(DesiredPos.x - transPlayer.position.x) > 0.001f || Mathf.Abs(DesiredPos.z - transPlayer.position.z) > 0.001f)
                 {
                     rgdPlayer.MovePosition(LerpPosition);
                 }
