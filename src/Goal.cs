@@ -364,9 +364,9 @@ public class Goal : MonoBehaviour
 
 	private void LevelEffects()
 	{
-		// Levels 0 and 1 already had their sprite set in nextLevel, so it is only set here for
-		// later levels.
-		if (lolManager.CurrentLevel > 1)
+		// A level left through nextLevel already had its sprite set there, so it is only set here
+		// when the last level ends the game.
+		if (lolManager.currentState == LeagueGameManager.LOL_State.IS_GAMEWIN)
 		{
 			lolManager.LevelNumber.sprite = LevelsSprites[lolManager.CurrentLevel];
 		}

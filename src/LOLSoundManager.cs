@@ -79,7 +79,7 @@ public class LOLSoundManager : MonoBehaviour
     {
         float startVolume = audioSource.volume;
         Debug.Log("Audio Fade Out");
-        while (audioSource.volume > 0f)
+        while (audioSource.volume > 0f && audioSource.volume < 1f)
         {
             audioSource.volume += startVolume * Time.deltaTime / FadeTime;
             yield return null;

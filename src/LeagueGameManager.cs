@@ -290,11 +290,9 @@ public class LeagueGameManager : UnityEngine.MonoBehaviour, IGameManager
     private void initTutorialButton()
     {
         DetectorManager.Instance.localUIController.BtnPause.interactable = false;
-        // A new listener is added on every StartGame, so after several starts one click calls
-        // closeTut several times.
-        this.closetutorialButton.GetComponent<Button>().onClick.AddListener(delegate
-        {
-            this.closeTut();
-        });
+        // The listener is removed before it is added, so one click calls closeTut once however
+        // often StartGame runs.
+        this.closetutorialButton.GetComponent<Button>().onClick.RemoveListener(this.closeTut);
+        this.closetutorialButton.GetComponent<Button>().onClick.AddListener(this.closeTut);
     }
 }
