@@ -52,7 +52,7 @@ public class FountainScript : MonoBehaviour {
                 // one unit.
                 SplashPosition = (Player.transform.position + transform.position) / 1.9f + new Vector3 (0, 1, 0);
 				
-				GameObject Splash = (GameObject)Instantiate (SplashPrefab, SplashPosition, new Quaternion (0, 0, 0, 0));
+				GameObject Splash = (GameObject)Instantiate (SplashPrefab, SplashPosition, Quaternion.identity);
 				
 				WaterAmount += Player.GetComponent<BrainFreezePlayer>().Bucket;
 				// Rounds down to a multiple of 10. For example, bucket 0.1 gives 67.8 - 7.8 = 60.
@@ -60,7 +60,7 @@ public class FountainScript : MonoBehaviour {
 				Player.GetComponent<BrainFreezePlayerMovment> ().speed = 0;
 				Player.GetComponent<BrainFreezePlayerMovment> ().Hit = true;
 				
-				GameObject Score = (GameObject)Instantiate (ScorePrefab, new Vector3 (transform.position.x, transform.position.y+2, transform.position.z+1), new Quaternion (0, 0, 0, 0));
+				GameObject Score = (GameObject)Instantiate (ScorePrefab, new Vector3 (transform.position.x, transform.position.y+2, transform.position.z+1), Quaternion.identity);
 				Score.transform.parent = transform;
 				Score.GetComponent<TextMesh>().text = "+ "+((int)(Player.GetComponent<BrainFreezePlayer>().Bucket * 678 - Player.GetComponent<BrainFreezePlayer>().Bucket * 678 % 10)).ToString();
 				// Bucket must be read for level and score before AddWater is called.
