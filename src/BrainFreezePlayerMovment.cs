@@ -105,7 +105,9 @@ public class BrainFreezePlayerMovment : MonoBehaviour
     void Update()
     {
         // The button-up flag lasts one rendered frame, which may have no physics step, so a floor
-        // click is kept here, with its UI test, until the next FixedUpdate reads it.
+        // click is kept here until the next FixedUpdate reads it. Index 0 covers the first touch on
+        // mobile, the parameterless call covers the mouse; a tap on either kind of UI must not move
+        // the player, and only here, in the release frame, does the pointer still stand over it.
         if (!isPaused && Input.GetMouseButtonUp(0) && !EventSystem.current.IsPointerOverGameObject(0) && !EventSystem.current.IsPointerOverGameObject())
             clickUp = true;
     }
@@ -128,25 +130,20 @@ public class BrainFreezePlayerMovment : MonoBehaviour
                 Debug.Log("Click");
                 Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 
-                // Index 0 covers the first touch on mobile, the parameterless call covers the
-                // mouse; a tap on either kind of UI must not move the player.
-                if (!EventSystem.current.IsPointerOverGameObject(0) && !EventSystem.current.IsPointerOverGameObject())
-                {
-                    Debug.Log("Does Not Click On UI");
-                    speed = 10;
-                    Hit = false;
-                    RaycastHit floorHit;
+                Debug.Log("Does Not Click On UI");
+                speed = 10;
+                Hit = false;
+                RaycastHit floorHit;
 
-                    if (Physics.Raycast(ray, out floorHit, 5000, floorMask))
-                    {
-                        Debug.Log("SUCCEDED");
-                        mousePosition = floorHit.point;
-                        var look = floorHit.point - transform.position;
-                        // Flattening the look vector keeps the turn to a yaw only, so the player
-                        // never tilts toward a floor point above or below it.
-                        look.y = 0f;
-                        newRotation = Quaternion.LookRotation(look, Vector3.up);
-                    }
+                if (Physics.Raycast(ray, out floorHit, 5000, floorMask))
+                {
+                    Debug.Log("SUCCEDED");
+                    mousePosition = floorHit.point;
+                    var look = floorHit.point - transform.position;
+                    // Flattening the look vector keeps the turn to a yaw only, so the player
+                    // never tilts toward a floor point above or below it.
+                    look.y = 0f;
+                    newRotation = Quaternion.LookRotation(look, Vector3.up);
                 }
             }
 

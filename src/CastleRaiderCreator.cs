@@ -1069,8 +1069,9 @@ public class CastleRaiderCreator : MonoBehaviour, IBlockVisibilityTriggers, IEnv
 
             // The active block's own item is read: lstCastleRaiderEnvItems holds only newly created
             // straight and turn blocks, in the order they were made, not the track's order.
-            if ((int)lstTrackBlocks[activeIndex].GetComponent<CastleRaiderEnviromentItem>().blockType == (int)CustomTypes.BlockType.Strait
-                && !lstTrackBlocks[activeIndex].GetComponent<CastleRaiderEnviromentItem>().isStartBlock)
+            CastleRaiderEnviromentItem activeItem = lstTrackBlocks[activeIndex].GetComponent<CastleRaiderEnviromentItem>();
+            if ((int)activeItem.blockType == (int)CustomTypes.BlockType.Strait
+                && !activeItem.isStartBlock)
             {
                 // An enemy is restarted only when a straight block that is not the first block is
                 // passed; enemyindex moves forward once per such block.

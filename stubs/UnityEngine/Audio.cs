@@ -19,10 +19,8 @@ namespace UnityEngine
 		public bool loop, playOnAwake = true;
 		bool muted;
 		/// <summary>Like Unity's own members, it throws once the source is destroyed.</summary>
-		public bool mute {
-			get { if (destroyed) throw new MissingReferenceException ("The AudioSource has been destroyed"); return muted; }
-			set { if (destroyed) throw new MissingReferenceException ("The AudioSource has been destroyed"); muted = value; }
-		}
+		public bool mute { get { Live (); return muted; } set { Live (); muted = value; } }
+		void Live () { if (destroyed) throw new MissingReferenceException ("The AudioSource has been destroyed"); }
 		bool playing;
 		double endsAt;
 

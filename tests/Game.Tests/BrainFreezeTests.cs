@@ -101,12 +101,18 @@ public class BrainFreezeTests
 		return play.Run ("screen");
 	}
 
-	/// <summary>Fills the bucket, freezes the first thief and collects its five coins.</summary>
-	static string FreezeAThiefAndCollectItsCoins (Play play)
+	/// <summary>Fills the bucket at a clean waterfall and waits for a thief; returns the thief's name.</summary>
+	static string FillTheBucketAndWaitForAThief (Play play)
 	{
 		string stream = Stream (play, "Water");
 		play.Run (Touch (stream), "wait 7", "leave " + Player + " \"" + stream + "\"");
-		string thief = Regex.Match (WaitFor (play, "Heavy Male2"), @"Heavy Male2( \(1\))?").Value;
+		return Regex.Match (WaitFor (play, "Heavy Male2"), @"Heavy Male2( \(1\))?").Value;
+	}
+
+	/// <summary>Fills the bucket, freezes the first thief and collects its five coins.</summary>
+	static string FreezeAThiefAndCollectItsCoins (Play play)
+	{
+		string thief = FillTheBucketAndWaitForAThief (play);
 		play.Run ("hold ShotButton", "wait 3", "release");
 		string frozen = play.Run ("screen");
 		Assert.Contains ("Ice(Clone)", frozen);
@@ -137,9 +143,7 @@ public class BrainFreezeTests
 	public void AShotReleasedBeforeItsAimDelayLeavesTheNextShotThatDelay ()
 	{
 		var play = Level1 ();
-		string stream = Stream (play, "Water");
-		play.Run (Touch (stream), "wait 7", "leave " + Player + " \"" + stream + "\"");
-		WaitFor (play, "Heavy Male2");
+		FillTheBucketAndWaitForAThief (play);
 		play.Run ("hold ShotButton", "wait 0.5", "release", "wait 1");
 		float full = Bucket ();
 		play.Run ("hold ShotButton", "wait 0.5");
