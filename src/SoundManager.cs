@@ -1,5 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
+using randDemoConstrants;
 
 
 
@@ -38,8 +39,8 @@ public class SoundManager : MonoBehaviour
 
 	void Awake()
 	{
-		// Indexes run 0 to NumOfAudioSources inclusive. Index 4 below requires NumOfAudioSources
-		// to be at least 4.
+		// Indexes run 0 to NumOfAudioSources inclusive. The looping source below requires
+		// NumOfAudioSources to be at least AudSrcType.CrocChatSrc.
 		Arr_AudioSrc = new AudioSource[NumOfAudioSources + 1];
 		
 		for (int i = 0; i <= NumOfAudioSources; i++) 
@@ -49,7 +50,7 @@ public class SoundManager : MonoBehaviour
             // Each source is also registered with GeneralAudioManager.
             GeneralAudioManager.Instance.AddGameAudioSource(Arr_AudioSrc[i]);
 		}
-		Arr_AudioSrc [4].loop = true;
+		Arr_AudioSrc [AudSrcType.CrocChatSrc].loop = true;
 
 	}
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using DG.Tweening;
 
 public class worldRotate : MonoBehaviour
 {
@@ -11,7 +12,7 @@ public class worldRotate : MonoBehaviour
         // One tween, started on the first frame, adds its rotation once.
         if (this.timer > 0f)
         {
-            DG.Tweening.ShortcutExtensions.DORotate(base.transform, new Vector3(-90f, 360f, 0f), 5f, DG.Tweening.RotateMode.WorldAxisAdd);
+            transform.DORotate(new Vector3(-90f, 360f, 0f), 5f, RotateMode.WorldAxisAdd);
             this.timer = 0f;
         }
     }
