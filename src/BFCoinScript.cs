@@ -103,21 +103,21 @@ public class BFCoinScript : MonoBehaviour
     void StarAnim(Vector3 pos)
     {
 
-        GameObject trans = (GameObject)Instantiate(UIstarPrefab) as GameObject;
-        trans.transform.SetParent(Controller.GetComponent<BrainFreezeGameControllerNewBehaviourScript>().MainUICanvas.transform);
-        trans.transform.position = Camera.main.WorldToScreenPoint(pos);
-        trans.transform.localScale = Vector3.zero;
+        GameObject icon = Instantiate(UIstarPrefab) as GameObject;
+        icon.transform.SetParent(Controller.GetComponent<BrainFreezeGameControllerNewBehaviourScript>().MainUICanvas.transform);
+        icon.transform.position = Camera.main.WorldToScreenPoint(pos);
+        icon.transform.localScale = Vector3.zero;
 
         // The icon scales in over 0.4 s, then fades over 4 s while flying to the coin counter in 1
         // s. It is destroyed when the move ends, well before the fade completes.
-        trans.transform.DOScale(Vector3.one, 0.4f).SetEase(Ease.Linear).OnComplete(() =>
+        icon.transform.DOScale(Vector3.one, 0.4f).SetEase(Ease.Linear).OnComplete(() =>
         {
 
-            trans.GetComponent<Image>().DOFade(0, 4);
-            trans.transform.DOMove(Controller.GetComponent<BrainFreezeGameControllerNewBehaviourScript>().StarText.gameObject.transform.position, 1f).SetEase(Ease.InQuad).OnComplete(() =>
+            icon.GetComponent<Image>().DOFade(0, 4);
+            icon.transform.DOMove(Controller.GetComponent<BrainFreezeGameControllerNewBehaviourScript>().StarText.gameObject.transform.position, 1f).SetEase(Ease.InQuad).OnComplete(() =>
             {
 
-                Destroy(trans.gameObject);
+                Destroy(icon.gameObject);
 
             });
 

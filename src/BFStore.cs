@@ -83,12 +83,12 @@ public class BFStore : MonoBehaviour {
         }
         else
         {
-            GameObject msgOO = Instantiate(msgPref);
-            msgOO.transform.SetParent(GetComponent<BrainFreezeGameControllerNewBehaviourScript>().MainUICanvas.transform);
-            msgOO.GetComponent<StoreMsg>().SetMsg("Oops, You cant buy more Dogs.");
-            msgOO.GetComponent<RectTransform>().anchoredPosition = Vector3.zero;
-            msgOO.transform.localScale = Vector3.zero;
-            msgOO.transform.DOScale(Vector3.one * 1.5f, 0.4f).SetEase(Ease.InOutBack);
+            GameObject msg = Instantiate(msgPref);
+            msg.transform.SetParent(GetComponent<BrainFreezeGameControllerNewBehaviourScript>().MainUICanvas.transform);
+            msg.GetComponent<StoreMsg>().SetMsg("Oops, You cant buy more Dogs.");
+            msg.GetComponent<RectTransform>().anchoredPosition = Vector3.zero;
+            msg.transform.localScale = Vector3.zero;
+            msg.transform.DOScale(Vector3.one * 1.5f, 0.4f).SetEase(Ease.InOutBack);
             GetComponent<AudioSource>().PlayOneShot(noCoins);
         }
         
@@ -138,12 +138,12 @@ public class BFStore : MonoBehaviour {
         }
         else
         {
-            GameObject msgO = Instantiate(msgPref);
-            msgO.transform.SetParent(GetComponent<BrainFreezeGameControllerNewBehaviourScript>().MainUICanvas.transform);
-            msgO.GetComponent<StoreMsg>().SetMsg("Opps, you have reached the maximum upgrade limit! ");
-            msgO.GetComponent<RectTransform>().anchoredPosition = Vector3.zero;
-            msgO.transform.localScale = Vector3.zero;
-            msgO.transform.DOScale(Vector3.one * 1.5f, 0.4f).SetEase(Ease.InOutBack);
+            GameObject msg = Instantiate(msgPref);
+            msg.transform.SetParent(GetComponent<BrainFreezeGameControllerNewBehaviourScript>().MainUICanvas.transform);
+            msg.GetComponent<StoreMsg>().SetMsg("Opps, you have reached the maximum upgrade limit! ");
+            msg.GetComponent<RectTransform>().anchoredPosition = Vector3.zero;
+            msg.transform.localScale = Vector3.zero;
+            msg.transform.DOScale(Vector3.one * 1.5f, 0.4f).SetEase(Ease.InOutBack);
             GetComponent<AudioSource>().PlayOneShot(noCoins);
         }
         // The coin label is refreshed on every path, including failed purchases.
@@ -175,12 +175,12 @@ public class BFStore : MonoBehaviour {
         }
         else
         {
-            GameObject msgOOO = Instantiate(msgPref);
-            msgOOO.transform.SetParent(GetComponent<BrainFreezeGameControllerNewBehaviourScript>().MainUICanvas.transform);
-            msgOOO.GetComponent<StoreMsg>().SetMsg("Opps, you have reached the maximum upgrade limit! ");
-            msgOOO.GetComponent<RectTransform>().anchoredPosition = Vector3.zero;
-            msgOOO.transform.localScale = Vector3.zero;
-            msgOOO.transform.DOScale(Vector3.one * 1.5f, 0.4f).SetEase(Ease.InOutBack);
+            GameObject msg = Instantiate(msgPref);
+            msg.transform.SetParent(GetComponent<BrainFreezeGameControllerNewBehaviourScript>().MainUICanvas.transform);
+            msg.GetComponent<StoreMsg>().SetMsg("Opps, you have reached the maximum upgrade limit! ");
+            msg.GetComponent<RectTransform>().anchoredPosition = Vector3.zero;
+            msg.transform.localScale = Vector3.zero;
+            msg.transform.DOScale(Vector3.one * 1.5f, 0.4f).SetEase(Ease.InOutBack);
             GetComponent<AudioSource>().PlayOneShot(noCoins);
         }
 

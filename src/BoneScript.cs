@@ -33,20 +33,20 @@ public class BoneScript : MonoBehaviour
     void StarAnim(Vector3 pos)
     {
 
-        GameObject trans = (GameObject)Instantiate(UIbonePrefab) as GameObject;
-        trans.transform.SetParent(Controller.GetComponent<BrainFreezeGameControllerNewBehaviourScript>().MainUICanvas.transform);
-        trans.transform.position = Camera.main.WorldToScreenPoint(pos);
-        trans.transform.localScale = Vector3.zero;
+        GameObject icon = Instantiate(UIbonePrefab) as GameObject;
+        icon.transform.SetParent(Controller.GetComponent<BrainFreezeGameControllerNewBehaviourScript>().MainUICanvas.transform);
+        icon.transform.position = Camera.main.WorldToScreenPoint(pos);
+        icon.transform.localScale = Vector3.zero;
 
         // Same scale-in then fly-out as the coin icon, but the icon heads to the bone counter.
-        trans.transform.DOScale(Vector3.one, 0.4f).SetEase(Ease.Linear).OnComplete(() =>
+        icon.transform.DOScale(Vector3.one, 0.4f).SetEase(Ease.Linear).OnComplete(() =>
         {
 
-            trans.GetComponent<Image>().DOFade(0, 4);
-            trans.transform.DOMove(Controller.GetComponent<BrainFreezeGameControllerNewBehaviourScript>().Bones.gameObject.transform.position, 1f).SetEase(Ease.InQuad).OnComplete(() =>
+            icon.GetComponent<Image>().DOFade(0, 4);
+            icon.transform.DOMove(Controller.GetComponent<BrainFreezeGameControllerNewBehaviourScript>().Bones.gameObject.transform.position, 1f).SetEase(Ease.InQuad).OnComplete(() =>
             {
 
-                Destroy(trans.gameObject);
+                Destroy(icon.gameObject);
 
             });
 

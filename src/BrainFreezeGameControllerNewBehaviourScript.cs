@@ -611,11 +611,11 @@ public class BrainFreezeGameControllerNewBehaviourScript : MonoBehaviour, IGameM
 
 		// The int cast truncates, so indices 0 to 6 can all come out, with 6 slightly less likely
 		// than the rest.
-		int L1WF = (int)Random.Range (0f, 6.9f);
+		int waterFallIndex = (int)Random.Range (0f, 6.9f);
 
 
 
-		Level1WaterFall [L1WF].SetActive (true);
+		Level1WaterFall [waterFallIndex].SetActive (true);
 
 
 
@@ -667,7 +667,7 @@ public class BrainFreezeGameControllerNewBehaviourScript : MonoBehaviour, IGameM
 
 
 
-			BonesCount = (int)Player.GetComponent<BrainFreezePlayerMovment> ().BonesCount; 
+			BonesCount = Player.GetComponent<BrainFreezePlayerMovment> ().BonesCount; 
 
 
 
@@ -1676,7 +1676,7 @@ public class BrainFreezeGameControllerNewBehaviourScript : MonoBehaviour, IGameM
 
 
 
-	IEnumerator BonesSpawner() //call spawnwater(x) somewhere to spawn particles after x seconds
+	IEnumerator BonesSpawner()
 
 	{
 
@@ -1745,7 +1745,7 @@ public class BrainFreezeGameControllerNewBehaviourScript : MonoBehaviour, IGameM
 
 
 
-	IEnumerator spawnThieve() //call spawnwater(x) somewhere to spawn particles after x seconds
+	IEnumerator spawnThieve()
 
 	{
 
@@ -1991,7 +1991,7 @@ public class BrainFreezeGameControllerNewBehaviourScript : MonoBehaviour, IGameM
 
 	}
 
-	IEnumerator PreStartGame() //call spawnwater(x) somewhere to spawn particles after x seconds
+	IEnumerator PreStartGame()
 
 	{
 

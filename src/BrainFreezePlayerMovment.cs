@@ -204,8 +204,7 @@ public class BrainFreezePlayerMovment : MonoBehaviour
 
                 // Example: speed 10 with a 0.02 s fixed step moves at most 0.2 units toward
                 // the target.
-                Vector3 Vector = Vector3.MoveTowards(transform.position, mousePosition, speed * Time.deltaTime);
-                rb.MovePosition(Vector);
+                rb.MovePosition(Vector3.MoveTowards(transform.position, mousePosition, speed * Time.deltaTime));
             }
             else
             {

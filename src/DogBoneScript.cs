@@ -15,8 +15,8 @@ public class DogBoneScript : MonoBehaviour
     {
         // Two linear legs of 0.5 s each, first up to the midpoint with its height multiplied by 5,
         // then down to the target; the dog eats the bone on arrival.
-        Vector3 tmp = (transform.position + target) / 2;
-        transform.DOMove(new Vector3(tmp.x, tmp.y * 5, tmp.z), 0.5f).SetEase(Ease.Linear).OnComplete(() =>
+        Vector3 midpoint = (transform.position + target) / 2;
+        transform.DOMove(new Vector3(midpoint.x, midpoint.y * 5, midpoint.z), 0.5f).SetEase(Ease.Linear).OnComplete(() =>
           {
                transform.DOMove(target, 0.5f).SetEase(Ease.Linear).OnComplete(() =>
              {
