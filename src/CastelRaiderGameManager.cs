@@ -8,7 +8,7 @@ public class CastelRaiderGameManager : MonoBehaviour , IGameManager{
 	public CastleRaiderCreator castelRaiderCreator;
 	internal CustomTypes.GameState gameStatus;
 	internal bool canSwipe;
-	internal CastleRaiderPlayer CastleRaiderInput;
+	internal CastleRaiderPlayer castleRaiderPlayer;
 
 	public int levelCounter = 1;
 	public int CollectedCoins = 0;

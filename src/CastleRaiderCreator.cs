@@ -300,7 +300,7 @@ public class CastleRaiderCreator : MonoBehaviour, IBlockVisibilityTriggers, IEnv
 
             // blockItem is left pointing at the last checked block even when nothing matches, so
             // callers must use the instantiated copy and not this out value when isNewOne is true.
-            if ((int)blockItem.blockType == (int)CustomTypes.BlockType.Strait && blockItem.isReused == false)
+            if (blockItem.blockType == CustomTypes.BlockType.Strait && blockItem.isReused == false)
             {
                 isNewOne = false;
                 blockItem.isReused = true;
@@ -1070,7 +1070,7 @@ public class CastleRaiderCreator : MonoBehaviour, IBlockVisibilityTriggers, IEnv
             // The active block's own item is read: lstCastleRaiderEnvItems holds only newly created
             // straight and turn blocks, in the order they were made, not the track's order.
             CastleRaiderEnviromentItem activeItem = lstTrackBlocks[activeIndex].GetComponent<CastleRaiderEnviromentItem>();
-            if ((int)activeItem.blockType == (int)CustomTypes.BlockType.Strait
+            if (activeItem.blockType == CustomTypes.BlockType.Strait
                 && !activeItem.isStartBlock)
             {
                 // An enemy is restarted only when a straight block that is not the first block is

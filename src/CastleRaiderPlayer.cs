@@ -211,12 +211,12 @@ public class CastleRaiderPlayer : MonoBehaviour, IPlayerController
         // be its first child in hierarchy order.
         meshParent = playerInst.GetComponentsInChildren<Transform>(true)[1].gameObject;
 
-        Collider[] transChildes = playerInst.GetComponentsInChildren<Collider>(true);
-        for (int i = 0; i < transChildes.Length; i++)
+        Collider[] arrColliders = playerInst.GetComponentsInChildren<Collider>(true);
+        for (int i = 0; i < arrColliders.Length; i++)
         {
-            if (transChildes[i].CompareTag("PlayerWeapon"))
+            if (arrColliders[i].CompareTag("PlayerWeapon"))
             {
-                sowrd = transChildes[i].gameObject;
+                sowrd = arrColliders[i].gameObject;
                 break;
             }
         }
