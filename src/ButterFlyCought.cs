@@ -3,7 +3,7 @@ using DG.Tweening;
 
 public class ButterFlyCought : MonoBehaviour {
 	
-	private ParticleSystem P__S;
+	private ParticleSystem P_S;
 	
 	private CollectablesManager bfmScript;
 	private GameUIScript UIScript;
@@ -16,7 +16,7 @@ public class ButterFlyCought : MonoBehaviour {
 	void Start ()
 	{
 		if(transform.Find("Particle")){
-			P__S=transform.Find("Particle").GetComponent<ParticleSystem>();
+			P_S=transform.Find("Particle").GetComponent<ParticleSystem>();
 		}
 		bfmScript = transform.parent.gameObject.GetComponent<CollectablesManager>();
 		 UIScript = transform.parent.gameObject.GetComponent<GameUIScript>();
@@ -30,9 +30,9 @@ public class ButterFlyCought : MonoBehaviour {
 		
 		if(other.gameObject.name=="NetCollider")
 		{
-			// P__S is only set in Start when this child exists, so the same check guards Play.
+			// P_S is only set in Start when this child exists, so the same check guards Play.
 			if(transform.Find("Particle")){
-				P__S.Play();
+				P_S.Play();
 			}
 			
 			SoundManager.Instance.PlaySound(ButterFlyCollect,2,0.5f);

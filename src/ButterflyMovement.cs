@@ -160,8 +160,8 @@ public class ButterflyMovement : MonoBehaviour {
 		Vector3 direction=Vector3.Lerp(MyTransform.position,new Vector3(xPos,yPos,zPos),Time.deltaTime*0.15f)- transform.position;
 
 		direction = new Vector3(xPos,(yPos+YRotValue),zPos) - transform.position;
-		Quaternion Q1=Quaternion.LookRotation( direction);
-		MyTransform.rotation = Quaternion.Lerp( transform.rotation, Q1, 4.2f * Time.deltaTime);
+		Quaternion targetRotation=Quaternion.LookRotation( direction);
+		MyTransform.rotation = Quaternion.Lerp( transform.rotation, targetRotation, 4.2f * Time.deltaTime);
 		
 	}
 	

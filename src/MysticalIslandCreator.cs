@@ -1,5 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
+using randDemoConstrants;
 
 public class MysticalIslandCreator : MonoBehaviour, IEnviromentCreator
 {
@@ -69,7 +70,7 @@ public class MysticalIslandCreator : MonoBehaviour, IEnviromentCreator
             Debug.Log("detect TautorialImage");
             localUIController.ActivateUIPanelByType(CustomTypes.UIPanelType.GameCounter);
             localUIController.ActivateUIPanelByType(CustomTypes.UIPanelType.Tutorial);
-            SoundManager.Instance.PlaySound(SoundManager.Instance.Loop0, 4, 0.8f);
+            SoundManager.Instance.PlaySound(SoundManager.Instance.Loop0, AudSrcType.CrocChatSrc, 0.8f);
 
         }
         else if (GameManager.CurrentGameState == GameManager.GameState.Instructions)
@@ -79,12 +80,12 @@ public class MysticalIslandCreator : MonoBehaviour, IEnviromentCreator
           
             GMScript.ShowChef(true, false);
         
-            SoundManager.Instance.PlaySound((GMScript.LevelNum != 4) ? SoundManager.Instance.Loop0 : SoundManager.Instance.Loop0_4, 4, 0.8f);
+            SoundManager.Instance.PlaySound((GMScript.LevelNum != 4) ? SoundManager.Instance.Loop0 : SoundManager.Instance.Loop0_4, AudSrcType.CrocChatSrc, 0.8f);
         }
         else if (GameManager.CurrentGameState == GameManager.GameState.ChefGiveGem)
         {
             localUIController.ActivateUIPanelByType(CustomTypes.UIPanelType.GameCounter);
-            SoundManager.Instance.PlaySound(SoundManager.Instance.Loop0, 4, 0.8f);
+            SoundManager.Instance.PlaySound(SoundManager.Instance.Loop0, AudSrcType.CrocChatSrc, 0.8f);
             GMScript.ShowChef(true, true);
         }
         else if (GameManager.CurrentGameState == GameManager.GameState.WinMenu)
@@ -92,14 +93,14 @@ public class MysticalIslandCreator : MonoBehaviour, IEnviromentCreator
             GeneralAudioManager.Instance.StopGameLoop(1.1f);
             SoundManager.Instance.MuteSounds();
             localUIController.ActivateUIPanelByType(CustomTypes.UIPanelType.WinScreen);
-            SoundManager.Instance.PlaySound(SoundManager.Instance.Loop0_4, 4, 0.8f);
+            SoundManager.Instance.PlaySound(SoundManager.Instance.Loop0_4, AudSrcType.CrocChatSrc, 0.8f);
         }
         else if (GameManager.CurrentGameState == GameManager.GameState.GameOver)
         {
             GeneralAudioManager.Instance.StopGameLoop(1.1f);
             SoundManager.Instance.MuteSounds();
             localUIController.ActivateUIPanelByType(CustomTypes.UIPanelType.EndPanel);
-            SoundManager.Instance.PlaySound((GMScript.LevelNum != 4) ? SoundManager.Instance.Loop0 : SoundManager.Instance.Loop0_4, 4, 0.8f);
+            SoundManager.Instance.PlaySound((GMScript.LevelNum != 4) ? SoundManager.Instance.Loop0 : SoundManager.Instance.Loop0_4, AudSrcType.CrocChatSrc, 0.8f);
         }
         else if(GameManager.CurrentGameState == GameManager.GameState.InGame)
         {
