@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using UnityEngine;
 
 public class AudioFadeOut : MonoBehaviour
@@ -7,7 +8,7 @@ public class AudioFadeOut : MonoBehaviour
     /// Lowers the volume by the same share of the start volume each frame, so the fade ends after
     /// about FadeTime seconds.
     /// </summary>
-    public System.Collections.IEnumerator FadeOut(AudioSource audioSource, float FadeTime)
+    public IEnumerator FadeOut(AudioSource audioSource, float FadeTime)
     {
         float startVolume = audioSource.volume;
         Debug.Log("Audio Fade Out");
@@ -46,7 +47,7 @@ public class ChearingArea : MonoBehaviour
         if (col.gameObject.name.Equals("Ball") && this.ball.lastInputPlayer != null && this.ball.lastInputPlayer.name.Equals("Player_Team1"))
         {
             this.chearingDownSource.clip = this.chearingDown;
-            base.StartCoroutine(this.FadeOut(this.chearingUpSource, 0.5f));
+            StartCoroutine(this.FadeOut(this.chearingUpSource, 0.5f));
             this.chearingDownSource.Play();
         }
     }
@@ -59,17 +60,17 @@ public class ChearingArea : MonoBehaviour
         try
         {
             // A missing owner or source throws here and the catch drops it, so no cheer plays.
-            if (col.name.Equals("Player_Team1") && this.ball.owner.name.Equals("Player_Team1") && !base.GetComponent<AudioSource>().isPlaying)
+            if (col.name.Equals("Player_Team1") && this.ball.owner.name.Equals("Player_Team1") && !GetComponent<AudioSource>().isPlaying)
             {
-                base.GetComponent<AudioSource>().clip = this.chearingUp;
-                base.GetComponent<AudioSource>().Play();
+                GetComponent<AudioSource>().clip = this.chearingUp;
+                GetComponent<AudioSource>().Play();
             }
         }
         catch (Exception)
         {
         }
     }
-    private System.Collections.IEnumerator FadeOut(AudioSource audioSource, float FadeTime)
+    private IEnumerator FadeOut(AudioSource audioSource, float FadeTime)
     {
         float startVolume = audioSource.volume;
         Debug.Log("Audio Fade Out");

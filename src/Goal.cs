@@ -82,12 +82,12 @@ public class Goal : MonoBehaviour
 
 	private void Start()
 	{
-		if ((bool)goalKeeper)
+		if (goalKeeper)
 		{
 			goalKeeper.GetComponent<GoalKeeper>().goal = this;
 		}
 		lolManager = GameObject.Find("LeagueOfLeaguesGameManager").GetComponent<LeagueGameManager>();
-		Ball = (Ball)UnityEngine.Object.FindObjectOfType(typeof(Ball));
+		Ball = FindObjectOfType<Ball>();
 		StartCoroutine(ReferenceGoalsSprites(2f));
 	}
 
@@ -101,7 +101,7 @@ public class Goal : MonoBehaviour
 		// away unless the game has already ended with a win or a loss.
 		if (lolManager.isLevelCompleted && lolManager.currentState != LeagueGameManager.LOL_State.IS_GAMEOVER && lolManager.currentState != LeagueGameManager.LOL_State.IS_GAMEWIN)
 		{
-			UnityEngine.Debug.Log("LEvel Compelted");
+			Debug.Log("LEvel Compelted");
 			lolManager.isLevelCompleted = false;
 			lolManager.FreezePlayers();
 			StartCoroutine(LoadNextLevel(0f));
@@ -277,15 +277,15 @@ public class Goal : MonoBehaviour
 		if (other.gameObject.tag == "Ball")
 		{
 			Vector3 velocity = other.gameObject.GetComponent<Rigidbody>().velocity;
-			velocity = base.transform.InverseTransformDirection(velocity);
+			velocity = transform.InverseTransformDirection(velocity);
 			// A goal counts if the ball moves toward local negative z faster than 0.5, or if a
 			// LolPlayer still owns it as it crosses.
-			if (velocity.z < -0.5f || ((bool)Ball.owner && (bool)Ball.owner.GetComponent<LolPlayer>()))
+			if (velocity.z < -0.5f || (Ball.owner && Ball.owner.GetComponent<LolPlayer>()))
 			{
 				Ball.owner = null;
 				// The GOAL state check stops one shot from being counted twice while the goal
 				// sequence runs. The keeper's tag decides which side scores.
-				if ((bool)goalKeeper && goalKeeper.tag == "GoalKeeper_Opponent" && ingame.GetState() != CoreGame.InGameState.GOAL)
+				if (goalKeeper && goalKeeper.tag == "GoalKeeper_Opponent" && ingame.GetState() != CoreGame.InGameState.GOAL)
 				{
 					ingame.score_local++;
 					// score_local is incremented first, so the fifth goal lights goalCounter[5].
@@ -308,12 +308,12 @@ public class Goal : MonoBehaviour
 					DetectorManager.Instance.localUIController.txtScoreMain.text = string.Empty + currentScore;
 					if (ingame.score_local < 5)
 					{
-						UnityEngine.Debug.Log("score_local less than 5");
+						Debug.Log("score_local less than 5");
 						GoalEffects();
 					}
 					if (ingame.score_local >= 5)
 					{
-						UnityEngine.Debug.Log("Gaol move to next level");
+						Debug.Log("Gaol move to next level");
 						lolManager.isLevelCompleted = true;
 						// The level's points are added to the stored total only when the level is
 						// completed, so goals from an unfinished level are never saved.
@@ -328,7 +328,7 @@ public class Goal : MonoBehaviour
 						}
 					}
 				}
-				if ((bool)goalKeeper && goalKeeper.tag == "GoalKeeper" && ingame.GetState() != CoreGame.InGameState.GOAL)
+				if (goalKeeper && goalKeeper.tag == "GoalKeeper" && ingame.GetState() != CoreGame.InGameState.GOAL)
 				{
 					ingame.score_visiting++;
 					ingame.scoredbylocal = false;
@@ -345,7 +345,7 @@ public class Goal : MonoBehaviour
 	private IEnumerator FadeOut(AudioSource audioSource, float FadeTime)
 	{
 		float startVolume = audioSource.volume;
-		UnityEngine.Debug.Log("Audio Fade Out");
+		Debug.Log("Audio Fade Out");
 		// Volume falls by startVolume over FadeTime seconds. It is then restored after Stop so the
 		// source can be played again at its earlier level.
 		while (audioSource.volume > 0f)

@@ -35,8 +35,8 @@ public class LeagueEnviromentCreator : MonoBehaviour, IEnviromentCreator
     /// </summary>
     public void CloseTutorial()
     {
-        base.StartCoroutine(this.localUIController.WaitForTutorialClose());
-        base.StartCoroutine(this.GameResume(0.25f));
+        StartCoroutine(this.localUIController.WaitForTutorialClose());
+        StartCoroutine(this.GameResume(0.25f));
         this.lolManager.isTimerPaused = false;
         this.lolManager.isTutorial = false;
         this.lolManager.isPlaying = true;
@@ -99,10 +99,9 @@ public class LeagueEnviromentCreator : MonoBehaviour, IEnviromentCreator
     public void HideEnviromentElements()
     {
         Debug.Log("HideEnvironmentElements");
-        GameObject environment = this.stadiumEnvironment;
-        if (environment != null)
+        if (this.stadiumEnvironment != null)
         {
-            environment.SetActive(false);
+            this.stadiumEnvironment.SetActive(false);
         }
     }
     /// <summary>
@@ -115,9 +114,9 @@ public class LeagueEnviromentCreator : MonoBehaviour, IEnviromentCreator
         // Throws if no stadium was ever spawned.
         oldEnvironment.SetActive(false);
         this.lolManager.unFreezePlayers();
-        this.stadiumEnvironment = (UnityEngine.Object.Instantiate(this.StadiumPrefab) as GameObject);
-        this.stadiumEnvironment.transform.parent = base.transform;
-        UnityEngine.Object.Destroy(oldEnvironment);
+        this.stadiumEnvironment = Instantiate(this.StadiumPrefab) as GameObject;
+        this.stadiumEnvironment.transform.parent = transform;
+        Destroy(oldEnvironment);
         this.localUIController.txtScoreMain.text = "0";
         if (this.lolManager.isTutorial && this.lolManager.CurrentLevel < 2)
         {
@@ -136,9 +135,9 @@ public class LeagueEnviromentCreator : MonoBehaviour, IEnviromentCreator
         // seconds.
         if (this.lolManager.currentState != LeagueGameManager.LOL_State.IS_GAMEWIN || this.lolManager.currentState != LeagueGameManager.LOL_State.IS_GAMEOVER)
         {
-            base.StartCoroutine(this.lolManager.ResetGoals(1.5f));
+            StartCoroutine(this.lolManager.ResetGoals(1.5f));
         }
-        base.StartCoroutine(this.GameResume(0.25f));
+        StartCoroutine(this.GameResume(0.25f));
         // Unfreezes again after the tutorial check so a playing state wins over any freeze above.
         if (this.lolManager.currentState == LeagueGameManager.LOL_State.IS_PLAYING)
         {
@@ -153,9 +152,9 @@ public class LeagueEnviromentCreator : MonoBehaviour, IEnviromentCreator
         GameObject oldEnvironment = this.stadiumEnvironment;
         oldEnvironment.SetActive(false);
         this.lolManager.unFreezePlayers();
-        this.stadiumEnvironment = (UnityEngine.Object.Instantiate(this.StadiumPrefab) as GameObject);
-        this.stadiumEnvironment.transform.parent = base.transform;
-        UnityEngine.Object.Destroy(oldEnvironment);
+        this.stadiumEnvironment = Instantiate(this.StadiumPrefab) as GameObject;
+        this.stadiumEnvironment.transform.parent = transform;
+        Destroy(oldEnvironment);
         this.localUIController.txtScoreMain.text = "0";
         if (this.lolManager.isTutorial && this.lolManager.CurrentLevel < 2)
         {
@@ -173,7 +172,7 @@ public class LeagueEnviromentCreator : MonoBehaviour, IEnviromentCreator
     {
         GameObject oldEnvironment = this.stadiumEnvironment;
         oldEnvironment.SetActive(false);
-        UnityEngine.Object.Destroy(oldEnvironment);
+        Destroy(oldEnvironment);
         this.localUIController.txtScoreMain.text = "0";
         this.lolManager.RemoveEmptySources();
     }
@@ -185,7 +184,7 @@ public class LeagueEnviromentCreator : MonoBehaviour, IEnviromentCreator
         GameObject oldEnvironment = this.stadiumEnvironment;
         oldEnvironment.SetActive(false);
         this.lolManager.FreezePlayers();
-        UnityEngine.Object.Destroy(oldEnvironment);
+        Destroy(oldEnvironment);
         this.localUIController.txtScoreMain.text = "0";
         DetectorManager.Instance.localUIController.ActivateUIPanelByType(CustomTypes.UIPanelType.GameCounter);
         this.lolManager.RemoveEmptySources();
@@ -197,7 +196,7 @@ public class LeagueEnviromentCreator : MonoBehaviour, IEnviromentCreator
     }
     private void SpawnEnvElements(Transform trans)
     {
-        this.stadiumEnvironment = (UnityEngine.Object.Instantiate(this.StadiumPrefab) as GameObject);
-        this.stadiumEnvironment.transform.parent = base.transform;
+        this.stadiumEnvironment = Instantiate(this.StadiumPrefab) as GameObject;
+        this.stadiumEnvironment.transform.parent = transform;
     }
 }

@@ -5,7 +5,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-public class LeagueGameManager : UnityEngine.MonoBehaviour, IGameManager
+public class LeagueGameManager : MonoBehaviour, IGameManager
 {
     public enum LOL_State
     {
@@ -22,7 +22,7 @@ public class LeagueGameManager : UnityEngine.MonoBehaviour, IGameManager
         IS_GOAL,
         IS_PLAYING
     }
-    public LeagueGameManager.LOL_State currentState;
+    public LOL_State currentState;
     public bool isMyPlayerPaused;
     public bool showPauseMenu;
     public int CurrentLevel;
@@ -68,7 +68,7 @@ public class LeagueGameManager : UnityEngine.MonoBehaviour, IGameManager
     }
     public void closeTut()
     {
-        this.currentState = LeagueGameManager.LOL_State.IS_PLAYING;
+        this.currentState = LOL_State.IS_PLAYING;
         this.lolCreator.CloseTutorial();
         DetectorManager.Instance.localUIController.BtnPause.interactable = true;
     }
@@ -89,7 +89,7 @@ public class LeagueGameManager : UnityEngine.MonoBehaviour, IGameManager
     public void StartGame()
     {
         Debug.Log("StartGame - League Of Leagues");
-        this.currentState = LeagueGameManager.LOL_State.IS_TUTORIAL;
+        this.currentState = LOL_State.IS_TUTORIAL;
         this.initTutorialButton();
         this.setLOLFont();
     }
@@ -122,7 +122,7 @@ public class LeagueGameManager : UnityEngine.MonoBehaviour, IGameManager
         this.selectedPartners = new int[4];
         this.lolCreator.RestartEnviroment();
         this.GM.RemoveEmptyReferenceAudioSources();
-        this.currentState = LeagueGameManager.LOL_State.IS_PLAYING;
+        this.currentState = LOL_State.IS_PLAYING;
         DetectorManager.Instance.localUIController.imgTutorial.sprite = this.Tutorial_1;
     }
     /// <summary>
@@ -143,7 +143,7 @@ public class LeagueGameManager : UnityEngine.MonoBehaviour, IGameManager
         this.lolCreator.RestartByReturnHome();
         this.FreezePlayers();
         this.GM.RemoveEmptyReferenceAudioSources();
-        this.currentState = LeagueGameManager.LOL_State.IS_TUTORIAL;
+        this.currentState = LOL_State.IS_TUTORIAL;
         DetectorManager.Instance.localUIController.imgTutorial.sprite = this.Tutorial_1;
     }
     public void RestartGameByWin()
@@ -158,7 +158,7 @@ public class LeagueGameManager : UnityEngine.MonoBehaviour, IGameManager
         this.selectedPartners = new int[4];
         this.lolCreator.RestartEnviroment();
         this.GM.RemoveEmptyReferenceAudioSources();
-        this.currentState = LeagueGameManager.LOL_State.IS_PLAYING;
+        this.currentState = LOL_State.IS_PLAYING;
         DetectorManager.Instance.localUIController.imgTutorial.sprite = this.Tutorial_1;
     }
     /// <summary>
@@ -189,7 +189,7 @@ public class LeagueGameManager : UnityEngine.MonoBehaviour, IGameManager
         }
         if (isPause)
         {
-            this.currentState = LeagueGameManager.LOL_State.IS_PAUSED;
+            this.currentState = LOL_State.IS_PAUSED;
             // Goal_Trigger must exist whenever pausing, or the lookup throws.
             GameObject.Find("Goal_Trigger").GetComponent<Goal>().timerSound.SetActive(false);
             GeneralAudioManager.Instance.StopGameLoop(0.3f);
@@ -197,7 +197,7 @@ public class LeagueGameManager : UnityEngine.MonoBehaviour, IGameManager
         }
         else
         {
-            this.currentState = LeagueGameManager.LOL_State.IS_PLAYING;
+            this.currentState = LOL_State.IS_PLAYING;
             GeneralAudioManager.Instance.PlayGameLoop(1);
             this.lolCreator.ShowHidePlayers();
             this.unFreezePlayers();
@@ -209,9 +209,9 @@ public class LeagueGameManager : UnityEngine.MonoBehaviour, IGameManager
         Debug.Log("Current State " + this.currentState);
         // Tutorial, win, game over and player selection keep their state when the target is lost,
         // but players are frozen in all cases.
-        if (this.currentState != LeagueGameManager.LOL_State.IS_TUTORIAL && this.currentState != LeagueGameManager.LOL_State.IS_GAMEWIN && this.currentState != LeagueGameManager.LOL_State.IS_GAMEOVER && this.currentState != LeagueGameManager.LOL_State.IS_PLAYERSELECTION)
+        if (this.currentState != LOL_State.IS_TUTORIAL && this.currentState != LOL_State.IS_GAMEWIN && this.currentState != LOL_State.IS_GAMEOVER && this.currentState != LOL_State.IS_PLAYERSELECTION)
         {
-            this.currentState = LeagueGameManager.LOL_State.IS_PAUSED;
+            this.currentState = LOL_State.IS_PAUSED;
         }
         this.FreezePlayers();
         GeneralAudioManager.Instance.StopGameLoop(0.3f);
@@ -223,7 +223,7 @@ public class LeagueGameManager : UnityEngine.MonoBehaviour, IGameManager
     public void TriggerWin()
     {
         Debug.Log("Game Ended - LOL Manager");
-        this.currentState = LeagueGameManager.LOL_State.IS_GAMEWIN;
+        this.currentState = LOL_State.IS_GAMEWIN;
         this.FreezePlayers();
     }
     public int GetFinalScore()
@@ -276,10 +276,9 @@ public class LeagueGameManager : UnityEngine.MonoBehaviour, IGameManager
             {
                 // Texts without an Outline throw here; the catch logs it and the font and color
                 // are still applied.
-                UnityEngine.GameObject gameObject = this.LOLTexts[i].gameObject;
-                Outline component = gameObject.GetComponent<Outline>();
-                component.effectColor = lOLTextOutlineColor;
-                component.effectDistance = new Vector2(2f, 2f);
+                Outline outline = this.LOLTexts[i].GetComponent<Outline>();
+                outline.effectColor = lOLTextOutlineColor;
+                outline.effectDistance = new Vector2(2f, 2f);
             }
             catch (Exception ex)
             {

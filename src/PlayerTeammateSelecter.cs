@@ -11,7 +11,7 @@ public class PlayerTeammateSelecter : MonoBehaviour
     [HideInInspector]
     public int selectTeammateCounter;
     public GameObject holder;
-    private CoreGame obj;
+    private CoreGame inGame;
     public Sprite SelectedRect;
     public Sprite unSelectedRect;
     private int selectedTeammates;
@@ -60,7 +60,7 @@ public class PlayerTeammateSelecter : MonoBehaviour
     public void showPlayerSelector()
     {
         this.holder.SetActive(true);
-        this.obj = GameObject.Find("InGame").GetComponent<CoreGame>();
+        this.inGame = GameObject.Find("InGame").GetComponent<CoreGame>();
     }
     /// <summary>
     /// Level 1 and level 2 each allow one pick; other levels ignore clicks.
