@@ -69,7 +69,6 @@ public class UIController : MonoBehaviour {
 	/// inactive children. Pause and tutorial close add no label, so their text is never restyled.
 	/// </summary>
 	void Start () {
-			AudioListener[] listeners = FindObjectsOfType<AudioListener>();
 			btnPlay.onClick.AddListener(btnPlay_OnClick); lstButtonsText.Add(btnPlay.GetComponentInChildren<Text>(true));
 			BtnLeaderBoard.onClick.AddListener(BtnLeaderBoard_OnCLick); lstButtonsText.Add(BtnLeaderBoard.GetComponentInChildren<Text>(true));
 			BtnPause.onClick.AddListener(BtnPause_OnClick);

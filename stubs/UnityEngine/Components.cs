@@ -417,12 +417,6 @@ namespace UnityEngine
 		public TextAsset (string text) { this.text = text; }
 	}
 
-	public class AudioListener : Behaviour
-	{
-		public static float volume = 1;
-		public static bool pause;
-	}
-
 	/// <summary>A web request: this machine is offline, so each one ends at once with an error.</summary>
 	public class WWW : CustomYieldInstruction
 	{
