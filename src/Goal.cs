@@ -149,9 +149,9 @@ public class Goal : MonoBehaviour
 			// Timer is kept in hundredths so minutes and seconds come from integer division.
 			// Example: 125.37 s gives 12537, so 2 minutes and 125 seconds mod 60 becomes 5, shown
 			// as "02:05".
-			int num = (int)(timeMatch * 100f);
-			minutes = num / 6000;
-			seconds = num % 6000 / 100;
+			int hundredths = (int)(timeMatch * 100f);
+			minutes = hundredths / 6000;
+			seconds = hundredths % 6000 / 100;
 			time = string.Format("{0:00}:{1:00}", minutes, seconds);
 			if (goalTimer != null)
 			{
